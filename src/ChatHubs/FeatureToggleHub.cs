@@ -1,0 +1,16 @@
+using Microsoft.AspNetCore.SignalR;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using CynoTix.Models.CommonModel;
+
+namespace CynoTix.ChatHubs
+{
+    public class FeatureToggleHub : Hub
+    {
+        public override async Task OnConnectedAsync()
+        {
+            await base.OnConnectedAsync();
+        }
+    }
+
+}

@@ -1,0 +1,26 @@
+namespace CynoTix.Enums
+{
+    public class ApplicationEnums
+    {
+        /// <summary>
+        /// Numeric values act as response codes. Failed uses 201 for a handled failure and must not
+        /// be read as HTTP Created.
+        /// </summary>
+        public enum ResponseEnum
+        {
+            Success = 200,//valid response
+            Failed = 201,//valid response
+            Internal_server_error = 500,
+            BadRequest = 400//not valid request//
+        }
+
+        /// <summary>
+        /// The 0 and 1 values may be stored or sent, so keep them fixed.
+        /// </summary>
+        public enum SerchLogsType
+        {
+            Download = 0,
+            View = 1
+        }
+    }
+}

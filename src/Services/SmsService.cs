@@ -1,0 +1,95 @@
+using Microsoft.EntityFrameworkCore;
+using CynoTix.DatabaseEntity;
+using CynoTix.DatabaseEntity.DatabaseContext;
+using CynoTix.Helper;
+using CynoTix.Interfaces;
+
+namespace CynoTix.Services
+{
+    public class SmsService : ISms
+    {
+        private readonly ApplicationDbContext _dbContext;
+
+        public SmsService(ApplicationDbContext dbContext)
+        {
+            _dbContext = dbContext;
+        }
+        public async Task<bool> SendBulkSMs(string sms)
+        {
+            bool result = false;
+            try
+            {
+                if (string.IsNullOrEmpty(sms))
+                    return result;
+
+                // Only unsent rows are loaded, so a rerun retries just the recipients whose send
+                // failed.
+                List<BulkSms>? bulks = await _dbContext.BulkSms.Where(x => x.IsSent == false).ToListAsync();
+                if (bulks != null && bulks.Any())
+                {
+                    foreach (var bulk in bulks.ToList())
+                    {
+                        // Each recipient is saved right after its own send, so a later failure
+                        // leaves earlier ones marked sent.
+                        bool IsSent = SMSHelper.SendSMS(bulk.MobileNumber, sms).GetAwaiter().GetResult();
+                        if (IsSent)
+                        {
+                            bulk.IsSent = true;
+                            _dbContext.BulkSms.Update(bulk);
+                            int logger = await _dbContext.SaveChangesAsync();
+                            if (logger > 0)
+                            {
+                                // True means at least one recipient was sent and saved, not that
+                                // all were.
+                                result = true;
+                            }
+                        }
+
+                    }
+                }
+            }
+            catch
+            {
+                return result;
+            }
+
+            return result;
+        }
+
+        public async Task<bool> SendSMs(string sms,string mobile,int Id)
+        {
+            bool result = false;
+            try
+            {
+                if (string.IsNullOrEmpty(sms))
+                    return result;
+
+                // The text goes out before the request is looked up, so an unknown Id still sends
+                // it but returns false.
+                bool IsSent = SMSHelper.SendSMS(mobile, sms).GetAwaiter().GetResult();
+                if(IsSent)
+                {
+                    IndigentRegisterRequest? request = await _dbContext.IndigentRegisterRequests.Where(x => x.RowId == Id).FirstOrDefaultAsync();
+                    if (request == null)
+                    {
+                        return false;
+                    }
+                    request.IsSMSSent = true;
+                    request.updatedOn = DateTime.UtcNow;
+                    _dbContext.IndigentRegisterRequests.Update(request);
+                    int logger = await _dbContext.SaveChangesAsync();
+                    if (logger > 0)
+                    {
+                        return true;
+                    }
+                }
+            }
+            catch
+            {
+                return result;
+            }
+
+            return result;
+        }
+    }
+}
