@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 
 namespace CynoTix.ChatHubs
 {

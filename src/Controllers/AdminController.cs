@@ -6,9 +6,7 @@ using CynoTix.DatabaseEntity;
 using CynoTix.Enums;
 using CynoTix.Helper;
 using CynoTix.Interfaces;
-using CynoTix.Models.CacheData;
-using CynoTix.Models.CommonModel;
-using CynoTix.Models.IntegratedModel;
+using static CynoTix.Models.CommonModel;
 using CynoTix.Services;
 
 namespace CynoTix.Controllers

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using CynoTix.Interfaces;
-using CynoTix.Models.APIModels.CommonModel;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.APIModels.CommonModel;
+using static CynoTix.Models.CommonModel;
 
 namespace CynoTix.Controllers
 {

@@ -89,7 +89,6 @@ namespace CynoTix.Controllers
                         Email = c.Email ?? "NA",
                         Count = l.DownloadCount.GetValueOrDefault(1)
                     }).ToList();
-                    ExcelPackage.LicenseContext = LicenseContext.Commercial;
                     using (var package = new ExcelPackage())
                     {
                         var registeredWorksheet = package.Workbook.Worksheets.Add("Register User");
@@ -143,7 +142,6 @@ namespace CynoTix.Controllers
                         Count = l.DownloadCount.GetValueOrDefault(1),
                         BillMonth = billmonth
                     }).ToList();
-                    ExcelPackage.LicenseContext = LicenseContext.Commercial;
                     using (var package = new ExcelPackage())
                     {
                         var registeredWorksheet = package.Workbook.Worksheets.Add("Register User");

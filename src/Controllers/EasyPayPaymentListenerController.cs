@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Mvc;
 using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Helper;
-using CynoTix.Models.APIModels.CommonModel;
+using static CynoTix.Models.APIModels.CommonModel;
 
 namespace CynoTix.Controllers
 {
@@ -242,7 +242,6 @@ namespace CynoTix.Controllers
 
             var filePath = Path.Combine(wwwrootPath, "output.xlsx");
 
-            OfficeOpenXml.ExcelPackage.LicenseContext = OfficeOpenXml.LicenseContext.Commercial;
 
             // Create and fill the Excel file
             using (var package = new OfficeOpenXml.ExcelPackage())

@@ -4,7 +4,7 @@ using OfficeOpenXml;
 using CynoTix.Helper;
 using CynoTix.Interfaces;
 using CynoTix.Models;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 using CynoTix.RMSAPIS.Services.Interface;
 using System.Diagnostics;
 
@@ -188,7 +188,6 @@ namespace CynoTix.Controllers
             string excelFilePath = Path.Combine(wwwrootPath, "output.xlsx");
 
             // Create Excel package to generate the file
-            ExcelPackage.LicenseContext = LicenseContext.NonCommercial;
             using (var package = new ExcelPackage())
             {
                 var worksheet = package.Workbook.Worksheets.Add("Statements");

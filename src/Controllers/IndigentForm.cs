@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using CynoTix.Interfaces;
-using CynoTix.Models.APIModels.CommonModel;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.APIModels.CommonModel;
+using static CynoTix.Models.CommonModel;
 using System;
 using System.IO;
 using System.Threading.Tasks;

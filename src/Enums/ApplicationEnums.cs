@@ -22,5 +22,23 @@ namespace CynoTix.Enums
             Download = 0,
             View = 1
         }
+
+        /// <summary>
+        /// Session key of the logged-in portal user; ToString() must give "Obtador"
+        /// (HelperConstant.SessionKey).
+        /// </summary>
+        public enum SessionKeys
+        {
+            Obtador
+        }
+
+        /// <summary>
+        /// Session key of the logged-in admin or helpdesk user; ToString() must give
+        /// "ObtadorAdmin" (HelperConstant.AdminKey).
+        /// </summary>
+        public enum SessionAdminKeys
+        {
+            ObtadorAdmin
+        }
     }
 }

@@ -1,4 +1,4 @@
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 using static CynoTix.Helper.BillMonthHelper;
 namespace CynoTix.Helper
 {

@@ -3,7 +3,6 @@ using System.Security.Cryptography;
 using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Enums;
-using CynoTix.Models.AdminResponseModel;
 
 namespace CynoTix.Helper
 {

@@ -6,18 +6,17 @@ using System.Net.Http.Headers;
 using System.Net.Http;
 using Microsoft.AspNetCore.Http;
 using CynoTix.Interfaces;
-using CynoTix.Models.Entities;
 using System.Threading.Tasks;
 using CynoTix.Enums;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.DatabaseEntity;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.AspNetCore.Identity;
-using CynoTix.Models.APIModels.CommonModel;
+using static CynoTix.Models.APIModels.CommonModel;
 using Newtonsoft.Json;
 using System.Text.Json;
 using Microsoft.AspNetCore.Html;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 using System.IO;
 
 namespace CynoTix.Services

@@ -2,8 +2,9 @@ using Microsoft.VisualBasic;
 using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Enums;
-using CynoTix.Models.APIModels.CommonModel;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.APIModels.CommonModel;
+using static CynoTix.Models.CommonModel;
+using static CynoTix.Enums.ApplicationEnums;
 using CynoTix.Services;
 using System.Net.Http;
 

@@ -11,11 +11,10 @@ using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Interfaces;
 using CynoTix.Models;
-using CynoTix.Models.CommonModel;
-using CynoTix.Models.APIModels.CommonModel;
+using static CynoTix.Models.CommonModel;
+using static CynoTix.Models.APIModels.CommonModel;
 using Newtonsoft.Json;
 using System.Net.Http.Headers;
-using CynoTix.Models.ViewModels;
 
 namespace CynoTix.Services
 {

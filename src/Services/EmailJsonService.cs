@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Interfaces;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,8 +1,8 @@
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Enums;
 using CynoTix.Interfaces;
-using CynoTix.Models.APIModels.CommonModel;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.APIModels.CommonModel;
+using static CynoTix.Models.CommonModel;
 using CynoTix.Resource;
 using System;
 using System.Linq;

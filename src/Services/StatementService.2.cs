@@ -4,14 +4,13 @@ using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Enums;
 using CynoTix.Interfaces;
-using CynoTix.Models.APIModels.CommonModel;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.APIModels.CommonModel;
+using static CynoTix.Models.CommonModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
-using static CynoTix.Models.Constants.Constant;
 
 namespace CynoTix.Services
 {
@@ -149,6 +148,30 @@ namespace CynoTix.Services
             }
             response.Code = 200;
             response.Msg = data;
+            return response;
+        }
+        public async Task<ResponseModel> LoginUserByOTP(string contactDetails, string otp)
+        {
+            ResponseModel response = new();
+            response.Code = 201;
+            response.Msg = "Your number is not registered with us.";
+            try
+            {
+                var user = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == contactDetails).OrderByDescending(x => x.CreatedAt).FirstOrDefaultAsync();
+                if (user == null)
+                {
+                    return response;
+                }
+                user.OTP = otp;
+                user.UpdatedAt = DateTime.UtcNow;
+                await _dbContext.SaveChangesAsync();
+                response.Code = 200;
+                response.Msg = "OTP saved";
+            }
+            catch
+            {
+                return response;
+            }
             return response;
         }
         public async Task<DashboardModel> GetDashboardData(string accountNumber,string email)

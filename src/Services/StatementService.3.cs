@@ -4,16 +4,15 @@ using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Enums;
 using CynoTix.Helper;
 using CynoTix.Interfaces;
-using CynoTix.Models.APIModels.CommonModel;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.APIModels.CommonModel;
+using static CynoTix.Models.CommonModel;
 using CynoTix.Resource;
 using System;
 
 namespace CynoTix.Services
 {
-    public class StatementService : IStatementService
+    public partial class StatementService : IStatementService
     {
-        private readonly ApplicationDbContext _dbContext;
         public async Task<CustomerDetailsModel> VerifyAdminCrenditials(AdminModel model)
         {
             CustomerDetailsModel response = new CustomerDetailsModel();
@@ -98,7 +97,7 @@ namespace CynoTix.Services
                         var messageBody = smsStatus == true ? "Hello User \n " + comment : $"Good day, your payment arrangement request, Ticket no RMS-PMTAR-{check.Id} for payment arrangement status has changed to {CommonHelper.GetStatus((PaymentStatus)status)} from Northfield Council.";
                         var number = await CommonHelper.GetUserPhoneNumberAsync(_dbContext, check.UserId);
                         var result = await SMSHelper.SendSMS(number ?? string.Empty, messageBody!);
-                        _ = await CommonHelper.SaveLogAsync(_dbContext, supportId, status, messageBody, 1, check.UserId, $"RMS - PMTAR -{check.Id}", smsStatus, result);
+                        await CommonHelper.SaveLogAsync(_dbContext, supportId, status, messageBody, 1, check.UserId, $"RMS - PMTAR -{check.Id}", smsStatus, result);
                         if (!result)
                         {
                             return new ResponseModel { Code = 201, Msg = "Unable to send sms." };
@@ -151,7 +150,7 @@ namespace CynoTix.Services
                         var messageBody = smsStatus == true ? comment : $"Good day your incident request, Ticket no RMS-PMTAR-{check.Id} for incident status has changed to {CommonHelper.GetStatus((PaymentStatus)status)} from Northfield Council.";
                         var number = await CommonHelper.GetUserPhoneNumberAsync(_dbContext, check.UserId);
                         var result = await SMSHelper.SendSMS(number ?? string.Empty, messageBody!);
-                        _ = await CommonHelper.SaveLogAsync(_dbContext, supportId, (int)status, messageBody, 2, check.UserId, $"RMS - PMTAR -{check.Id}", smsStatus, result);
+                        await CommonHelper.SaveLogAsync(_dbContext, supportId, (int)status, messageBody, 2, check.UserId, $"RMS - PMTAR -{check.Id}", smsStatus, result);
                         if (!result)
                         {
                             return new ResponseModel { Code = 201, Msg = "Unable to send sms."};

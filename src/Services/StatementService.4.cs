@@ -2,8 +2,8 @@ using Microsoft.EntityFrameworkCore;
 using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Interfaces;
-using CynoTix.Models.APIModels.CommonModel;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.APIModels.CommonModel;
+using static CynoTix.Models.CommonModel;
 using static QRCoder.PayloadGenerator;
 
 namespace CynoTix.Services

@@ -1,17 +1,13 @@
 using Microsoft.Extensions.Configuration;
-using CynoTix.Constants;
 using CynoTix.Helper;
 using CynoTix.Interfaces;
 using CynoTix.Models.APIModels;
-using CynoTix.Models.APIModels.CommonModel;
-using CynoTix.Services.Common;
+using static CynoTix.Models.APIModels.CommonModel;
 using CynoTix.Services;
-using CynoTix.Util.HttpUtil;
 using Newtonsoft.Json;
 using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
-using CynoTix.Models.Admin;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 using Microsoft.EntityFrameworkCore;
 using CynoTix.Resource;
 using System.Linq;
@@ -24,7 +20,6 @@ using Microsoft.IdentityModel.Tokens;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CynoTix.Util;
 
 namespace CynoTix.Services
 {

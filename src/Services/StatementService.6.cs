@@ -6,9 +6,8 @@ using System.Collections.Generic;
 using CynoTix.DatabaseEntity;
 using System.Linq;
 using System.Threading.Tasks;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 using System;
-using CynoTix.Interfaces.Common;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Enums;
 
@@ -16,7 +15,6 @@ namespace CynoTix.Services
 {
     public partial class StatementService : IStatementService
     {
-        private readonly ApplicationDbContext _dbContext;
 
         public async Task<IndigentBussinessRegistration> GetBussinessApplicationDetails(int id)
         {
@@ -223,6 +221,33 @@ namespace CynoTix.Services
                       { "IndigentApplications", await GetIndigentStatusCounts() },
                       { "ApplicationForm", await GetApplicationFormStatusCounts() }
                   };
+        }
+
+        private async Task<Dictionary<string, int>> GetPaymentArrangementStatusCounts()
+        {
+            return await _dbContext.PaymentArrangements.AsNoTracking()
+                .GroupBy(x => x.Status)
+                .ToDictionaryAsync(g => g.Key.ToString(), g => g.Count());
+        }
+
+        private async Task<Dictionary<string, int>> GetIssueStatusCounts()
+        {
+            return await _dbContext.Issues.AsNoTracking()
+                .GroupBy(x => x.Status)
+                .ToDictionaryAsync(g => g.Key.ToString(), g => g.Count());
+        }
+
+        private async Task<Dictionary<string, int>> GetIndigentStatusCounts()
+        {
+            // Indigent registrations carry no status column, so they are counted as one total.
+            return new Dictionary<string, int> { { "Total", await _dbContext.IndigentRegistrations.AsNoTracking().CountAsync() } };
+        }
+
+        private async Task<Dictionary<string, int>> GetApplicationFormStatusCounts()
+        {
+            return await _dbContext.ApplicationForms.AsNoTracking()
+                .GroupBy(x => x.Status)
+                .ToDictionaryAsync(g => g.Key.ToString(), g => g.Count());
         }
 
         public async Task<long> CountBussinessApplication()

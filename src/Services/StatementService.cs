@@ -2,7 +2,7 @@ using Microsoft.EntityFrameworkCore;
 using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Interfaces;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace CynoTix.Services
 {
-    public class StatementService : IStatementService
+    public partial class StatementService : IStatementService
     {
         private readonly ApplicationDbContext _dbContext;
         private readonly ISelfSerivce _selfService;
@@ -111,7 +111,7 @@ namespace CynoTix.Services
             List<string> billMonths = new List<string>();
             try
             {
-                List<BillMonth> billHistory = await _dbContext.BillMonths.ToListAsync();
+                List<DatabaseEntity.BillMonth> billHistory = await _dbContext.BillMonths.ToListAsync();
 
                 if (billHistory != null && billHistory.Any())
                 {
@@ -420,6 +420,89 @@ namespace CynoTix.Services
             {
                 throw;
             }
+        }
+
+        public async Task<ObtadorDataModel> GetStatementdataAsync(string accountNumber, string billMonth)
+        {
+            ObtadorDataModel model = new ObtadorDataModel();
+            model.BillMonth = billMonth;
+            try
+            {
+                model.EasyPayNumer = await _dbContext.CustomersEasyPays.AsNoTracking().FirstOrDefaultAsync(x => x.AccountNo == accountNumber);
+                var bdp = await _dbContext.Bdp92001s.AsNoTracking().Where(x => x.AccountNo == accountNumber && x.BillMonth == billMonth).OrderByDescending(x => x.UpdatedDate).FirstOrDefaultAsync();
+                if (bdp == null)
+                {
+                    return model;
+                }
+                model.bdpData = bdp;
+                DateTime statementDate = bdp.UpdatedDate ?? DateTime.Now;
+                model.StatementDate = statementDate.ToString("yyyy/MM/dd");
+                model.DueDate = statementDate.AddDays(30).ToString("yyyy/MM/dd");
+
+                string month = billMonth.Substring(0, billMonth.Length - 4).PadLeft(2, '0');
+                string yyyymm = billMonth.Substring(billMonth.Length - 4) + month;
+                model.Extr999Data = await _dbContext.Extrtran999s.AsNoTracking().Where(x => x.AccountNumber == accountNumber && x.BillMonth == billMonth && x.Yyyymm == yyyymm).OrderBy(x => x.TransactionDate).ToListAsync();
+                foreach (var item in model.Extr999Data)
+                {
+                    model.CurrentAmount += Convert.ToDecimal(item.TransactionAmount);
+                    model.TotalAmount += Convert.ToDecimal(item.TransactionAmount) + Convert.ToDecimal(item.VatAmount);
+                }
+
+                var customerInfo = await _dbContext.BP752s.AsNoTracking().FirstOrDefaultAsync(x => x.AccountNo == accountNumber);
+                if (customerInfo != null)
+                {
+                    model.CustomerInfo = customerInfo;
+                    model.Address.Add(new CustomerAddress
+                    {
+                        PostAddress1 = customerInfo.PostalAddr1 ?? string.Empty,
+                        PostAddress2 = customerInfo.PostalAddr2 ?? string.Empty,
+                        PostAddress3 = customerInfo.PostalAddr3 ?? string.Empty,
+                        PostAddress4 = customerInfo.PostalAddr4 ?? string.Empty,
+                        PostAddress5 = customerInfo.PostalAddr5 ?? string.Empty,
+                        Postcode = customerInfo.PostalCode ?? string.Empty
+                    });
+                }
+
+                model.MeterReadingData = await _selfService.GetMeterData(accountNumber);
+                model.tariffData = await _selfService.ExtractTarrifData(accountNumber);
+                var tarrif = await _dbContext.TarrifData.AsNoTracking().Where(x => x.AccountNumber == accountNumber).OrderByDescending(x => x.CreatedDate).FirstOrDefaultAsync();
+                if (tarrif != null)
+                {
+                    model.ageingData = new AgeingModel { Current = tarrif.Current, Day30 = tarrif.Days30, Day60 = tarrif.Days60, Day90 = tarrif.Days90, Deposit = tarrif.Deposit };
+                }
+                var arrangements = await _dbContext.ArrangementsData.AsNoTracking().Where(x => x.AccountNumber == accountNumber).OrderByDescending(x => x.CreatedDate).FirstOrDefaultAsync();
+                model.Arrangements = new List<Arrangement>();
+                model.ParentChild = new List<ParentChild>();
+                if (arrangements != null)
+                {
+                    // Each section line reads "date ... amount": the first word is the date, the last the amount.
+                    foreach (var words in StatementLines(arrangements.Arrangements))
+                    {
+                        model.Arrangements.Add(new Arrangement { Date = words[0], Description = string.Join(" ", words.Skip(1).SkipLast(1)), Amount = ParseAmount(words[^1]) });
+                    }
+                    foreach (var words in StatementLines(arrangements.ParentChild))
+                    {
+                        model.ParentChild.Add(new ParentChild { Date = words[0], AccountNumber = string.Join(" ", words.Skip(1).SkipLast(1)), Amount = ParseAmount(words[^1]) });
+                    }
+                }
+            }
+            catch
+            {
+                return model;
+            }
+            return model;
+        }
+
+        private static IEnumerable<string[]> StatementLines(string section)
+        {
+            return (section ?? string.Empty).Split('\n')
+                .Select(line => line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                .Where(words => words.Length >= 3);
+        }
+
+        private static decimal ParseAmount(string amount)
+        {
+            return decimal.TryParse(amount, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out decimal value) ? value : 0;
         }
     }
 }

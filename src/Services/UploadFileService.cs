@@ -6,7 +6,7 @@ using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Interfaces;
 using CynoTix.Models;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 
 using System.Linq.Expressions;
 using System.Net.Http.Headers;

@@ -1,4 +1,4 @@
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Razor.Templating.Core;

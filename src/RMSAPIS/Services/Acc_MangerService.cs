@@ -9,6 +9,7 @@ using CynoTix.RMSAPIS.Model.ResponseDTO;
 using CynoTix.RMSAPIS.Services.Interface;
 using CynoTix.Resource;
 using CynoTix.Services;
+using static CynoTix.Models.CommonModel;
 
 namespace CynoTix.RMSAPIS.Services
 {

@@ -13,7 +13,7 @@ using CynoTix.RMSAPIS.Services.Interface;
 using System.Threading.Tasks;
 using Exception = System.Exception;
 using CynoTix.Resource;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 
 namespace CynoTix.RMSAPIS.Services
 {

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Http;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Interfaces;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 using CynoTix.RMSAPIS.Model.APIEnum;
 using CynoTix.RMSAPIS.Model.ResponseDTO;
 using CynoTix.RMSAPIS.Services.Interface;
@@ -9,7 +9,6 @@ using CynoTix.Resource;
 using CynoTix.Services;
 using Microsoft.EntityFrameworkCore;
 using CynoTix.DatabaseEntity;
-using static CynoTix.Resource.ApplicationEnum;
 using CynoTix.RMSAPIS.Model.RequestDTO;
 using Microsoft.Extensions.Logging;
 

@@ -1,14 +1,13 @@
 using Microsoft.AspNetCore.Http;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Interfaces;
-using CynoTix.Models.CommonModel;
+using static CynoTix.Models.CommonModel;
 using CynoTix.RMSAPIS.Model.APIEnum;
 using CynoTix.RMSAPIS.Model.ResponseDTO;
 using CynoTix.RMSAPIS.Services.Interface;
 using CynoTix.Resource;
 using Microsoft.EntityFrameworkCore;
 using System.Data;
-using static CynoTix.Resource.ApplicationEnum;
 using CynoTix.RMSAPIS.Model.RequestDTO;
 using Microsoft.Extensions.Logging;
 

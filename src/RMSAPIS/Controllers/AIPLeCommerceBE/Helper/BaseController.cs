@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
+using CynoTix.RMSAPIS.CommonLogic;
 using CynoTix.RMSAPIS.Model.APIEnum;
 using CynoTix.RMSAPIS.Security;
 

@@ -1,0 +1,37 @@
+using Microsoft.AspNetCore.Http;
+using Newtonsoft.Json;
+
+namespace CynoTix.Helper
+{
+    /// <summary>
+    /// Keeps objects in the session as JSON strings.
+    /// </summary>
+    public static class ManageUserSession
+    {
+        public static void SetObjectAsJson(ISession session, string key, object value)
+        {
+            session.SetString(key, JsonConvert.SerializeObject(value));
+        }
+
+        /// <summary>
+        /// Returns default(T) (null for classes) when the key is absent or empty, or when the stored
+        /// text is not valid JSON for T.
+        /// </summary>
+        public static T GetObjectFromJson<T>(ISession session, string key)
+        {
+            var value = session.GetString(key);
+            if (string.IsNullOrEmpty(value))
+            {
+                return default(T);
+            }
+            try
+            {
+                return JsonConvert.DeserializeObject<T>(value);
+            }
+            catch (JsonException)
+            {
+                return default(T);
+            }
+        }
+    }
+}
