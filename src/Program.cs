@@ -59,6 +59,11 @@ builder.Services.AddScoped<IQueryExecutor, QueryExecutorServices>();
 builder.Services.AddScoped<ISms, SmsService>();
 builder.Services.AddScoped<IUploadFileService, UploadFileService>();
 builder.Services.AddSingleton<SessionManager>();
+builder.Services.AddScoped<CynoTix.RMSAPIS.Services.Interface.IWaterMeterService, CynoTix.RMSAPIS.Services.WaterMeterService>();
+
+// Mobile app images (BAL.SaveImageAsync) are kept in the ImagePath folder and served at /AppImages.
+CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath = Path.Combine(builder.Environment.ContentRootPath, builder.Configuration["ImagePath"] ?? CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath);
+Directory.CreateDirectory(CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath);
 
 var app = builder.Build();
 
@@ -73,6 +78,7 @@ if (!app.Environment.IsDevelopment())
 }
 
 app.UseStaticFiles();
+app.UseStaticFiles(new StaticFileOptions { FileProvider = new Microsoft.Extensions.FileProviders.PhysicalFileProvider(CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath), RequestPath = "/AppImages" });
 app.UseRouting();
 app.UseSession();
 app.UseAuthentication();

@@ -444,7 +444,11 @@ namespace CynoTix.Services
                 model.Extr999Data = await _dbContext.Extrtran999s.AsNoTracking().Where(x => x.AccountNumber == accountNumber && x.BillMonth == billMonth && x.Yyyymm == yyyymm).OrderBy(x => x.TransactionDate).ToListAsync();
                 foreach (var item in model.Extr999Data)
                 {
-                    model.CurrentAmount += Convert.ToDecimal(item.TransactionAmount);
+                    // Current charges leave out the rows of type "1" and "RB", as UploadFileService.GetCurrentDeposit does.
+                    if (item.TransactionType != "1" && item.TransactionType != "RB")
+                    {
+                        model.CurrentAmount += Convert.ToDecimal(item.TransactionAmount) + Convert.ToDecimal(item.VatAmount);
+                    }
                     model.TotalAmount += Convert.ToDecimal(item.TransactionAmount) + Convert.ToDecimal(item.VatAmount);
                 }
 

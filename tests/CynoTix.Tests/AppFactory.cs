@@ -16,6 +16,7 @@ namespace CynoTix.Tests
         {
             builder.UseEnvironment("Development");
             builder.UseSetting("ConnectionStrings:DefaultConnection", $"Data Source={Path.Combine(Folder, "test.db")}");
+            builder.UseSetting("ImagePath", Path.Combine(Folder, "AppImages"));
         }
 
         public void Seed(Action<ApplicationDbContext> seed)

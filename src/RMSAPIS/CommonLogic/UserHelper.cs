@@ -9,7 +9,7 @@ public class CommonVariables
     public const string GlobalKey = "YOUR_GLOBAL_KEY";
     public const string EasyPayUrl = "https://www.easypay.co.za/ReA?b";
     public const string Terms = "wwwroot/MobileTerms/terms.html";
-    public const string ImagePath = "C:/RmsApp/ImagesRepository/";
+    public static string ImagePath { get; set; } = "C:/RmsApp/ImagesRepository/";
 }
 public static class UserHelper
 {

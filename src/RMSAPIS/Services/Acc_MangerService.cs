@@ -183,7 +183,7 @@ namespace CynoTix.RMSAPIS.Services
 
                 redirectUrl = statementInfo.bdpData.ConsolidatedBalance ?? string.Empty;
 
-                if (statementInfo.EasyPayNumer.EasypayNo == null)
+                if (statementInfo.EasyPayNumer?.EasypayNo == null)
                 {
                     res.SetFailed(ApplicationStrings.EasyPayNumberNotFound);
                     return res;

@@ -1,14 +1,17 @@
 using CynoTix.RMSAPIS.Model.RequestDTO;
+using CynoTix.RMSAPIS.Model.ResponseDTO;
+using static CynoTix.Models.CommonModel;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace CynoTix.RMSAPIS.Services.Interface
 {
     public interface IWaterMeterService
     {
-        Task<object> WaterMeteringAsync(string accountNumber, string billMonth);
-        Task<object> GetWaterMetersListAsync(string accountNumber);
-        Task<object> GetAccountNumbersAsync(int userId);
-        Task<object> GetMetersByAccountAsync(string accountNumber);
-        Task<object> CreateMeterFormAsync(MeterFormsDTO req, int userId);
+        Task<ResponseDTO<WaterMeterings>> WaterMeteringAsync(string accountNumber, string billMonth);
+        Task<ResponseDTO<List<ReadinListModel>>> GetWaterMetersListAsync(string accountNumber);
+        Task<ResponseDTO<List<string>>> GetAccountNumbersAsync(int userId);
+        Task<ResponseDTO<List<string>>> GetMetersByAccountAsync(string accountNumber);
+        Task<ResponseDTO<object>> CreateMeterFormAsync(MeterFormsDTO req, int userId);
     }
 }
