@@ -3,6 +3,9 @@ using CynoTix.ChatHubs;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Helper;
 using CynoTix.Interfaces;
+using CynoTix.RMSAPIS.Security;
+using CynoTix.RMSAPIS.Services;
+using CynoTix.RMSAPIS.Services.Interface;
 using CynoTix.Services;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.EntityFrameworkCore;
@@ -59,6 +62,18 @@ builder.Services.AddScoped<IQueryExecutor, QueryExecutorServices>();
 builder.Services.AddScoped<ISms, SmsService>();
 builder.Services.AddScoped<IUploadFileService, UploadFileService>();
 builder.Services.AddSingleton<SessionManager>();
+builder.Services.AddScoped<ISelfSerivce, SelfService>();
+builder.Services.AddScoped<IStatementService, StatementService>();
+builder.Services.AddScoped<StatementService>();
+builder.Services.AddScoped<ICommonService, CommonService>();
+builder.Services.AddScoped<IAcc_ManagerService, Acc_MangerService>();
+builder.Services.AddScoped<IAccountService, AccountService>();
+builder.Services.AddScoped<IDashboardService, DashboardService>();
+builder.Services.AddScoped<IPOPSerive, POPSerive>();
+builder.Services.AddScoped<IPaymentArngService, PaymentArngService>();
+builder.Services.AddScoped<IProfileService, ProfileService>();
+builder.Services.AddScoped<ISupportService, SupportService>();
+builder.Services.AddScoped<JWTManagerRepository>();
 
 var app = builder.Build();
 

@@ -1,3 +1,5 @@
+using CynoTix.RMSAPIS.Model.APIEnum;
+
 namespace CynoTix.RMSAPIS.Model.RequestDTO
 {
     /// <summary>
@@ -10,7 +12,7 @@ namespace CynoTix.RMSAPIS.Model.RequestDTO
         /// <summary>
         /// Passed on as the request type of ISelfSerivce.SaveOtp.
         /// </summary>
-        public int OTPType { get; set; }
+        public OTPType OTPType { get; set; }
         public string DeviceId { get; set; }
     }
 }
