@@ -73,6 +73,8 @@ namespace CynoTix.Tests
             var form = new MultipartFormDataContent();
             foreach (var (name, value) in fields)
                 form.Add(new StringContent(value), name);
+            if (imageField == null)
+                return form;
             var image = new ByteArrayContent(Encoding.ASCII.GetBytes("PNG-BYTES"));
             image.Headers.ContentType = new MediaTypeHeaderValue("image/png");
             form.Add(image, imageField, "photo.png");
@@ -100,7 +102,7 @@ namespace CynoTix.Tests
             Assert.Equal(HttpStatusCode.OK, (await Api(access).GetAsync("/api/Profile/GetProfile")).StatusCode);
             Assert.Equal(401, Status(await Json(Api().PostAsJsonAsync("/api/Account/RefreshToken", new { Token = access }))));
 
-            var issue = Form("FileImage", ("FirstName", "Sipho"), ("LastName", "Nkosi"), ("Email", "m1b@example.com"), ("Phonenumber", "0710000002"), ("Type", "Water"), ("Issue", "Burst pipe"), ("Details", "Corner of Main St"));
+            var issue = Form(null, ("FirstName", "Sipho"), ("LastName", "Nkosi"), ("Email", "m1b@example.com"), ("Phonenumber", "0710000002"), ("Type", "Water"), ("Issue", "Burst pipe"), ("Details", "Corner of Main St"));
             Assert.Equal(200, Status(await Json(Api().PostAsync("/api/Account/CreateIssue", issue))));
             Assert.True(_app.Query(db => db.Issues.Any(i => i.Details == "Corner of Main St")));
         }
@@ -217,7 +219,7 @@ namespace CynoTix.Tests
         public async Task M8_WaterMeters_ReadingsAccountsMetersAndMeterForm()
         {
             var api = await SignIn("0780000001", "M8ACC");
-            _app.Seed(db => db.MeterReadingRecord.Add(new MeterReadingRecord { AccountNumber = "M8ACC", MeterReference = "WM-808", MeterType = "W", MeterReading = "1234", ReadingDate = "20250301", BillMonth = "32025", UpdatedDate = DateTime.UtcNow }));
+            _app.Seed(db => db.MeterReadingRecord.Add(new MeterReadingRecord { AccountNumber = "M8ACC", MeterReference = "WM-808", MeterType = "W", MeterReading = "1234", ReadingDate = "20250301", YYYYMM = "202503", BillMonth = "32025", UpdatedDate = DateTime.UtcNow }));
 
             var metering = (await Json(api.GetAsync("/api/WaterMeters/GetWaterMetering?billMonth=32025"))).GetProperty("data");
             Assert.Equal("WM-808", metering.GetProperty("waterDatam")[0].GetProperty("meterReference").GetString());

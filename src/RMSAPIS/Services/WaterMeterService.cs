@@ -46,8 +46,10 @@ namespace CynoTix.RMSAPIS.Services
 
                 if (!string.IsNullOrWhiteSpace(billMonth))
                 {
+                    // Bill months are month then year ("32025"); readings carry Yyyymm ("202503").
+                    string yyyymm = billMonth.Substring(billMonth.Length - 4) + billMonth.Substring(0, billMonth.Length - 4).PadLeft(2, '0');
                     tariffs = tariffs.Where(x => x.BillMonth == billMonth).ToList();
-                    readings = readings.Where(x => x.Month == billMonth).ToList();
+                    readings = readings.Where(x => x.Month == yyyymm).ToList();
                 }
 
                 res.Data = new WaterMeterings
