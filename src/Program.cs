@@ -7,6 +7,7 @@ using CynoTix.Services;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.IdentityModel.Tokens;
+using Quartz;
 using Razor.Templating.Core;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -59,6 +60,22 @@ builder.Services.AddScoped<IQueryExecutor, QueryExecutorServices>();
 builder.Services.AddScoped<ISms, SmsService>();
 builder.Services.AddScoped<IUploadFileService, UploadFileService>();
 builder.Services.AddSingleton<SessionManager>();
+
+// Outside servers (the stand-in in stubs/ExternalServers in Development); absent settings keep the code's addresses.
+var externalServers = builder.Configuration.GetSection("ExternalServers");
+SMSHelper.Url = externalServers["SmsUrl"] ?? SMSHelper.Url;
+CommonURLs.baseUrl = externalServers["MeterPlatformUrl"] ?? CommonURLs.baseUrl;
+CommonURLs.Username = externalServers["MeterPlatformUsername"] ?? CommonURLs.Username;
+CommonURLs.Password = externalServers["MeterPlatformPassword"] ?? CommonURLs.Password;
+
+// The weekly meter sync runs once at start, then every seven days.
+builder.Services.AddQuartz(q =>
+{
+    var meterSync = new JobKey(nameof(SchedulerJobs));
+    q.AddJob<SchedulerJobs>(j => j.WithIdentity(meterSync));
+    q.AddTrigger(t => t.ForJob(meterSync).StartNow().WithSimpleSchedule(s => s.WithInterval(TimeSpan.FromDays(7)).RepeatForever()));
+});
+builder.Services.AddQuartzHostedService();
 
 var app = builder.Build();
 

@@ -2,6 +2,7 @@ namespace CynoTix.Helper
 {
     public class SMSHelper
     {
+        public static string Url = "https://micro.taulite.co.za/api/sms/http2sms/client";
 
         /// <summary>
         /// Returns false on empty input, a non-success HTTP status or any exception. No exception
@@ -19,7 +20,7 @@ namespace CynoTix.Helper
             try
             {
 
-                string url = "https://micro.taulite.co.za/api/sms/http2sms/client";
+                string url = Url;
                 // Escaping keeps the XML well formed when the text contains markup characters,
                 // e.g. "&" becomes "&amp;".
                 string safePhoneNumber = System.Security.SecurityElement.Escape(phoneNumber);
