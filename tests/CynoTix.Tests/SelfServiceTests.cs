@@ -179,8 +179,11 @@ namespace CynoTix.Tests
             Assert.StartsWith("Your number is not register with us", unknown.GetProperty("message").GetString());
 
             _app.Seed(db => db.CustomerDetail.Add(new CustomerDetails { PhoneNumber = "0820000302", OTP = "old", IsVerified = true, CreatedAt = DateTime.UtcNow }));
-            await _app.CreateClient().PostAsync("/Home/GenerateOtpAndSendOtp", Form(("contactDetails", "0820000302")));
-            Assert.Equal(4, _app.Query(db => db.CustomerDetail.Single(x => x.PhoneNumber == "0820000302").OTP).Length);
+            var sent = await Json(_app.CreateClient().PostAsync("/Home/GenerateOtpAndSendOtp", Form(("contactDetails", "0820000302"))));
+            Assert.Equal(200, sent.GetProperty("code").GetInt32());
+            string otp = _app.Query(db => db.CustomerDetail.Single(x => x.PhoneNumber == "0820000302").OTP);
+            Assert.Equal(4, otp.Length);
+            Assert.EndsWith("\t0820000302\tYour registration OTP is " + otp, File.ReadLines(_app.StandIn.SmsLog).Last(line => line.Contains("0820000302")));
         }
 
         [Fact]
