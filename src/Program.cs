@@ -10,6 +10,7 @@ using CynoTix.Services;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.IdentityModel.Tokens;
+using Quartz;
 using Razor.Templating.Core;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -79,6 +80,22 @@ builder.Services.AddScoped<IWaterMeterService, WaterMeterService>();
 // Mobile app images (BAL.SaveImageAsync) are kept in the ImagePath folder and served at /AppImages.
 CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath = Path.Combine(builder.Environment.ContentRootPath, builder.Configuration["ImagePath"] ?? CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath);
 Directory.CreateDirectory(CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath);
+
+// Outside servers (the stand-in in stubs/ExternalServers in Development); absent settings keep the code's addresses.
+var externalServers = builder.Configuration.GetSection("ExternalServers");
+SMSHelper.Url = externalServers["SmsUrl"] ?? SMSHelper.Url;
+CommonURLs.baseUrl = externalServers["MeterPlatformUrl"] ?? CommonURLs.baseUrl;
+CommonURLs.Username = externalServers["MeterPlatformUsername"] ?? CommonURLs.Username;
+CommonURLs.Password = externalServers["MeterPlatformPassword"] ?? CommonURLs.Password;
+
+// The weekly meter sync runs once at start, then every seven days.
+builder.Services.AddQuartz(q =>
+{
+    var meterSync = new JobKey(nameof(SchedulerJobs));
+    q.AddJob<SchedulerJobs>(j => j.WithIdentity(meterSync));
+    q.AddTrigger(t => t.ForJob(meterSync).StartNow().WithSimpleSchedule(s => s.WithInterval(TimeSpan.FromDays(7)).RepeatForever()));
+});
+builder.Services.AddQuartzHostedService();
 
 var app = builder.Build();
 

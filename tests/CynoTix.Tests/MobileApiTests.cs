@@ -85,7 +85,8 @@ namespace CynoTix.Tests
         public async Task M1_SendOtpRegisterLoginRefreshAndReportIssue()
         {
             var phone = "0710000001";
-            Assert.Equal(200, Status(await Json(Api().PostAsJsonAsync("/api/Account/SendOTP", new { PhoneNumber = phone, Email = "m1@example.com", OTPType = 0, DeviceId = "dev-1" }))));
+            var sent = await Json(Api().PostAsJsonAsync("/api/Account/SendOTP", new { PhoneNumber = phone, Email = "m1@example.com", OTPType = 0, DeviceId = "dev-1" }));
+            Assert.True(sent.GetProperty("data").GetBoolean()); // texted through the SMS stand-in
             var otp = _app.Query(db => db.CustomerDetail.Single(c => c.PhoneNumber == phone).OTP);
 
             var register = new { PhoneNumber = phone, OTP = "x" + otp, IdNumber = "8001015009087", FirstName = "Lerato", LastName = "Dlamini", Email = "m1@example.com", IsTermAndCondChecked = true, DOB = "1980-01-01" };
