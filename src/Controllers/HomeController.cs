@@ -150,7 +150,7 @@ namespace CynoTix.Controllers
             try
             {
                 var easyPayLink = await _statementService.GetStatementTotalAmount(accountNumber, billMonth);
-                if (easyPayLink == null)
+                if (easyPayLink == null || easyPayLink.EasypayNo == null)
                 {
                     return null;
                 }
