@@ -71,7 +71,7 @@ namespace CynoTix.Tests
             Assert.Equal("/output.xlsx", await response.Content.ReadAsStringAsync());
 
             using var package = new ExcelPackage(new FileInfo(Path.Combine(Directory.GetCurrentDirectory(), "wwwroot", "output.xlsx")));
-            var sheet = package.Workbook.Worksheets[1];
+            var sheet = package.Workbook.Worksheets["Statements"];
             Assert.Equal("P4PAY", sheet.Cells[2, 1].Text);
             Assert.Contains("accountnumber=P4PAY", sheet.Cells[2, 2].Text);
             Assert.StartsWith("https://www.easypay.co.za/ReA?b=917020000000004441", sheet.Cells[2, 4].Text);
