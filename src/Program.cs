@@ -22,6 +22,7 @@ builder.Services.AddSession(options =>
 });
 builder.Services.AddHttpContextAccessor();
 builder.Services.AddSignalR();
+builder.Services.AddScoped<CynoTix.Models.DbChatHistoryLog>();
 builder.Services.AddRazorTemplating();
 
 builder.Services.AddDbContext<ApplicationDbContext>(options =>
@@ -79,6 +80,7 @@ app.UseAuthentication();
 app.UseAuthorization();
 
 app.MapHub<FeatureToggleHub>("/featureToggleHub");
+app.MapHub<ChatHub>("/chatHub");
 app.MapControllerRoute(name: "areas", pattern: "{area:exists}/{controller=Home}/{action=Index}/{id?}");
 app.MapControllerRoute(name: "default", pattern: "{controller=Home}/{action=Index}/{id?}");
 
