@@ -26,6 +26,8 @@ namespace CynoTix.Tests
                 o.Transports = HttpTransportType.LongPolling;
             }).Build();
             await hub.StartAsync();
+            // The server reads calls only after OnConnectedAsync, so this returns once the user is recorded online.
+            await hub.InvokeAsync("MessagesSeen", "");
             return hub;
         }
 
