@@ -10,6 +10,7 @@ using CynoTix.Services;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.IdentityModel.Tokens;
+using Quartz;
 using Razor.Templating.Core;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -75,6 +76,22 @@ builder.Services.AddScoped<IPaymentArngService, PaymentArngService>();
 builder.Services.AddScoped<IProfileService, ProfileService>();
 builder.Services.AddScoped<ISupportService, SupportService>();
 builder.Services.AddScoped<JWTManagerRepository>();
+
+// Outside servers (the stand-in in stubs/ExternalServers in Development); absent settings keep the code's addresses.
+var externalServers = builder.Configuration.GetSection("ExternalServers");
+SMSHelper.Url = externalServers["SmsUrl"] ?? SMSHelper.Url;
+CommonURLs.baseUrl = externalServers["MeterPlatformUrl"] ?? CommonURLs.baseUrl;
+CommonURLs.Username = externalServers["MeterPlatformUsername"] ?? CommonURLs.Username;
+CommonURLs.Password = externalServers["MeterPlatformPassword"] ?? CommonURLs.Password;
+
+// The weekly meter sync runs once at start, then every seven days.
+builder.Services.AddQuartz(q =>
+{
+    var meterSync = new JobKey(nameof(SchedulerJobs));
+    q.AddJob<SchedulerJobs>(j => j.WithIdentity(meterSync));
+    q.AddTrigger(t => t.ForJob(meterSync).StartNow().WithSimpleSchedule(s => s.WithInterval(TimeSpan.FromDays(7)).RepeatForever()));
+});
+builder.Services.AddQuartzHostedService();
 
 var app = builder.Build();
 
