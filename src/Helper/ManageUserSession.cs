@@ -14,24 +14,12 @@ namespace CynoTix.Helper
         }
 
         /// <summary>
-        /// Returns default(T) (null for classes) when the key is absent or empty, or when the stored
-        /// text is not valid JSON for T.
+        /// Returns default(T) (null for classes) when the key is absent.
         /// </summary>
         public static T GetObjectFromJson<T>(ISession session, string key)
         {
             var value = session.GetString(key);
-            if (string.IsNullOrEmpty(value))
-            {
-                return default(T);
-            }
-            try
-            {
-                return JsonConvert.DeserializeObject<T>(value);
-            }
-            catch (JsonException)
-            {
-                return default(T);
-            }
+            return value == null ? default(T) : JsonConvert.DeserializeObject<T>(value);
         }
     }
 }
