@@ -51,7 +51,7 @@ namespace CynoTix.Controllers
             {
                 if (string.IsNullOrWhiteSpace(billmonth) || billmonth == "--Select--")
                 {
-                    return RedirectToAction("Chart", "Obtador");
+                    return RedirectToAction("Chart", "SelfServiceAdmin");
                 }
                 var customer = _dbContext.AccountDetails.Include(x => x.User).Where(x => x.User != null && x.User.IsVerified == true).ToList();
                 var viewLogs = _dbContext.CustomerLogs.Where(x => x.ViewCount > 0).ToList();
@@ -164,7 +164,7 @@ namespace CynoTix.Controllers
             }
             catch (Exception)
             {
-                return RedirectToAction("Chart", "Obtador");
+                return RedirectToAction("Chart", "SelfServiceAdmin");
             }
         }
 

@@ -188,12 +188,12 @@ namespace CynoTix.Services
         {
             var response = await _dbContext.Issues
            .Join(
-               _dbContext.CustomerInfo.AsNoTracking(),
+               _dbContext.CustomerDetail.AsNoTracking(),
                issue => issue.UserId,
                customer => customer.Id,
                (issue, customer) => new IssuesDetails
                {
-                   Name = customer.Name ?? String.Empty,
+                   Name = customer.FirstName + " " + customer.LastName,
                    IssuesType = issue.IssuesType,
                    Description = issue.Description,
                    Details = issue.Details,

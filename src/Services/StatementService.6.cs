@@ -259,15 +259,13 @@ namespace CynoTix.Services
 
         public async Task<long> CountIndigentApplication()
         {
-            // This counts ApplicationForms, not IndigentRegistrations; the residential count below
-            // uses IndigentRegistrations.
-            var model = await _dbContext.ApplicationForms.AsNoTracking().CountAsync();
+            var model = await _dbContext.IndigentRegistrations.AsNoTracking().CountAsync();
             return model;
         }
 
         public async Task<long> CountResidentialApplication()
         {
-            var model = await _dbContext.IndigentRegistrations.AsNoTracking().CountAsync();
+            var model = await _dbContext.ApplicationForms.AsNoTracking().CountAsync();
             return model;
         }
     }
