@@ -1,0 +1,229 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Http.Json;
+using System.Text.Json;
+using CynoTix.DatabaseEntity;
+using CynoTix.Enums;
+using Microsoft.AspNetCore.Mvc.Testing;
+using OfficeOpenXml;
+
+namespace CynoTix.Tests
+{
+    [Collection("App")]
+    public class AdminPortalTests
+    {
+        private readonly AppFactory _app;
+
+        public AdminPortalTests(AppFactory app)
+        {
+            _app = app;
+        }
+
+        // Seeds the admin (or helpdesk user) as README tells an operator to, then signs in through SelfService/AdminLogin.
+        private async Task<HttpClient> SignIn(UserRole role = UserRole.Admin)
+        {
+            var email = $"{role}@admin.test";
+            _app.Seed(db =>
+            {
+                if (!db.CustomerDetail.Any(c => c.Email == email))
+                    db.CustomerDetail.Add(new CustomerDetails { Email = email, OTP = "pass-word", UserRole = role, Title = 1, FirstName = "Ada", LastName = role.ToString(), IsVerified = true, CreatedAt = DateTime.Now });
+            });
+            var client = _app.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
+            var answer = await client.PostAsJsonAsync($"/SelfService/{role}Login", new { Email = email, Password = "pass-word" });
+            Assert.Equal(200, (await answer.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("code").GetInt32());
+            return client;
+        }
+
+        private static async Task<JsonElement> Post(HttpClient client, string url, params (string, string)[] fields)
+        {
+            var answer = await client.PostAsync(url, new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
+            return await answer.Content.ReadFromJsonAsync<JsonElement>();
+        }
+
+        private CustomerDetails Customer(string name)
+        {
+            var customer = new CustomerDetails { FirstName = name, LastName = "Resident", PhoneNumber = "0720000001", Email = $"{name}@resident.test", OTP = "4321", IsVerified = true, CreatedAt = DateTime.Now };
+            _app.Seed(db => db.CustomerDetail.Add(customer));
+            return customer;
+        }
+
+        private static string PdfText(byte[] pdf)
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllBytes(file, pdf);
+            using var process = Process.Start(new ProcessStartInfo("pdftotext", $"{file} -") { RedirectStandardOutput = true });
+            var text = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return text;
+        }
+
+        [Fact]
+        public async Task A1_AdminSignsInAndOut()
+        {
+            var client = await SignIn();
+            var wrong = await client.PostAsJsonAsync("/SelfService/AdminLogin", new { Email = "Admin@admin.test", Password = "guess" });
+            Assert.Equal("Either username or password is wrong!", (await wrong.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("msg").GetString());
+            Assert.Equal(HttpStatusCode.OK, (await client.GetAsync("/SelfServiceAdmin/Index")).StatusCode);
+
+            Assert.Equal("/SelfService/AdminLogin", (await client.GetAsync("/SelfServiceAdmin/Logout")).Headers.Location.OriginalString);
+            Assert.Equal("/Home/AccessDenied", (await client.GetAsync("/SelfServiceAdmin/Index")).Headers.Location.OriginalString);
+        }
+
+        [Fact]
+        public async Task A2_DashboardShowsCountsUnderTheirOwnNames()
+        {
+            var customer = Customer("Dashy");
+            var (indigent, residential) = _app.Query(db => (db.IndigentRegistrations.Count(), db.ApplicationForms.Count()));
+            var moreIndigent = Math.Max(1, residential + 2 - indigent);
+            _app.Seed(db =>
+            {
+                db.Issues.Add(new Issues { UserId = customer.Id, IssuesType = "Infrastructure - Pothole", Status = IssueStatus.Pending, Date = DateTime.Now });
+                db.IndigentRegistrations.AddRange(Enumerable.Range(0, moreIndigent).Select(i => new IndigentRegistration { FirstName = "A2" }));
+                db.ApplicationForms.Add(new ApplicationForm { Surname = "A2", FullNames = "A2" });
+            });
+            (indigent, residential) = (indigent + moreIndigent, residential + 1);
+
+            var page = await (await SignIn()).GetStringAsync("/SelfServiceAdmin/Index");
+            Assert.Contains($"<th>Indigent applications</th><td>{indigent}</td>", page);
+            Assert.Contains($"<th>Residential applications</th><td>{residential}</td>", page);
+            Assert.Contains("<td>Dashy Resident</td><td>Infrastructure - Pothole</td>", page);
+            Assert.Contains("<h3>Issues</h3>", page);
+        }
+
+        [Fact]
+        public async Task A3_PaymentArrangementStatusIsSavedAndLogged()
+        {
+            var customer = Customer("Payer");
+            var arrangement = new PaymentArrangements { AccountNo = "A3ACC", ArragementsAmount = "500", Duration = "3", Status = PaymentStatus.paymentPending, UserId = customer.Id, CreatedAt = DateTime.Now };
+            _app.Seed(db => db.PaymentArrangements.Add(arrangement));
+            var client = await SignIn();
+            Assert.Contains("A3ACC", await client.GetStringAsync("/SelfServiceAdmin/PaymentArrangementsList"));
+            Assert.Contains("A3ACC", await client.GetStringAsync("/SelfServiceAdmin/GetPaymentArrangement"));
+            Assert.Contains("PaymentArrangementChangeStatus", await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusPartialView?id={arrangement.Id}"));
+
+            var answer = await Post(client, "/SelfServiceAdmin/PaymentArrangementChangeStatus", ("id", $"{arrangement.Id}"), ("status", "3"), ("comment", "Amount too low"), ("smsStatus", "false"));
+            Assert.Equal("Unable to send sms.", answer.GetProperty("msg").GetString());
+            var saved = _app.Query(db => db.PaymentArrangements.Single(p => p.Id == arrangement.Id));
+            Assert.Equal((PaymentStatus.paymentFailed, "Amount too low"), (saved.Status, saved.AdminComment));
+            Assert.True(_app.Query(db => db.logHistories.Any(l => l.CustomerUserId == customer.Id && l.FormId == 1 && l.ChangeStatus == 3)));
+        }
+
+        [Fact]
+        public async Task A4_IssueIsResolvedAndLogged()
+        {
+            var customer = Customer("Reporter");
+            var issue = new Issues { UserId = customer.Id, IssuesType = "Water Department - Water Leak", Description = "A4 leak", Status = IssueStatus.Pending, Date = DateTime.Now };
+            _app.Seed(db => db.Issues.Add(issue));
+            var client = await SignIn();
+            Assert.Contains("A4 leak", await client.GetStringAsync("/SelfServiceAdmin/Issues"));
+            Assert.Contains("A4 leak", await client.GetStringAsync("/SelfServiceAdmin/GetAccountIssue"));
+            Assert.Contains("IssueResolveAndStatusChange", await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusIssuePartialView?id={issue.Id}"));
+
+            var answer = await Post(client, "/SelfServiceAdmin/IssueResolveAndStatusChange", ("id", $"{issue.Id}"), ("status", "2"), ("comment", "Fixed"), ("smsStatus", "false"));
+            Assert.Equal("Unable to send sms.", answer.GetProperty("msg").GetString());
+            var saved = _app.Query(db => db.Issues.Single(i => i.Id == issue.Id));
+            Assert.Equal((IssueStatus.Success, "Fixed"), (saved.Status, saved.ResolveComment));
+            Assert.True(_app.Query(db => db.logHistories.Any(l => l.CustomerUserId == customer.Id && l.FormId == 2)));
+        }
+
+        [Fact]
+        public async Task A5_PendingAccountIsApproved()
+        {
+            var customer = Customer("Holder");
+            var account = new AccountDetails { AccountNumber = "A5ACC", UserId = customer.Id, IsActive = true, IsApproved = AccountStatus.Pending };
+            _app.Seed(db => db.AccountDetails.Add(account));
+            var client = await SignIn();
+            Assert.Contains("A5ACC", await client.GetStringAsync("/SelfServiceAdmin/ApproveAccounts"));
+            Assert.Contains("AccountApprovedhangeStatus", await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusOfAccountApprovalPartialView?id={account.Id}"));
+
+            var answer = await Post(client, "/SelfServiceAdmin/AccountApprovedhangeStatus", ("id", $"{account.Id}"), ("status", "1"), ("comment", "Welcome"), ("smsStatus", "true"));
+            Assert.Equal("Unable to send sms.", answer.GetProperty("msg").GetString());
+            Assert.Equal(AccountStatus.Approved, _app.Query(db => db.AccountDetails.Single(a => a.Id == account.Id).IsApproved));
+        }
+
+        [Fact]
+        public async Task A6_AdminCreatesHelpdeskAgent()
+        {
+            var client = await SignIn();
+            var agent = new { DOB = "1980-01-01", Title = "1", FirstName = "Hela", LastName = "Desk", Email = "hela@agents.test", PhoneNo = "0730000006", IdNumber = "8001015009087", Password = "agent-pass" };
+            var created = await client.PostAsJsonAsync("/SelfServiceAdmin/CreateAgentsSubmit", agent);
+            Assert.Equal(200, (await created.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("code").GetInt32());
+            Assert.Contains("hela@agents.test", await client.GetStringAsync("/SelfServiceAdmin/CreateAgents"));
+
+            var wrongDob = await client.PostAsJsonAsync("/SelfServiceAdmin/CreateAgentsSubmit", agent with { DOB = "1981-01-01", Email = "other@agents.test" });
+            Assert.Equal("Invalid ID number or date of birth.", (await wrongDob.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("msg").GetString());
+
+            var helpdesk = await SignIn(UserRole.Helpdesk);
+            Assert.Equal("/SelfServiceAdmin", (await helpdesk.GetAsync("/SelfServiceAdmin/CreateAgents")).Headers.Location.OriginalString);
+        }
+
+        [Fact]
+        public async Task A8_ControlCenterListsToggles()
+        {
+            await _app.CreateClient().GetAsync("/api/features/get");
+            var page = await (await SignIn()).GetStringAsync("/SelfServiceAdmin/ControlCenter");
+            Assert.Contains("<td>biometricAuth</td>", page);
+            Assert.Contains("/api/features/toggle", page);
+        }
+
+        [Fact]
+        public async Task A9_ChartAndExcelExport()
+        {
+            var client = await SignIn();
+            Assert.Contains("Statement downloaded by", await client.GetStringAsync("/SelfServiceAdmin/Chart"));
+
+            var export = await client.GetAsync("/CustomerAnalysisReport/ExportExcel?billmonth=All");
+            using var package = new ExcelPackage(await export.Content.ReadAsStreamAsync());
+            Assert.Equal(new[] { "Register User", "Viewed Statement", "Downloaded Statement" }, package.Workbook.Worksheets.Select(w => w.Name));
+            Assert.Equal("/SelfServiceAdmin/Chart", (await client.GetAsync("/CustomerAnalysisReport/ExportExcel?billmonth=")).Headers.Location.OriginalString);
+        }
+
+        [Fact]
+        public async Task A10_GetOtpAnswersTheStoredOtp()
+        {
+            _app.Seed(db => db.CustomerDetail.Add(new CustomerDetails { FirstName = "Otto", PhoneNumber = "0740000010", OTP = "5150", CreatedAt = DateTime.Now }));
+            var client = await SignIn();
+            Assert.Contains("phoneNumber", await client.GetStringAsync("/SelfServiceAdmin/GetOtp"));
+            Assert.Equal("The OTP is 5150", (await Post(client, "/SelfServiceAdmin/GetOtp", ("phoneNumber", "0740000010"))).GetProperty("msg").GetString());
+        }
+
+        [Fact]
+        public async Task A11_ApplicationsListViewAndPdf()
+        {
+            var residential = new ApplicationForm { Surname = "Resa", FullNames = "A11", IdentityDocument = "/BussinessFormDocuments/resa-id.pdf" };
+            var indigent = new IndigentRegistration { FirstName = "Indi", LastName = "A11", TownName = "Northfield", AttachedFile = "/BussinessFormDocuments/indi.pdf" };
+            var business = new IndigentBussinessRegistration { FullNameFirm = "Busi A11 Traders", VatNumber = "VAT11", LeaseContractPath = "/BussinessFormDocuments/lease.pdf" };
+            var meter = new MeterForms { AccountNumber = "A11ACC", MeterNumber = "MTR-11", Readings = "1234", MeterImagePath = "/MeterFormImages/m11.jpg" };
+            _app.Seed(db => { db.ApplicationForms.Add(residential); db.IndigentRegistrations.Add(indigent); db.IndigentBussinessRegistrations.Add(business); db.MeterForms.Add(meter); });
+            var client = await SignIn();
+            var cases = new[]
+            {
+                ("ResidentalApplications", $"ViewApplicationForm?id={residential.Id}", $"DownloadApplicationForm?id={residential.Id}", "Resa", "BussinessFormDocuments/resa-id.pdf"),
+                ("IndigentApplications", $"ViewIndigentForm?id={indigent.Id}", $"DownloadIndigentApplication?id={indigent.Id}", "Northfield", "BussinessFormDocuments/indi.pdf"),
+                ("BussinessApplications", $"ViewBussinessForm?id={business.Id}", $"DownloadBussinessApplication?id={business.Id}", "Busi A11 Traders", "BussinessFormDocuments/lease.pdf"),
+                ("MeterApplications", $"ViewMetersForm?id={meter.Id}", $"DownloadMeterFormApplication?id={meter.Id}", "MTR-11", "MeterFormImages/m11.jpg"),
+            };
+            foreach (var (list, view, download, field, document) in cases)
+            {
+                Assert.Contains(view, await client.GetStringAsync($"/SelfServiceAdmin/{list}"));
+                var page = await client.GetStringAsync($"/SelfServiceAdmin/{view}");
+                Assert.Contains(field, page);
+                Assert.Matches($"http://localhost//?{document}", page);
+                var pdf = PdfText(await client.GetByteArrayAsync($"/SelfServiceAdmin/{download}"));
+                Assert.Contains(field, pdf);
+                Assert.Contains(document, pdf);
+            }
+        }
+
+        [Fact]
+        public async Task AdminStatusChanges_RefuseMissingInput()
+        {
+            var client = await SignIn();
+            foreach (var url in new[] { "PaymentArrangementChangeStatus", "IssueResolveAndStatusChange", "AccountApprovedhangeStatus" })
+            {
+                var answer = await Post(client, $"/SelfServiceAdmin/{url}", ("id", "0"), ("status", "1"), ("comment", ""));
+                Assert.Equal(500, answer.GetProperty("code").GetInt32());
+            }
+        }
+    }
+}
