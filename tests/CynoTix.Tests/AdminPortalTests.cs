@@ -40,12 +40,14 @@ namespace CynoTix.Tests
             return await answer.Content.ReadFromJsonAsync<JsonElement>();
         }
 
-        private CustomerDetails Customer(string name)
+        private CustomerDetails Customer(string name, string phone = "0720000001")
         {
-            var customer = new CustomerDetails { FirstName = name, LastName = "Resident", PhoneNumber = "0720000001", Email = $"{name}@resident.test", OTP = "4321", IsVerified = true, CreatedAt = DateTime.Now };
+            var customer = new CustomerDetails { FirstName = name, LastName = "Resident", PhoneNumber = phone, Email = $"{name}@resident.test", OTP = "4321", IsVerified = true, CreatedAt = DateTime.Now };
             _app.Seed(db => db.CustomerDetail.Add(customer));
             return customer;
         }
+
+        private string LastSms(string phone) => File.ReadLines(_app.StandIn.SmsLog).Last(line => line.Contains(phone));
 
         private static string PdfText(byte[] pdf)
         {
@@ -93,7 +95,7 @@ namespace CynoTix.Tests
         [Fact]
         public async Task A3_PaymentArrangementStatusIsSavedAndLogged()
         {
-            var customer = Customer("Payer");
+            var customer = Customer("Payer", "0720000003");
             var arrangement = new PaymentArrangements { AccountNo = "A3ACC", ArragementsAmount = "500", Duration = "3", Status = PaymentStatus.paymentPending, UserId = customer.Id, CreatedAt = DateTime.Now };
             _app.Seed(db => db.PaymentArrangements.Add(arrangement));
             var client = await SignIn();
@@ -102,7 +104,8 @@ namespace CynoTix.Tests
             Assert.Contains("PaymentArrangementChangeStatus", await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusPartialView?id={arrangement.Id}"));
 
             var answer = await Post(client, "/SelfServiceAdmin/PaymentArrangementChangeStatus", ("id", $"{arrangement.Id}"), ("status", "3"), ("comment", "Amount too low"), ("smsStatus", "false"));
-            Assert.Equal("Unable to send sms.", answer.GetProperty("msg").GetString());
+            Assert.Equal(200, answer.GetProperty("code").GetInt32());
+            Assert.Contains($"Ticket no RMS-PMTAR-{arrangement.Id} for payment arrangement status has changed to Failed", LastSms("0720000003"));
             var saved = _app.Query(db => db.PaymentArrangements.Single(p => p.Id == arrangement.Id));
             Assert.Equal((PaymentStatus.paymentFailed, "Amount too low"), (saved.Status, saved.AdminComment));
             Assert.True(_app.Query(db => db.logHistories.Any(l => l.CustomerUserId == customer.Id && l.FormId == 1 && l.ChangeStatus == 3)));
@@ -111,7 +114,7 @@ namespace CynoTix.Tests
         [Fact]
         public async Task A4_IssueIsResolvedAndLogged()
         {
-            var customer = Customer("Reporter");
+            var customer = Customer("Reporter", "0720000004");
             var issue = new Issues { UserId = customer.Id, IssuesType = "Water Department - Water Leak", Description = "A4 leak", Status = IssueStatus.Pending, Date = DateTime.Now };
             _app.Seed(db => db.Issues.Add(issue));
             var client = await SignIn();
@@ -120,7 +123,8 @@ namespace CynoTix.Tests
             Assert.Contains("IssueResolveAndStatusChange", await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusIssuePartialView?id={issue.Id}"));
 
             var answer = await Post(client, "/SelfServiceAdmin/IssueResolveAndStatusChange", ("id", $"{issue.Id}"), ("status", "2"), ("comment", "Fixed"), ("smsStatus", "false"));
-            Assert.Equal("Unable to send sms.", answer.GetProperty("msg").GetString());
+            Assert.Equal(200, answer.GetProperty("code").GetInt32());
+            Assert.Contains($"Ticket no RMS-PMTAR-{issue.Id} for incident status has changed to Success", LastSms("0720000004"));
             var saved = _app.Query(db => db.Issues.Single(i => i.Id == issue.Id));
             Assert.Equal((IssueStatus.Success, "Fixed"), (saved.Status, saved.ResolveComment));
             Assert.True(_app.Query(db => db.logHistories.Any(l => l.CustomerUserId == customer.Id && l.FormId == 2)));
@@ -129,7 +133,7 @@ namespace CynoTix.Tests
         [Fact]
         public async Task A5_PendingAccountIsApproved()
         {
-            var customer = Customer("Holder");
+            var customer = Customer("Holder", "0720000005");
             var account = new AccountDetails { AccountNumber = "A5ACC", UserId = customer.Id, IsActive = true, IsApproved = AccountStatus.Pending };
             _app.Seed(db => db.AccountDetails.Add(account));
             var client = await SignIn();
@@ -137,7 +141,8 @@ namespace CynoTix.Tests
             Assert.Contains("AccountApprovedhangeStatus", await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusOfAccountApprovalPartialView?id={account.Id}"));
 
             var answer = await Post(client, "/SelfServiceAdmin/AccountApprovedhangeStatus", ("id", $"{account.Id}"), ("status", "1"), ("comment", "Welcome"), ("smsStatus", "true"));
-            Assert.Equal("Unable to send sms.", answer.GetProperty("msg").GetString());
+            Assert.Equal(200, answer.GetProperty("code").GetInt32());
+            Assert.EndsWith("\tWelcome", LastSms("0720000005"));
             Assert.Equal(AccountStatus.Approved, _app.Query(db => db.AccountDetails.Single(a => a.Id == account.Id).IsApproved));
         }
 
