@@ -69,7 +69,7 @@ namespace CynoTix.Tests
         {
             var client = await SignedIn();
             Assert.Contains("112025", await Page(client, "/SelfService/Dashboard"));
-            Assert.Contains("GetBillHistories?email=thandi%40example.com&amp;AccountNumber=" + Account, await Page(client, "/SelfService/History"));
+            Assert.Contains("GetBillHistories?email=thandi%40example.com&AccountNumber=" + Account, await Page(client, "/SelfService/History"));
             Assert.Contains("112025", await Page(client, "/SelfService/GetBillHistories?email=thandi@example.com&AccountNumber=" + Account));
         }
 
