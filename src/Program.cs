@@ -10,6 +10,7 @@ using CynoTix.Services;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.IdentityModel.Tokens;
+using Quartz;
 using Razor.Templating.Core;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -25,6 +26,7 @@ builder.Services.AddSession(options =>
 });
 builder.Services.AddHttpContextAccessor();
 builder.Services.AddSignalR();
+builder.Services.AddScoped<CynoTix.Models.DbChatHistoryLog>();
 builder.Services.AddRazorTemplating();
 
 builder.Services.AddDbContext<ApplicationDbContext>(options =>
@@ -75,6 +77,22 @@ builder.Services.AddScoped<IProfileService, ProfileService>();
 builder.Services.AddScoped<ISupportService, SupportService>();
 builder.Services.AddScoped<JWTManagerRepository>();
 
+// Outside servers (the stand-in in stubs/ExternalServers in Development); absent settings keep the code's addresses.
+var externalServers = builder.Configuration.GetSection("ExternalServers");
+SMSHelper.Url = externalServers["SmsUrl"] ?? SMSHelper.Url;
+CommonURLs.baseUrl = externalServers["MeterPlatformUrl"] ?? CommonURLs.baseUrl;
+CommonURLs.Username = externalServers["MeterPlatformUsername"] ?? CommonURLs.Username;
+CommonURLs.Password = externalServers["MeterPlatformPassword"] ?? CommonURLs.Password;
+
+// The weekly meter sync runs once at start, then every seven days.
+builder.Services.AddQuartz(q =>
+{
+    var meterSync = new JobKey(nameof(SchedulerJobs));
+    q.AddJob<SchedulerJobs>(j => j.WithIdentity(meterSync));
+    q.AddTrigger(t => t.ForJob(meterSync).StartNow().WithSimpleSchedule(s => s.WithInterval(TimeSpan.FromDays(7)).RepeatForever()));
+});
+builder.Services.AddQuartzHostedService();
+
 var app = builder.Build();
 
 using (var scope = app.Services.CreateScope())
@@ -94,6 +112,7 @@ app.UseAuthentication();
 app.UseAuthorization();
 
 app.MapHub<FeatureToggleHub>("/featureToggleHub");
+app.MapHub<ChatHub>("/chatHub");
 app.MapControllerRoute(name: "areas", pattern: "{area:exists}/{controller=Home}/{action=Index}/{id?}");
 app.MapControllerRoute(name: "default", pattern: "{controller=Home}/{action=Index}/{id?}");
 
