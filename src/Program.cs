@@ -3,6 +3,7 @@ using CynoTix.ChatHubs;
 using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Helper;
 using CynoTix.Interfaces;
+using CynoTix.RMSAPIS.CommonLogic;
 using CynoTix.RMSAPIS.Security;
 using CynoTix.RMSAPIS.Services;
 using CynoTix.RMSAPIS.Services.Interface;
@@ -79,8 +80,8 @@ builder.Services.AddScoped<JWTManagerRepository>();
 builder.Services.AddScoped<IWaterMeterService, WaterMeterService>();
 
 // Mobile app images (BAL.SaveImageAsync) are kept in the ImagePath folder and served at /AppImages.
-CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath = Path.Combine(builder.Environment.ContentRootPath, builder.Configuration["ImagePath"] ?? CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath);
-Directory.CreateDirectory(CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath);
+CommonVariables.ImagePath = Path.Combine(builder.Environment.ContentRootPath, builder.Configuration["ImagePath"] ?? CommonVariables.ImagePath);
+Directory.CreateDirectory(CommonVariables.ImagePath);
 
 // Outside servers (the stand-in in stubs/ExternalServers in Development); absent settings keep the code's addresses.
 var externalServers = builder.Configuration.GetSection("ExternalServers");
@@ -111,7 +112,7 @@ if (!app.Environment.IsDevelopment())
 }
 
 app.UseStaticFiles();
-app.UseStaticFiles(new StaticFileOptions { FileProvider = new Microsoft.Extensions.FileProviders.PhysicalFileProvider(CynoTix.RMSAPIS.CommonLogic.CommonVariables.ImagePath), RequestPath = "/AppImages" });
+app.UseStaticFiles(new StaticFileOptions { FileProvider = new Microsoft.Extensions.FileProviders.PhysicalFileProvider(CommonVariables.ImagePath), RequestPath = "/AppImages" });
 app.UseRouting();
 app.UseSession();
 app.UseAuthentication();

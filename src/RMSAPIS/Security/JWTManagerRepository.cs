@@ -11,23 +11,17 @@ namespace CynoTix.RMSAPIS.Security
 {
     /// <summary>
     /// Issues the mobile API's access and refresh JWTs (HMAC-SHA256) and validates refresh tokens.
-    /// Settings come from the "Jwt" section: Key (at least 32 bytes), Issuer and Audience are
-    /// required; AccessTokenMinutes (default 60) and RefreshTokenDays (default 7) are optional.
+    /// Settings come from the "Jwt" section: Key (at least 32 bytes), Issuer, Audience,
+    /// AccessTokenMinutes (default 60) and RefreshTokenDays (default 7).
     /// </summary>
     public class JWTManagerRepository
     {
-        public const string SectionName = "Jwt";
-        public const int DefaultAccessTokenMinutes = 60;
-        public const int DefaultRefreshTokenDays = 7;
-
         /// <summary>
         /// Claim that tells the two tokens apart; its value is AccessTokenType or RefreshTokenType.
         /// </summary>
-        public const string TokenTypeClaim = "TokenType";
-        public const string AccessTokenType = "Access";
-        public const string RefreshTokenType = "Refresh";
-
-        private const int MinimumKeyBytes = 32;
+        private const string TokenTypeClaim = "TokenType";
+        private const string AccessTokenType = "Access";
+        private const string RefreshTokenType = "Refresh";
 
         private readonly string _issuer;
         private readonly string _audience;
@@ -37,30 +31,12 @@ namespace CynoTix.RMSAPIS.Security
 
         public JWTManagerRepository(IConfiguration configuration)
         {
-            if (configuration == null)
-                throw new ArgumentNullException(nameof(configuration));
-
-            var section = configuration.GetSection(SectionName);
-
-            var key = section["Key"];
-            if (string.IsNullOrWhiteSpace(key))
-                throw new InvalidOperationException($"The setting {SectionName}:Key is missing.");
-
-            var keyBytes = Encoding.UTF8.GetBytes(key);
-            if (keyBytes.Length < MinimumKeyBytes)
-                throw new InvalidOperationException($"The setting {SectionName}:Key must be at least {MinimumKeyBytes} bytes long for HMAC-SHA256.");
-
+            var section = configuration.GetSection("Jwt");
             _issuer = section["Issuer"];
-            if (string.IsNullOrWhiteSpace(_issuer))
-                throw new InvalidOperationException($"The setting {SectionName}:Issuer is missing.");
-
             _audience = section["Audience"];
-            if (string.IsNullOrWhiteSpace(_audience))
-                throw new InvalidOperationException($"The setting {SectionName}:Audience is missing.");
-
-            _signingKey = new SymmetricSecurityKey(keyBytes);
-            _accessTokenMinutes = ReadPositiveInt(section["AccessTokenMinutes"], DefaultAccessTokenMinutes);
-            _refreshTokenDays = ReadPositiveInt(section["RefreshTokenDays"], DefaultRefreshTokenDays);
+            _signingKey = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(section["Key"]));
+            _accessTokenMinutes = int.TryParse(section["AccessTokenMinutes"], out var minutes) ? minutes : 60;
+            _refreshTokenDays = int.TryParse(section["RefreshTokenDays"], out var days) ? days : 7;
         }
 
         /// <summary>
@@ -87,49 +63,20 @@ namespace CynoTix.RMSAPIS.Security
         /// </summary>
         public ClaimsPrincipal ValidateRefreshToken(string token)
         {
-            if (string.IsNullOrWhiteSpace(token))
-                return null;
-
-            var handler = new JwtSecurityTokenHandler { MapInboundClaims = false };
-
             try
             {
-                var principal = handler.ValidateToken(token, GetTokenValidationParameters(), out _);
-
-                if (principal.FindFirst(TokenTypeClaim)?.Value != RefreshTokenType)
-                    return null;
-
-                return principal;
+                var principal = new JwtSecurityTokenHandler { MapInboundClaims = false }.ValidateToken(token, new TokenValidationParameters
+                {
+                    ValidIssuer = _issuer,
+                    ValidAudience = _audience,
+                    IssuerSigningKey = _signingKey
+                }, out _);
+                return principal.FindFirst(TokenTypeClaim)?.Value == RefreshTokenType ? principal : null;
             }
-            catch (SecurityTokenException)
+            catch (Exception)
             {
                 return null;
             }
-            catch (ArgumentException)
-            {
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Validation parameters that match the tokens this class issues (HS256 only, issuer,
-        /// audience, signing key and lifetime checked), for example for the JwtBearer scheme.
-        /// </summary>
-        public TokenValidationParameters GetTokenValidationParameters()
-        {
-            return new TokenValidationParameters
-            {
-                ValidateIssuer = true,
-                ValidIssuer = _issuer,
-                ValidateAudience = true,
-                ValidAudience = _audience,
-                ValidateIssuerSigningKey = true,
-                IssuerSigningKey = _signingKey,
-                ValidAlgorithms = new[] { SecurityAlgorithms.HmacSha256 },
-                ValidateLifetime = true,
-                RequireExpirationTime = true,
-                RequireSignedTokens = true
-            };
         }
 
         private TokenDTO CreateToken(PermissionType permissionType, UserType userType, int userId, string accountNumber,
@@ -152,13 +99,6 @@ namespace CynoTix.RMSAPIS.Security
             {
                 Token = new JwtSecurityTokenHandler().WriteToken(jwt)
             };
-        }
-
-        private static int ReadPositiveInt(string value, int defaultValue)
-        {
-            if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) && result > 0)
-                return result;
-            return defaultValue;
         }
     }
 }
