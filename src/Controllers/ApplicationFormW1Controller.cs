@@ -37,6 +37,7 @@ namespace CynoTix.Controllers
                 ViewBag.SubmissionStatus = "Success";
                 // A fresh empty model is rendered so the form clears after success, while the
                 // error branch re-renders the submitted model to keep the resident's entries.
+                ModelState.Clear();
                 return View("Index",ety_model);
 
             }

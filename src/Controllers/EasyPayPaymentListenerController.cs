@@ -52,7 +52,7 @@ namespace CynoTix.Controllers
                 Reference = request.Reference,
                 EasyPayNumber = request.EasyPayNumber,
                 AccountNumber = request.AccountNumber,
-                Amount = (request.Amount / 100) + ".00",
+                Amount = (request.Amount / 100m).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture),
                 EchoData = request.EchoData
             };
             _dbContext.EazyPayPaymentHistories.Add(easyPayment);

@@ -37,6 +37,7 @@ namespace CynoTix.Services
                     response.ChatId = check.ChatId;
                     response.ProfilePic = check.ProfilePic;
                     response.Email = check.Email;
+                    response.Id = check.Id;
                 }
             }
             catch

@@ -47,6 +47,8 @@ namespace CynoTix.Tests
             return customer;
         }
 
+        private int AdminId() => _app.Query(db => db.CustomerDetail.Single(c => c.Email == "Admin@admin.test").Id);
+
         private string LastSms(string phone) => File.ReadLines(_app.StandIn.SmsLog).Last(line => line.Contains(phone));
 
         private static string PdfText(byte[] pdf)
@@ -108,7 +110,8 @@ namespace CynoTix.Tests
             Assert.Contains($"Ticket no RMS-PMTAR-{arrangement.Id} for payment arrangement status has changed to Failed", LastSms("0720000003"));
             var saved = _app.Query(db => db.PaymentArrangements.Single(p => p.Id == arrangement.Id));
             Assert.Equal((PaymentStatus.paymentFailed, "Amount too low"), (saved.Status, saved.AdminComment));
-            Assert.True(_app.Query(db => db.logHistories.Any(l => l.CustomerUserId == customer.Id && l.FormId == 1 && l.ChangeStatus == 3)));
+            var adminId = AdminId();
+            Assert.True(_app.Query(db => db.logHistories.Any(l => l.CustomerUserId == customer.Id && l.FormId == 1 && l.ChangeStatus == 3 && l.UserId == adminId)));
         }
 
         [Fact]
@@ -127,7 +130,8 @@ namespace CynoTix.Tests
             Assert.Contains($"Ticket no RMS-PMTAR-{issue.Id} for incident status has changed to Success", LastSms("0720000004"));
             var saved = _app.Query(db => db.Issues.Single(i => i.Id == issue.Id));
             Assert.Equal((IssueStatus.Success, "Fixed"), (saved.Status, saved.ResolveComment));
-            Assert.True(_app.Query(db => db.logHistories.Any(l => l.CustomerUserId == customer.Id && l.FormId == 2)));
+            var adminId = AdminId();
+            Assert.True(_app.Query(db => db.logHistories.Any(l => l.CustomerUserId == customer.Id && l.FormId == 2 && l.UserId == adminId)));
         }
 
         [Fact]
@@ -144,6 +148,8 @@ namespace CynoTix.Tests
             Assert.Equal(200, answer.GetProperty("code").GetInt32());
             Assert.EndsWith("\tWelcome", LastSms("0720000005"));
             Assert.Equal(AccountStatus.Approved, _app.Query(db => db.AccountDetails.Single(a => a.Id == account.Id).IsApproved));
+            var adminId = AdminId();
+            Assert.True(_app.Query(db => db.logHistories.Any(l => l.CustomerUserId == customer.Id && l.FormId == 3 && l.UserId == adminId)));
         }
 
         [Fact]

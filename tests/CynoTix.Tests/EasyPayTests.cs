@@ -31,10 +31,10 @@ namespace CynoTix.Tests
         [Fact]
         public async Task E2_PaymentNotification_StoresPaymentInRands()
         {
-            var body = new { MerchantId = "M1", TerminalId = "T1", Reference = "R1", EasyPayNumber = "917020000000123453", AccountNumber = "E2ACC", Amount = 12500, EchoData = "echo" };
+            var body = new { MerchantId = "M1", TerminalId = "T1", Reference = "R1", EasyPayNumber = "917020000000123453", AccountNumber = "E2ACC", Amount = 48750, EchoData = "echo" };
             var response = await Client().PostAsJsonAsync("/api/EasyPayPaymentListener/paymentNotification", body);
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-            Assert.Equal("125.00", _app.Query(db => db.EazyPayPaymentHistories.Single(p => p.AccountNumber == "E2ACC").Amount));
+            Assert.Equal("487.50", _app.Query(db => db.EazyPayPaymentHistories.Single(p => p.AccountNumber == "E2ACC").Amount));
 
             Assert.Equal(HttpStatusCode.BadRequest, (await Client().PostAsJsonAsync("/api/EasyPayPaymentListener/paymentNotification",
                 new { TerminalId = "T1", AccountNumber = "E2ACC", Amount = 0 })).StatusCode);

@@ -92,6 +92,11 @@ namespace CynoTix.Tests
             var register = new { PhoneNumber = phone, OTP = "x" + otp, IdNumber = "8001015009087", FirstName = "Lerato", LastName = "Dlamini", Email = "m1@example.com", IsTermAndCondChecked = true, DOB = "1980-01-01" };
             Assert.NotEqual(200, Status(await Json(Api().PostAsJsonAsync("/api/Account/UserRegistration", register))));
             Assert.Equal(200, Status(await Json(Api().PostAsJsonAsync("/api/Account/UserRegistration", register with { OTP = otp }))));
+            _app.Seed(db =>
+            {
+                db.AccountDetails.Add(new AccountDetails { AccountNumber = "M1ACC", IsActive = true, IsApproved = AccountStatus.Approved, UserId = db.CustomerDetail.Single(c => c.PhoneNumber == phone).Id });
+                db.MeterReadingRecord.Add(new MeterReadingRecord { AccountNumber = "M1ACC", MeterReference = "WM-101", MeterType = "W", MeterReading = "777", ReadingDate = "20250301", YYYYMM = "202503", BillMonth = "32025", UpdatedDate = DateTime.UtcNow });
+            });
 
             Assert.NotEqual(200, Status(await Json(Api().PostAsJsonAsync("/api/Account/UserLogin", new { PhoneNumber = phone, OTP = "x" + otp }))));
             var login = (await Json(Api().PostAsJsonAsync("/api/Account/UserLogin", new { PhoneNumber = phone, OTP = otp }))).GetProperty("data");
@@ -101,6 +106,9 @@ namespace CynoTix.Tests
             Assert.Equal(200, Status(refreshed));
             var access = refreshed.GetProperty("data").GetProperty("token").GetString();
             Assert.Equal(HttpStatusCode.OK, (await Api(access).GetAsync("/api/Profile/GetProfile")).StatusCode);
+            var readings = (await Json(Api(login.GetProperty("accessToken").GetString()).GetAsync("/api/WaterMeters/GetWaterMetersList"))).GetProperty("data");
+            Assert.Equal("777", readings[0].GetProperty("meterReading").GetString());
+            Assert.Equal(readings.GetRawText(), (await Json(Api(access).GetAsync("/api/WaterMeters/GetWaterMetersList"))).GetProperty("data").GetRawText());
             Assert.Equal(401, Status(await Json(Api().PostAsJsonAsync("/api/Account/RefreshToken", new { Token = access }))));
 
             var issue = Form(null, ("FirstName", "Sipho"), ("LastName", "Nkosi"), ("Email", "m1b@example.com"), ("Phonenumber", "0710000002"), ("Type", "Water"), ("Issue", "Burst pipe"), ("Details", "Corner of Main St"));
@@ -188,6 +196,7 @@ namespace CynoTix.Tests
             Assert.Equal(200, Status(await Json(api.PostAsJsonAsync("/api/Profile/UpdateProfile", update))));
             Assert.Equal("1981-02-03", _app.Query(db => db.CustomerDetail.Single(c => c.PhoneNumber == "0750000001").DOB));
             Assert.Equal(200, Status(await Json(api.GetAsync("/api/Profile/GetAccountDetails"))));
+            Assert.Equal("M5ACC", (await Json(api.GetAsync("/api/Profile/GetAccountDetails?accountNumber=M5ACC"))).GetProperty("data").GetProperty("accountno").GetString());
             Assert.Equal(401, Status(await Json(api.GetAsync("/api/Profile/GetAccountDetails?accountNumber=M2ACC"))));
         }
 

@@ -88,6 +88,8 @@ namespace CynoTix.Tests
                 "file:ApplicantSignaturePath", "p5-sign.png", "file:LeaseAgreementPath", "p5-lease.pdf", "file:IdentityDocument", "p5-id.pdf");
             var html = await (await client.PostAsync("/ApplicationFormW1/SubmitForm", form)).Content.ReadAsStringAsync();
             Assert.Contains("Success:", html);
+            Assert.DoesNotContain("P5ACC", html);
+            Assert.DoesNotContain("Dube", html);
             var row = _app.Query(db => db.ApplicationForms.Single(x => x.AccountNo == "P5ACC"));
             Assert.Equal("/BussinessFormDocuments/p5-lease.pdf", row.LeaseAgreementPath);
         }

@@ -26,6 +26,8 @@ namespace CynoTix.Tests
                 var user = new CustomerDetails { FirstName = "Thandi", LastName = "Pagetest", DOB = "1990-01-01", Email = "thandi@example.com", PhoneNumber = Phone, OTP = Otp, IsVerified = true, Title = 2, CreatedAt = DateTime.Now };
                 db.AccountDetails.Add(new AccountDetails { AccountNumber = Account, AccountHolderName = "Thandi Pagetest", IsActive = true, IsApproved = AccountStatus.Approved, User = user });
                 db.Bdp92001s.Add(new Bdp92001 { AccountNo = Account, Name = "Thandi Pagetest", BillMonth = "112025", UpdatedDate = DateTime.Now });
+                db.TarrifData.Add(new TarrifData { AccountNumber = Account, BillMonth = "112025", Tarrif = "[{\"Description\":\"BASIC WATER\"}]", CreatedDate = DateTime.Now });
+                db.MeterReadingRecord.Add(new MeterReadingRecord { AccountNumber = Account, MeterReference = "WM-PAGE", MeterReading = "4321", YYYYMM = "202511" });
                 db.SaveChanges();
                 db.Issues.Add(new Issues { UserId = user.Id, IssuesType = "Infrastructure - Pothole", Description = "Pothole on Page Road", Status = IssueStatus.Pending, Date = DateTime.Now });
                 db.PaymentArrangements.Add(new PaymentArrangements { AccountNo = Account, ArragementsAmount = "350", Duration = "6", EasyPayNo = "917020000000007771", Status = PaymentStatus.paymentPending, UserId = user.Id, CreatedAt = DateTime.Now });
@@ -68,7 +70,9 @@ namespace CynoTix.Tests
         public async Task R3_DashboardHistoryAndBillHistories_ShowTheStatementMonth()
         {
             var client = await SignedIn();
-            Assert.Contains("112025", await Page(client, "/SelfService/Dashboard"));
+            var dashboard = await Page(client, "/SelfService/Dashboard");
+            Assert.Contains("112025", dashboard);
+            Assert.DoesNotContain("<th>Balance</th>", dashboard);
             Assert.Contains("GetBillHistories?email=thandi%40example.com&AccountNumber=" + Account, await Page(client, "/SelfService/History"));
             Assert.Contains("112025", await Page(client, "/SelfService/GetBillHistories?email=thandi@example.com&AccountNumber=" + Account));
         }
@@ -103,7 +107,12 @@ namespace CynoTix.Tests
         public async Task R8_WaterElectricityAndMunicipalServicesOpen()
         {
             var client = await SignedIn();
-            Assert.Contains(Account, await Page(client, "/SelfService/WaterMetering"));
+            var water = await Page(client, "/SelfService/WaterMetering");
+            Assert.Contains(Account, water);
+            Assert.Contains("BASIC WATER", water);
+            Assert.Contains("WM-PAGE", water);
+            Assert.DoesNotContain("<th>Amount</th>", water);
+            Assert.DoesNotContain("<th>Consumption</th>", water);
             await Page(client, "/SelfService/ElectricityMetering");
             await Page(client, "/SelfService/MunicipalServices");
         }
@@ -129,6 +138,7 @@ namespace CynoTix.Tests
             var text = Process.Start(new ProcessStartInfo("pdftotext", [file, "-"]) { RedirectStandardOutput = true }).StandardOutput.ReadToEnd();
             Assert.Contains(Account, text);
             Assert.Contains("125.00", text);
+            Assert.DoesNotContain("Terminal", text);
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace CynoTix.RMSAPIS.Controllers
         {
             if (!string.IsNullOrWhiteSpace(accountNumber))
             {
-                var response = await _profileService.GetAccountDetailsAsync(accountNumber, 0);
+                var response = await _profileService.GetAccountDetailsAsync(accountNumber, userId);
                 return Ok(response);
             }
             else

@@ -178,6 +178,7 @@ namespace CynoTix.RMSAPIS.Services
 
                 existingUser.UpdatedAt = DateTime.UtcNow;
                 existingUser.RefreshTokens = tokens?.RefreshToken?.Token;
+                existingUser.AccountNo = accountDetail?.AccountNumber ?? "";
                 await _context.SaveChangesAsync();
 
 
