@@ -56,7 +56,7 @@ namespace CynoTix.Services
                     }
                 }
                 var getOnlineUsers = await _dbContext.OnlineUsers.Where(x => x.IsUserOnline == true && x.SenderChatId != null && x.RecieverChatId == chatId).FirstOrDefaultAsync();
-                if (chatHistories.Any(x => x.ChatId == chatId))
+                if (chatHistories.Any(x => x.ChatId == getOnlineUsers?.SenderChatId))
                 {
                     return chatHistories;
                 }

@@ -1,5 +1,6 @@
 using System.Net.Http.Json;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using CynoTix.DatabaseEntity;
 using CynoTix.Enums;
 using CynoTix.Models;
@@ -74,7 +75,10 @@ namespace CynoTix.Tests
             await residentHub.InvokeAsync("MessagesSeen", "chatalan");
             Assert.True(_app.Query(db => db.UserChatHistorys.Single(a => a.Id == sent.ChatId).IsSeen));
 
-            Assert.Contains("0715550011", await agent.GetStringAsync("/SelfServiceAdmin/HelpdeskChatList"));
+            var chatList = await agent.GetStringAsync("/SelfServiceAdmin/HelpdeskChatList");
+            Assert.Contains("0715550011", chatList);
+            // Rita is both in the agent's chat history and online with the agent: she is listed once.
+            Assert.Single(Regex.Matches(chatList, "rita@example.com"));
             var main = await agent.GetStringAsync("/SelfServiceAdmin/HelpdeskMainChat?recievingID=" + residentId);
             Assert.Contains("Hello Rita, how can I help", main);
             Assert.Contains("My meter is broken", main);
