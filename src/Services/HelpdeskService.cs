@@ -29,10 +29,10 @@ namespace CynoTix.Services
             try
             {
                 // A positive Id means update and anything else means create. The update path does
-                // not touch Email or UserRole, and it matches by Id regardless of role.
+                // not touch Email or UserRole, and it matches only a Helpdesk user with that Id.
                 if(model.Id > 0)
                 {
-                    var user = _dbContext.CustomerDetail.Where(x => x.Id == model.Id).FirstOrDefault();
+                    var user = _dbContext.CustomerDetail.Where(x => x.Id == model.Id && x.UserRole == UserRole.Helpdesk).FirstOrDefault();
                     if (user != null)
                     {
                         user.IDNumber = model.IdNumber;
