@@ -130,7 +130,7 @@ namespace CynoTix.Services
             }
             catch
             {
-                return IsUpdated;
+                return false;
             }
 
             return IsUpdated;
@@ -191,7 +191,8 @@ namespace CynoTix.Services
                         model.Email = customer.Email ?? "";
                     }
                 }
-                var getDetails = await _dbContext.Bdp92001s.Where(x => x.AccountNo == accountNumber).OrderByDescending(x => (x.BillMonth)).OrderByDescending(x => x.UpdatedDate).FirstOrDefaultAsync();
+                // The latest bill month comes first: by year (the last four characters), then by month.
+                var getDetails = await _dbContext.Bdp92001s.Where(x => x.AccountNo == accountNumber).OrderByDescending(x => x.BillMonth.Substring(x.BillMonth.Length - 4, 4)).ThenByDescending(x => x.BillMonth.Length).ThenByDescending(x => (x.BillMonth)).ThenByDescending(x => x.UpdatedDate).FirstOrDefaultAsync();
                 if (getDetails == null || getDetails.BillMonth == null)
                 {
                     return model;

@@ -53,7 +53,7 @@ namespace CynoTix.Services
 
                 if (BdpAccountDetails != null && BdpAccountDetails.Any())
                 {
-                    foreach (var item in BdpAccountDetails.ToList())
+                    foreach (var item in BdpAccountDetails.Where(x => double.TryParse(x.BillMonth, out _)).ToList())
                     {
                         billMonths.Add(Convert.ToDouble(item.BillMonth));
                     }
@@ -85,15 +85,16 @@ namespace CynoTix.Services
                 foreach (var monthlyBill in dbBillMonth)
                 {
                     // Only codes of five or six characters are kept, which is a one- or two-digit
-                    // month plus a four-digit year. "0" is excluded here as well.
-                    if (monthlyBill.Length >= 5 && monthlyBill.Length < 7 && monthlyBill != "0")
+                    // month plus a four-digit year. "0", null and non-numeric codes are excluded
+                    // here as well.
+                    if (monthlyBill != null && monthlyBill.Length >= 5 && monthlyBill.Length < 7 && monthlyBill != "0" && double.TryParse(monthlyBill, out double month))
                     {
-                        months.Add(Convert.ToDouble(monthlyBill));
+                        months.Add(month);
                     }
                 }
-                // The codes are sorted by their numeric value, so 32024 (March 2024) comes before
-                // 122023 (December 2023).
-                months = months.OrderBy(m => m).ToList();
+                // The codes are sorted by year (the last four digits), then by month, so 122023
+                // (December 2023) comes before 32024 (March 2024).
+                months = months.OrderBy(m => m % 10000).ThenBy(m => m).ToList();
                 var stringMonths = months.Select(m => m.ToString()).ToList();
                 if (stringMonths.Any())
                 {
@@ -202,8 +203,8 @@ namespace CynoTix.Services
         }
 
         /// <summary>
-        /// One entry is produced per statement row. Results are grouped by customer in input order,
-        /// with newest first within each customer.
+        /// One entry is produced per statement row whose bill month is a number. Results are grouped
+        /// by customer in input order, with newest first within each customer.
         /// </summary>
         public async Task<List<BillMonthss>> GetBillMonthByContacts(List<AccountDetails> customers, string billMonths = "")
         {
@@ -235,7 +236,7 @@ namespace CynoTix.Services
                     }
                     if (BdpAccountDetails != null && BdpAccountDetails.Any())
                     {
-                        foreach (var bAccounts in BdpAccountDetails.ToList())
+                        foreach (var bAccounts in BdpAccountDetails.Where(x => double.TryParse(x.BillMonth, out _)).ToList())
                         {
                             billMonth.Add(new BillMonthss
                             {
@@ -268,7 +269,7 @@ namespace CynoTix.Services
 
                 if (BdpAccountDetails != null && BdpAccountDetails.Any())
                 {
-                    foreach (var item in BdpAccountDetails.ToList())
+                    foreach (var item in BdpAccountDetails.Where(x => double.TryParse(x.BillMonth, out _)).ToList())
                     {
                         billMonths.Add(new BillsModel()
                         {
