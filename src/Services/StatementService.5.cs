@@ -273,7 +273,7 @@ namespace CynoTix.Services
             }
             catch
             {
-                return totalAmount;
+                return 0;
             }
         }
 
