@@ -74,6 +74,8 @@ namespace CynoTix.Controllers
             param.id = id;
             return PartialView("_ChangeStatusIssuePartialView", param);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public async Task<IActionResult> PaymentArrangementChangeStatus(int id, int status, string comment, bool smsStatus)
         {
             var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
@@ -96,6 +98,8 @@ namespace CynoTix.Controllers
             issueModels = response;
             return View(issueModels);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public async Task<IActionResult> IssueResolveAndStatusChange(int id, string comment, IssueStatus status, bool smsStatus)
         {
             var response = new ResponseModel();
@@ -195,6 +199,11 @@ namespace CynoTix.Controllers
             var response = new ResponseModel();
             response.Code = 500;
             response.Msg = ApplicationStrings.SomethingWentWrong;
+            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
+            if (userModel.UserRole != UserRole.Admin)
+            {
+                return Json(response);
+            }
             if (!IDValidator.IsValidSAID(model.IdNumber, out var parsedDOB))
             {
                 response.Code = 400;
@@ -273,6 +282,8 @@ namespace CynoTix.Controllers
             param.id = id;
             return PartialView("_ChangeStatusOfAccountApprovalPartialView", param);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public async Task<IActionResult> AccountApprovedhangeStatus(int id, int status, string comment, bool smsStatus)
         {
             var response = new ResponseModel();

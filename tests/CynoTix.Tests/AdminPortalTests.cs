@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using CynoTix.DatabaseEntity;
 using CynoTix.Enums;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -39,6 +40,10 @@ namespace CynoTix.Tests
             var answer = await client.PostAsync(url, new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
             return await answer.Content.ReadFromJsonAsync<JsonElement>();
         }
+
+        // The status forms carry the antiforgery token drawn in their partial; the client keeps the matching cookie.
+        private static (string, string) Token(string partial) =>
+            ("__RequestVerificationToken", Regex.Match(partial, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value);
 
         private CustomerDetails Customer(string name, string phone = "0720000001")
         {
@@ -103,9 +108,14 @@ namespace CynoTix.Tests
             var client = await SignIn();
             Assert.Contains("A3ACC", await client.GetStringAsync("/SelfServiceAdmin/PaymentArrangementsList"));
             Assert.Contains("A3ACC", await client.GetStringAsync("/SelfServiceAdmin/GetPaymentArrangement"));
-            Assert.Contains("PaymentArrangementChangeStatus", await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusPartialView?id={arrangement.Id}"));
+            var partial = await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusPartialView?id={arrangement.Id}");
+            Assert.Contains("PaymentArrangementChangeStatus", partial);
 
-            var answer = await Post(client, "/SelfServiceAdmin/PaymentArrangementChangeStatus", ("id", $"{arrangement.Id}"), ("status", "3"), ("comment", "Amount too low"), ("smsStatus", "false"));
+            var viaGet = await client.GetAsync($"/SelfServiceAdmin/PaymentArrangementChangeStatus?id={arrangement.Id}&status=3&comment=Amount+too+low&smsStatus=false");
+            Assert.Equal(HttpStatusCode.MethodNotAllowed, viaGet.StatusCode);
+            Assert.Equal(PaymentStatus.paymentPending, _app.Query(db => db.PaymentArrangements.Single(p => p.Id == arrangement.Id).Status));
+
+            var answer = await Post(client, "/SelfServiceAdmin/PaymentArrangementChangeStatus", ("id", $"{arrangement.Id}"), ("status", "3"), ("comment", "Amount too low"), ("smsStatus", "false"), Token(partial));
             Assert.Equal(200, answer.GetProperty("code").GetInt32());
             Assert.Contains($"Ticket no RMS-PMTAR-{arrangement.Id} for payment arrangement status has changed to Failed", LastSms("0720000003"));
             var saved = _app.Query(db => db.PaymentArrangements.Single(p => p.Id == arrangement.Id));
@@ -123,9 +133,10 @@ namespace CynoTix.Tests
             var client = await SignIn();
             Assert.Contains("A4 leak", await client.GetStringAsync("/SelfServiceAdmin/Issues"));
             Assert.Contains("A4 leak", await client.GetStringAsync("/SelfServiceAdmin/GetAccountIssue"));
-            Assert.Contains("IssueResolveAndStatusChange", await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusIssuePartialView?id={issue.Id}"));
+            var partial = await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusIssuePartialView?id={issue.Id}");
+            Assert.Contains("IssueResolveAndStatusChange", partial);
 
-            var answer = await Post(client, "/SelfServiceAdmin/IssueResolveAndStatusChange", ("id", $"{issue.Id}"), ("status", "2"), ("comment", "Fixed"), ("smsStatus", "false"));
+            var answer = await Post(client, "/SelfServiceAdmin/IssueResolveAndStatusChange", ("id", $"{issue.Id}"), ("status", "2"), ("comment", "Fixed"), ("smsStatus", "false"), Token(partial));
             Assert.Equal(200, answer.GetProperty("code").GetInt32());
             Assert.Contains($"Ticket no RMS-PMTAR-{issue.Id} for incident status has changed to Success", LastSms("0720000004"));
             var saved = _app.Query(db => db.Issues.Single(i => i.Id == issue.Id));
@@ -142,9 +153,10 @@ namespace CynoTix.Tests
             _app.Seed(db => db.AccountDetails.Add(account));
             var client = await SignIn();
             Assert.Contains("A5ACC", await client.GetStringAsync("/SelfServiceAdmin/ApproveAccounts"));
-            Assert.Contains("AccountApprovedhangeStatus", await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusOfAccountApprovalPartialView?id={account.Id}"));
+            var partial = await client.GetStringAsync($"/SelfServiceAdmin/ChangeStatusOfAccountApprovalPartialView?id={account.Id}");
+            Assert.Contains("AccountApprovedhangeStatus", partial);
 
-            var answer = await Post(client, "/SelfServiceAdmin/AccountApprovedhangeStatus", ("id", $"{account.Id}"), ("status", "1"), ("comment", "Welcome"), ("smsStatus", "true"));
+            var answer = await Post(client, "/SelfServiceAdmin/AccountApprovedhangeStatus", ("id", $"{account.Id}"), ("status", "1"), ("comment", "Welcome"), ("smsStatus", "true"), Token(partial));
             Assert.Equal(200, answer.GetProperty("code").GetInt32());
             Assert.EndsWith("\tWelcome", LastSms("0720000005"));
             Assert.Equal(AccountStatus.Approved, _app.Query(db => db.AccountDetails.Single(a => a.Id == account.Id).IsApproved));
@@ -166,6 +178,9 @@ namespace CynoTix.Tests
 
             var helpdesk = await SignIn(UserRole.Helpdesk);
             Assert.Equal("/SelfServiceAdmin", (await helpdesk.GetAsync("/SelfServiceAdmin/CreateAgents")).Headers.Location.OriginalString);
+            var byHelpdesk = await helpdesk.PostAsJsonAsync("/SelfServiceAdmin/CreateAgentsSubmit", agent with { Email = "by-helpdesk@agents.test" });
+            Assert.Equal(500, (await byHelpdesk.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("code").GetInt32());
+            Assert.False(_app.Query(db => db.CustomerDetail.Any(c => c.Email == "by-helpdesk@agents.test")));
         }
 
         [Fact]
@@ -230,9 +245,10 @@ namespace CynoTix.Tests
         public async Task AdminStatusChanges_RefuseMissingInput()
         {
             var client = await SignIn();
+            var token = Token(await client.GetStringAsync("/SelfServiceAdmin/ChangeStatusPartialView?id=0"));
             foreach (var url in new[] { "PaymentArrangementChangeStatus", "IssueResolveAndStatusChange", "AccountApprovedhangeStatus" })
             {
-                var answer = await Post(client, $"/SelfServiceAdmin/{url}", ("id", "0"), ("status", "1"), ("comment", ""));
+                var answer = await Post(client, $"/SelfServiceAdmin/{url}", ("id", "0"), ("status", "1"), ("comment", ""), token);
                 Assert.Equal(500, answer.GetProperty("code").GetInt32());
             }
         }
