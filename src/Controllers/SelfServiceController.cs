@@ -197,6 +197,11 @@ namespace CynoTix.Controllers
             {
                 return RedirectToAction(ActionsHelpers.History.ToString());
             }
+            var _userSession = ManageUserSession.GetObjectFromJson<UserDetails>(HttpContext.Session, ApplicationEnums.SessionKeys.Obtador.ToString());
+            if (!(await _statementService.GetAccountDetailsByUserId(_userSession.Id)).Any(x => x.AccountNumber == AccountNumber))
+            {
+                return RedirectToAction(ActionsHelpers.History.ToString());
+            }
             List<BillsModel> bills = await _statementService.GetBillsHistoryData(email, AccountNumber);
             return View(bills);
         }
@@ -280,9 +285,10 @@ namespace CynoTix.Controllers
         }
         public async Task<ActionResult> ProfileAccountInfo(string Accountnumber)
         {
+            var _userSession = ManageUserSession.GetObjectFromJson<UserDetails>(HttpContext.Session, ApplicationEnums.SessionKeys.Obtador.ToString());
             var model = await _selfSerivce.GetBdpAccountDetails(Accountnumber);
 
-            if (model is null)
+            if (model is null || !(await _selfSerivce.GetAccounts(_userSession.Id)).Contains(Accountnumber))
             {
                 return Json(new { error = "Account details not found." });
             }
@@ -414,6 +420,7 @@ namespace CynoTix.Controllers
             }
             catch
             {
+                ViewBag.Message = Resource.ApplicationStrings.SomethingWentWrong;
             }
             return View();
         }
@@ -427,6 +434,7 @@ namespace CynoTix.Controllers
             if (!ModelState.IsValid)
             {
                 apiresonse.msg = "Please fill all the details.";
+                return Json(apiresonse);
             }
             var response = await _statementService.SavePaymentArrangements(model, _userSession.Id);
             if (response.Code == (int)ResponseStatus.Success && !string.IsNullOrWhiteSpace(response.Msg))
@@ -459,6 +467,11 @@ namespace CynoTix.Controllers
             {
                 string TemplateText = ("Your registration OTP is " + otp);
                 var IsSMSSent = SMSHelper.SendSMS(req.phoneNumber.ToString(), TemplateText ?? "NA").GetAwaiter().GetResult();
+                if (!IsSMSSent)
+                {
+                    request.Code = (int)ResponseStatus.InternalServerError;
+                    request.Message = "The OTP could not be sent, please try again.";
+                }
             }
 
             return Ok(new { Code = request.Code, Message = request.Message });
@@ -515,6 +528,10 @@ namespace CynoTix.Controllers
         public async Task<IActionResult> POPdownload(int id)
         {
             var _userSession = ManageUserSession.GetObjectFromJson<UserDetails>(HttpContext.Session, ApplicationEnums.SessionKeys.Obtador.ToString());
+            if (!(await _statementService.GetEasyPayPaymentProofList(_userSession.Id)).Any(x => x.Id == id))
+            {
+                return NotFound("The requested file was not found.");
+            }
             var response = await _statementService.GetPaymentProofDetails(id);
             
             DownloadPaymentArrangement data = new DownloadPaymentArrangement()
@@ -634,6 +651,11 @@ namespace CynoTix.Controllers
         [HttpGet]
         public async Task<IActionResult> GetMetersByAccount(string accountNumber)
         {
+            var _userSession = ManageUserSession.GetObjectFromJson<UserDetails>(HttpContext.Session, ApplicationEnums.SessionKeys.Obtador.ToString());
+            if (!(await _selfSerivce.GetAccounts(_userSession.Id)).Contains(accountNumber))
+            {
+                return Json(new List<string>());
+            }
             var meters = await _selfSerivce.GetMetersByAccountAsync(accountNumber);
             return Json(meters);
         }
@@ -646,7 +668,7 @@ namespace CynoTix.Controllers
 
             model.ImagePath = await SaveFileAsync(model.MeterImage);
             model.UserId = _userSession.Id;
-            var response = await _selfSerivce.SaveMeterDataAsync(model);
+            var response = model.ImagePath != null ? await _selfSerivce.SaveMeterDataAsync(model) : new ApiResponse { Code = (int)ResponseStatus.BadRequest };
 
             if (response.Code == (int)ResponseStatus.Success)
             {
@@ -662,6 +684,7 @@ namespace CynoTix.Controllers
             }
         }
 
+        // Answers "" when no file is sent, and null when the file is not an image or cannot be saved.
         private async Task<string> SaveFileAsync(IFormFile file)
         {
             if (file == null || file.Length == 0)
@@ -675,7 +698,11 @@ namespace CynoTix.Controllers
                     Directory.CreateDirectory(FolderPath);
                 }
 
-                string fileName = Path.GetFileName(file.FileName);
+                // The stored file gets a random name; only an image extension of the client's file name is kept.
+                string extension = Path.GetExtension(file.FileName).ToLower();
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" }.Contains(extension))
+                    return null;
+                string fileName = Guid.NewGuid().ToString("N") + extension;
                 string filePath = Path.Combine(FolderPath, fileName);
 
                 using (var stream = new FileStream(filePath, FileMode.Create))
@@ -686,7 +713,7 @@ namespace CynoTix.Controllers
             }
             catch (Exception)
             {
-                return "";
+                return null;
             }
         }
         #endregion

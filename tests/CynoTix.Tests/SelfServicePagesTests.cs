@@ -75,6 +75,9 @@ namespace CynoTix.Tests
             Assert.DoesNotContain("<th>Balance</th>", dashboard);
             Assert.Contains("GetBillHistories?email=thandi%40example.com&AccountNumber=" + Account, await Page(client, "/SelfService/History"));
             Assert.Contains("112025", await Page(client, "/SelfService/GetBillHistories?email=thandi@example.com&AccountNumber=" + Account));
+            _app.Seed(db => db.Bdp92001s.Add(new Bdp92001 { AccountNo = "R3OTHER", Name = "Other Holder", BillMonth = "102024", UpdatedDate = DateTime.Now }));
+            var other = await client.GetAsync("/SelfService/GetBillHistories?email=other@example.com&AccountNumber=R3OTHER");
+            Assert.Equal("/SelfService/History", other.RequestMessage.RequestUri.AbsolutePath);
         }
 
         [Fact]
@@ -139,6 +142,10 @@ namespace CynoTix.Tests
             Assert.Contains(Account, text);
             Assert.Contains("125.00", text);
             Assert.DoesNotContain("Terminal", text);
+
+            var other = new EasyPayPaymentHistory { AccountNumber = "R10OTHER", Amount = "99.00", PaymentDate = "2025-11-21", MerchantId = "M8", EasyPayNumber = "917020000000008881" };
+            _app.Seed(db => db.EazyPayPaymentHistories.Add(other));
+            Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync("/SelfService/POPdownload?id=" + other.Id)).StatusCode);
         }
 
         [Fact]

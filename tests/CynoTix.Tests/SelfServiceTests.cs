@@ -101,6 +101,9 @@ namespace CynoTix.Tests
 
             var unknown = await Json(client.GetAsync("/SelfService/ProfileAccountInfo?Accountnumber=NOPE"));
             Assert.Equal("Account details not found.", unknown.GetProperty("error").GetString());
+
+            var notTheirs = await Json((await SignIn("0820000402")).GetAsync("/SelfService/ProfileAccountInfo?Accountnumber=R4ACC"));
+            Assert.Equal("Account details not found.", notTheirs.GetProperty("error").GetString());
         }
 
         [Fact]
@@ -153,6 +156,17 @@ namespace CynoTix.Tests
             Assert.Equal("/SelfService/SupportSystem", posted.Headers.Location?.OriginalString);
             var saved = _app.Query(db => db.MeterForms.Single(x => x.AccountNumber == "R7ACC"));
             Assert.Equal(("M-2", "1234", "Pending"), (saved.MeterNumber, saved.Readings, saved.FormSatus));
+            Assert.Empty(await (await (await SignIn("0820000702")).GetAsync("/SelfService/GetMetersByAccount?accountNumber=R7ACC")).Content.ReadFromJsonAsync<List<string>>());
+
+            var withPhoto = new MultipartFormDataContent { { new StringContent("R7ACC"), "AccountNumber" }, { new StringContent("M-1"), "Meter" }, { new StringContent("5678"), "Readings" },
+                { new ByteArrayContent(new byte[] { 1, 2, 3 }), "MeterImage", "r7 meter.JPG" } };
+            Assert.Equal("/SelfService/SupportSystem", (await client.PostAsync("/SelfService/MeterForm", withPhoto)).Headers.Location?.OriginalString);
+            Assert.Matches("^/MeterFormImages/[0-9a-f]{32}\\.jpg$", _app.Query(db => db.MeterForms.Single(x => x.Readings == "5678")).MeterImagePath);
+
+            var notAPhoto = new MultipartFormDataContent { { new StringContent("R7ACC"), "AccountNumber" }, { new StringContent("M-1"), "Meter" }, { new StringContent("9012"), "Readings" },
+                { new ByteArrayContent(new byte[] { 1, 2, 3 }), "MeterImage", "r7-notes.txt" } };
+            Assert.Equal("/SelfService/MetersForm", (await client.PostAsync("/SelfService/MeterForm", notAPhoto)).Headers.Location?.OriginalString);
+            Assert.False(_app.Query(db => db.MeterForms.Any(x => x.Readings == "9012")));
         }
 
         [Fact]
