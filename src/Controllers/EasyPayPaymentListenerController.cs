@@ -174,6 +174,7 @@ namespace CynoTix.Controllers
         }
 
         [HttpPost("GenerateEasyPayNumbers")]
+        [AdminSessionExpire]
         public async Task<IActionResult> GenerateEasyPayNumbers(IFormFile file)
         {
             if (file == null || file.Length == 0)
@@ -196,7 +197,7 @@ namespace CynoTix.Controllers
                         if (columns.Length > 0)
                         {
                             var accountNumber = columns[0].Trim(); // Get the account number from the first column
-                            if (!string.IsNullOrEmpty(accountNumber))
+                            if (!string.IsNullOrEmpty(accountNumber) && accountNumber.All(char.IsDigit))
                             {
                                 accountNumbers.Add(accountNumber);
                             }
@@ -240,7 +241,8 @@ namespace CynoTix.Controllers
                 Directory.CreateDirectory(wwwrootPath);
             }
 
-            var filePath = Path.Combine(wwwrootPath, "output.xlsx");
+            var fileName = "output-" + Guid.NewGuid().ToString("N") + ".xlsx";
+            var filePath = Path.Combine(wwwrootPath, fileName);
 
 
             // Create and fill the Excel file
@@ -261,7 +263,7 @@ namespace CynoTix.Controllers
             }
 
             // Return the relative path to the wwwroot folder
-            return "/output.xlsx";  // This is the URL the user will access
+            return "/" + fileName;  // This is the URL the user will access
         }
 
         private int CalculateCheckDigit(string number)
@@ -285,6 +287,7 @@ namespace CynoTix.Controllers
         }
 
         [HttpPost("Upload")]
+        [AdminSessionExpire]
         public async Task<IActionResult> Upload(IFormFile file)
         {
             if (file == null || file.Length == 0)

@@ -4,6 +4,7 @@ using Microsoft.EntityFrameworkCore;
 using CynoTix.ChatHubs;
 using CynoTix.DatabaseEntity;
 using CynoTix.DatabaseEntity.DatabaseContext;
+using CynoTix.Helper;
 using CynoTix.Interfaces;
 using CynoTix.RMSAPIS.Model.RequestDTO;
 using System.Threading.Tasks;
@@ -105,6 +106,7 @@ namespace CynoTix.Controllers
         }
 
         [HttpPost("toggle")]
+        [AdminSessionExpire]
         public async Task<IActionResult> Toggle([FromBody] FeatureToggle toggle)
         {
             try

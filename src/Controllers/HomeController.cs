@@ -61,11 +61,10 @@ namespace CynoTix.Controllers
                 {
                     return RedirectToAction("InActiveAccount");
                 }
-
-                if (string.IsNullOrEmpty(url))
-                {
-                    return RedirectToAction("Registeration");
-                }
+            }
+            if (string.IsNullOrEmpty(url))
+            {
+                return RedirectToAction("Registeration");
             }
             return Redirect(url);
         }
@@ -185,7 +184,8 @@ namespace CynoTix.Controllers
                 Directory.CreateDirectory(wwwrootPath);
             }
 
-            string excelFilePath = Path.Combine(wwwrootPath, "output.xlsx");
+            string excelFileName = "output-" + Guid.NewGuid().ToString("N") + ".xlsx";
+            string excelFilePath = Path.Combine(wwwrootPath, excelFileName);
 
             // Create Excel package to generate the file
             using (var package = new ExcelPackage())
@@ -212,7 +212,7 @@ namespace CynoTix.Controllers
             }
 
             // Return the URL to the Excel file
-            return Ok("/output.xlsx");
+            return Ok("/" + excelFileName);
         }
 
 

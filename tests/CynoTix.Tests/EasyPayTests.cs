@@ -1,6 +1,10 @@
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
+using CynoTix.DatabaseEntity;
+using CynoTix.Enums;
+using Microsoft.AspNetCore.Mvc.Testing;
+using OfficeOpenXml;
 
 namespace CynoTix.Tests
 {
@@ -18,6 +22,20 @@ namespace CynoTix.Tests
         {
             var client = _app.CreateClient();
             client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", key);
+            return client;
+        }
+
+        // The FilesUpload page calls GenerateEasyPayNumbers and Upload from an admin's browser: seed an admin, sign in at SelfService/AdminLogin.
+        private async Task<HttpClient> SignIn()
+        {
+            _app.Seed(db =>
+            {
+                if (!db.CustomerDetail.Any(c => c.Email == "easypay@admin.test"))
+                    db.CustomerDetail.Add(new CustomerDetails { Email = "easypay@admin.test", OTP = "pass-word", UserRole = UserRole.Admin, Title = 1, FirstName = "Ada", LastName = "Admin", IsVerified = true, CreatedAt = DateTime.Now });
+            });
+            var client = _app.CreateClient();
+            var answer = await client.PostAsJsonAsync("/SelfService/AdminLogin", new { Email = "easypay@admin.test", Password = "pass-word" });
+            Assert.Equal(200, (await answer.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("code").GetInt32());
             return client;
         }
 
@@ -58,14 +76,43 @@ namespace CynoTix.Tests
         [Fact]
         public async Task E4_GenerateEasyPayNumbersAndUpload()
         {
+            var admin = await SignIn();
             var form = new MultipartFormDataContent { { new StringContent("123,x\n"), "file", "accounts.txt" } };
-            var numbers = await (await _app.CreateClient().PostAsync("/api/EasyPayPaymentListener/GenerateEasyPayNumbers", form)).Content.ReadFromJsonAsync<JsonElement>();
+            var numbers = await (await admin.PostAsync("/api/EasyPayPaymentListener/GenerateEasyPayNumbers", form)).Content.ReadFromJsonAsync<JsonElement>();
             // 91702, the account padded to twelve digits, then the Luhn check digit 1
             Assert.Equal("917020000000001231", numbers.GetProperty("data")[0].GetProperty("easyPayNumber").GetString());
 
             var upload = new MultipartFormDataContent { { new StringContent("AccountNo EasyPay\nE4ACC 917020000000001234\n"), "file", "pairs.txt" } };
-            Assert.Equal(HttpStatusCode.OK, (await _app.CreateClient().PostAsync("/api/EasyPayPaymentListener/Upload", upload)).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, (await admin.PostAsync("/api/EasyPayPaymentListener/Upload", upload)).StatusCode);
             Assert.Equal(917020000000001234L, _app.Query(db => db.CustomersEasyPays.Single(x => x.AccountNo == "E4ACC").EasypayNo));
+        }
+
+        [Fact]
+        public async Task E4_GenerateAndUploadNeedAnAdminSignIn()
+        {
+            var anonymous = _app.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
+            var upload = new MultipartFormDataContent { { new StringContent("AccountNo EasyPay\nE4ANON 917020000000001234\n"), "file", "pairs.txt" } };
+            Assert.Equal("/Home/AccessDenied", (await anonymous.PostAsync("/api/EasyPayPaymentListener/Upload", upload)).Headers.Location.OriginalString);
+            Assert.False(_app.Query(db => db.CustomersEasyPays.Any(x => x.AccountNo == "E4ANON")));
+
+            var form = new MultipartFormDataContent { { new StringContent("123,x\n"), "file", "accounts.txt" } };
+            Assert.Equal("/Home/AccessDenied", (await anonymous.PostAsync("/api/EasyPayPaymentListener/GenerateEasyPayNumbers", form)).Headers.Location.OriginalString);
+        }
+
+        [Fact]
+        public async Task E4_GenerateSkipsAHeadingLineAndKeepsEachWorkbook()
+        {
+            var admin = await SignIn();
+            var first = await (await admin.PostAsync("/api/EasyPayPaymentListener/GenerateEasyPayNumbers",
+                new MultipartFormDataContent { { new StringContent("Account,Name\n123,x\n"), "file", "accounts.txt" } })).Content.ReadFromJsonAsync<JsonElement>();
+            Assert.Equal("917020000000001231", Assert.Single(first.GetProperty("data").EnumerateArray()).GetProperty("easyPayNumber").GetString());
+            var second = await (await admin.PostAsync("/api/EasyPayPaymentListener/GenerateEasyPayNumbers",
+                new MultipartFormDataContent { { new StringContent("456\n"), "file", "accounts.txt" } })).Content.ReadFromJsonAsync<JsonElement>();
+
+            // each request keeps its own workbook
+            using var workbook = new ExcelPackage(new FileInfo(Path.Combine(Directory.GetCurrentDirectory(), "wwwroot", first.GetProperty("file").GetString().TrimStart('/'))));
+            Assert.Equal("123", workbook.Workbook.Worksheets["EasyPay Numbers"].Cells[2, 1].Text);
+            Assert.NotEqual(first.GetProperty("file").GetString(), second.GetProperty("file").GetString());
         }
     }
 }

@@ -68,9 +68,13 @@ namespace CynoTix.Tests
             _app.Seed(db => db.CustomersEasyPays.Add(new CustomersEasyPay { AccountNo = "P4PAY", EasypayNo = 917020000000004441 }));
             var form = new MultipartFormDataContent { { new StringContent("Accounts\nP4PAY\nP4NONE\n"), "file", "accounts.txt" } };
             var response = await _app.CreateClient().PostAsync("/upload-statements", form);
-            Assert.Equal("/output.xlsx", await response.Content.ReadAsStringAsync());
+            var file = await response.Content.ReadAsStringAsync();
+            Assert.Matches("^/output-[0-9a-f]{32}\\.xlsx$", file);
+            // a second user's upload gets its own workbook and leaves the first one as it was
+            var other = new MultipartFormDataContent { { new StringContent("Accounts\nP4OTHER\n"), "file", "accounts.txt" } };
+            Assert.NotEqual(file, await (await _app.CreateClient().PostAsync("/upload-statements", other)).Content.ReadAsStringAsync());
 
-            using var package = new ExcelPackage(new FileInfo(Path.Combine(Directory.GetCurrentDirectory(), "wwwroot", "output.xlsx")));
+            using var package = new ExcelPackage(new FileInfo(Path.Combine(Directory.GetCurrentDirectory(), "wwwroot", file.TrimStart('/'))));
             var sheet = package.Workbook.Worksheets["Statements"];
             Assert.Equal("P4PAY", sheet.Cells[2, 1].Text);
             Assert.Contains("accountnumber=P4PAY", sheet.Cells[2, 2].Text);
