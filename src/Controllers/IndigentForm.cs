@@ -31,7 +31,8 @@ namespace CynoTix.Controllers
             Apiresonse response = new Apiresonse();
             try
             {
-                if (ModelState.IsValid)
+                if (ModelState.IsValid && AllowedFiles(model.AccountHolderIdDocument, model.MuncipalAccountDocument, model.ProofOfIncomeDocument,
+                    model.AffidavitDocument, model.StatementOfIncomeDocument, model.AttachedFile))
                 {
                     model.AccountHolderIdDocumentPath = await SaveFileAsync(model.AccountHolderIdDocument);
                     model.MuncipalAccountDocumentPath = await SaveFileAsync(model.MuncipalAccountDocument);
@@ -96,7 +97,7 @@ namespace CynoTix.Controllers
             Apiresonse response = new Apiresonse();
             try
             {
-                if (ModelState.IsValid)
+                if (ModelState.IsValid && AllowedFiles(model.IdDocument, model.CompanyDocuments, model.LeaseContract))
                 {
                     model.IdDocumentPath = await SaveFileAsync(model.IdDocument);
                     model.CompanyDocumentsPath = await SaveFileAsync(model.CompanyDocuments);
@@ -120,6 +121,14 @@ namespace CynoTix.Controllers
 
 
 
+        // The document and image types the forms' file inputs offer.
+        private static readonly string[] AllowedExtensions = { ".pdf", ".jpg", ".jpeg", ".png", ".doc", ".docx" };
+
+        private static bool AllowedFiles(params IFormFile[] files)
+        {
+            return files.All(f => f == null || f.Length == 0 || AllowedExtensions.Contains(Path.GetExtension(f.FileName).ToLowerInvariant()));
+        }
+
         private async Task<string> SaveFileAsync(IFormFile file)
         {
             if (file == null || file.Length == 0)
@@ -135,7 +144,8 @@ namespace CynoTix.Controllers
                     Directory.CreateDirectory(folderPath);
                 }
 
-                var fileName = Path.GetFileName(file.FileName);
+                // A fresh name for each upload, so that no upload overwrites another and no sent name reaches the disk
+                var fileName = Guid.NewGuid().ToString("N") + Path.GetExtension(file.FileName).ToLowerInvariant();
                 var filePath = Path.Combine(folderPath, fileName);
                 using (var stream = new FileStream(filePath, FileMode.Create))
                 {
@@ -146,7 +156,7 @@ namespace CynoTix.Controllers
             }
             catch (Exception ex)
             {
-                return string.Empty;
+                throw; // the action answers the failure; the application is not saved without its document
             }
         }
     }

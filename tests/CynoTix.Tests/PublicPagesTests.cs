@@ -107,8 +107,27 @@ namespace CynoTix.Tests
             var answer = await (await client.PostAsync("/IndigentForm/CreateIndegent", form)).Content.ReadFromJsonAsync<JsonElement>();
             Assert.Equal(200, answer.GetProperty("code").GetInt32());
             var row = _app.Query(db => db.IndigentRegistrations.Single(x => x.AccountNo == "P6ACC"));
-            Assert.Equal("/BussinessFormDocuments/p6-affidavit.pdf", row.AffidavitDocument);
-            Assert.True(File.Exists(Path.Combine("wwwroot", "BussinessFormDocuments", "p6-id.pdf")));
+            Assert.Matches("^/BussinessFormDocuments/[0-9a-f]{32}\\.pdf$", row.AffidavitDocument);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine("wwwroot", row.AccountHolderIdDocument.TrimStart('/'))));
+        }
+
+        [Fact]
+        public async Task P6_EachApplicantKeepsTheirOwnDocument()
+        {
+            var client = _app.CreateClient();
+            foreach (var (account, content) in new[] { ("P6SAME1", "first applicant"), ("P6SAME2", "second applicant") })
+            {
+                var form = Form(await Token(client, "/IndigentForm"), "AccountNo", account, "DOB", "1980-01-02", "AnswerDate", "2025-03-01");
+                form.Add(new StringContent(content), "AffidavitDocument", "affidavit.pdf");
+                Assert.Equal(200, (await (await client.PostAsync("/IndigentForm/CreateIndegent", form)).Content.ReadFromJsonAsync<JsonElement>()).GetProperty("code").GetInt32());
+            }
+            var first = _app.Query(db => db.IndigentRegistrations.Single(x => x.AccountNo == "P6SAME1").AffidavitDocument);
+            Assert.Equal("first applicant", File.ReadAllText(Path.Combine("wwwroot", first.TrimStart('/'))));
+
+            // a type the form's file inputs do not offer is refused like any other bad form
+            var page = Form(await Token(client, "/IndigentForm"), "AccountNo", "P6PAGE", "DOB", "1980-01-02", "AnswerDate", "2025-03-01", "file:AffidavitDocument", "affidavit.html");
+            Assert.Equal(201, (await (await client.PostAsync("/IndigentForm/CreateIndegent", page)).Content.ReadFromJsonAsync<JsonElement>()).GetProperty("code").GetInt32());
+            Assert.False(_app.Query(db => db.IndigentRegistrations.Any(x => x.AccountNo == "P6PAGE")));
         }
 
         [Fact]
