@@ -186,6 +186,23 @@ namespace CynoTix.Tests
         }
 
         [Fact]
+        public async Task D1_RegisterChecksTheOtpSent()
+        {
+            var client = _app.CreateClient();
+            var user = new Dictionary<string, string> { ["accountNumber"] = "D1OTP", ["contactDetails"] = "0821230016" };
+            var sent = await (await client.PostAsync("/Galrenia/GenerateOtpAndSendOtp", new FormUrlEncodedContent(user))).Content.ReadFromJsonAsync<JsonElement>();
+            Assert.Equal(200, sent.GetProperty("code").GetInt32());
+            var otp = File.ReadLines(_app.StandIn.SmsLog).Last(line => line.Contains("0821230016")).Split(' ').Last();
+
+            var wrong = await (await client.PostAsync("/Galrenia/VerifyAndRegisterUser", new FormUrlEncodedContent(new Dictionary<string, string>(user) { ["otp"] = otp == "1111" ? "2222" : "1111" })))
+                .Content.ReadFromJsonAsync<JsonElement>();
+            Assert.NotEqual(200, wrong.GetProperty("code").GetInt32());
+            var right = await (await client.PostAsync("/Galrenia/VerifyAndRegisterUser", new FormUrlEncodedContent(new Dictionary<string, string>(user) { ["otp"] = otp })))
+                .Content.ReadFromJsonAsync<JsonElement>();
+            Assert.Equal(200, right.GetProperty("code").GetInt32());
+        }
+
+        [Fact]
         public async Task D2_FilesUploadOpens()
         {
             Assert.Contains("/upload-statements", await _app.CreateClient().GetStringAsync("/FilesUpload"));

@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
+using CynoTix.Helper;
 using TelreTix.Enums;
 using TelreTix.Models.DTOs;
 using static TelreTix.Models.DTOs.CommonDTO;
@@ -9,6 +10,8 @@ namespace TelreTix.Controllers
     [Route("Galrenia")]
     public class HomeController : Controller
     {
+        private const string OtpKey = "GalreniaOtp";
+
         [HttpGet("")]
         public IActionResult Index()
         {
@@ -33,8 +36,14 @@ namespace TelreTix.Controllers
                 }
                 if (!string.IsNullOrWhiteSpace(contactDetails))
                 {
-                    response.Code = (int)AppEnums.ResponseEnum.Success;
-                    return Json(response);
+                    string otp = new CommonHelper().Generatenewotp();
+                    if (SMSHelper.SendSMS(contactDetails, "Your registration OTP is " + otp).GetAwaiter().GetResult())
+                    {
+                        // VerifyAndRegisterUser checks the OTP against this account and number
+                        HttpContext.Session.SetString(OtpKey, accountNumber + "|" + contactDetails + "|" + otp);
+                        response.Code = (int)AppEnums.ResponseEnum.Success;
+                        return Json(response);
+                    }
                 }
 
                 response.Message = "Issue in sending OTP Please try later";
@@ -102,7 +111,13 @@ namespace TelreTix.Controllers
                     response.Msg = "Please fill all the details";
                     return Json(response);
                 }
-                
+                if (HttpContext.Session.GetString(OtpKey) != accountNumber + "|" + contactDetails + "|" + otp)
+                {
+                    response.Code = (int)AppEnums.ResponseEnum.Failed;
+                    response.Msg = "Invalid OTP";
+                    return Json(response);
+                }
+                HttpContext.Session.Remove(OtpKey);
                 response.Code=(int)AppEnums.ResponseEnum.Success;
 
             }
