@@ -68,9 +68,13 @@ namespace CynoTix.Tests
             _app.Seed(db => db.CustomersEasyPays.Add(new CustomersEasyPay { AccountNo = "P4PAY", EasypayNo = 917020000000004441 }));
             var form = new MultipartFormDataContent { { new StringContent("Accounts\nP4PAY\nP4NONE\n"), "file", "accounts.txt" } };
             var response = await _app.CreateClient().PostAsync("/upload-statements", form);
-            Assert.Equal("/output.xlsx", await response.Content.ReadAsStringAsync());
+            var file = await response.Content.ReadAsStringAsync();
+            Assert.Matches("^/output-[0-9a-f]{32}\\.xlsx$", file);
+            // a second user's upload gets its own workbook and leaves the first one as it was
+            var other = new MultipartFormDataContent { { new StringContent("Accounts\nP4OTHER\n"), "file", "accounts.txt" } };
+            Assert.NotEqual(file, await (await _app.CreateClient().PostAsync("/upload-statements", other)).Content.ReadAsStringAsync());
 
-            using var package = new ExcelPackage(new FileInfo(Path.Combine(Directory.GetCurrentDirectory(), "wwwroot", "output.xlsx")));
+            using var package = new ExcelPackage(new FileInfo(Path.Combine(Directory.GetCurrentDirectory(), "wwwroot", file.TrimStart('/'))));
             var sheet = package.Workbook.Worksheets["Statements"];
             Assert.Equal("P4PAY", sheet.Cells[2, 1].Text);
             Assert.Contains("accountnumber=P4PAY", sheet.Cells[2, 2].Text);
@@ -103,8 +107,27 @@ namespace CynoTix.Tests
             var answer = await (await client.PostAsync("/IndigentForm/CreateIndegent", form)).Content.ReadFromJsonAsync<JsonElement>();
             Assert.Equal(200, answer.GetProperty("code").GetInt32());
             var row = _app.Query(db => db.IndigentRegistrations.Single(x => x.AccountNo == "P6ACC"));
-            Assert.Equal("/BussinessFormDocuments/p6-affidavit.pdf", row.AffidavitDocument);
-            Assert.True(File.Exists(Path.Combine("wwwroot", "BussinessFormDocuments", "p6-id.pdf")));
+            Assert.Matches("^/BussinessFormDocuments/[0-9a-f]{32}\\.pdf$", row.AffidavitDocument);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine("wwwroot", row.AccountHolderIdDocument.TrimStart('/'))));
+        }
+
+        [Fact]
+        public async Task P6_EachApplicantKeepsTheirOwnDocument()
+        {
+            var client = _app.CreateClient();
+            foreach (var (account, content) in new[] { ("P6SAME1", "first applicant"), ("P6SAME2", "second applicant") })
+            {
+                var form = Form(await Token(client, "/IndigentForm"), "AccountNo", account, "DOB", "1980-01-02", "AnswerDate", "2025-03-01");
+                form.Add(new StringContent(content), "AffidavitDocument", "affidavit.pdf");
+                Assert.Equal(200, (await (await client.PostAsync("/IndigentForm/CreateIndegent", form)).Content.ReadFromJsonAsync<JsonElement>()).GetProperty("code").GetInt32());
+            }
+            var first = _app.Query(db => db.IndigentRegistrations.Single(x => x.AccountNo == "P6SAME1").AffidavitDocument);
+            Assert.Equal("first applicant", File.ReadAllText(Path.Combine("wwwroot", first.TrimStart('/'))));
+
+            // a type the form's file inputs do not offer is refused like any other bad form
+            var page = Form(await Token(client, "/IndigentForm"), "AccountNo", "P6PAGE", "DOB", "1980-01-02", "AnswerDate", "2025-03-01", "file:AffidavitDocument", "affidavit.html");
+            Assert.Equal(201, (await (await client.PostAsync("/IndigentForm/CreateIndegent", page)).Content.ReadFromJsonAsync<JsonElement>()).GetProperty("code").GetInt32());
+            Assert.False(_app.Query(db => db.IndigentRegistrations.Any(x => x.AccountNo == "P6PAGE")));
         }
 
         [Fact]
@@ -160,6 +183,23 @@ namespace CynoTix.Tests
             Assert.Contains("/Galrenia/Statement?req=1", partial);
             var pdf = await client.GetAsync("/Galrenia/Statement?req=1");
             Assert.Equal("application/pdf", pdf.Content.Headers.ContentType.MediaType);
+        }
+
+        [Fact]
+        public async Task D1_RegisterChecksTheOtpSent()
+        {
+            var client = _app.CreateClient();
+            var user = new Dictionary<string, string> { ["accountNumber"] = "D1OTP", ["contactDetails"] = "0821230016" };
+            var sent = await (await client.PostAsync("/Galrenia/GenerateOtpAndSendOtp", new FormUrlEncodedContent(user))).Content.ReadFromJsonAsync<JsonElement>();
+            Assert.Equal(200, sent.GetProperty("code").GetInt32());
+            var otp = File.ReadLines(_app.StandIn.SmsLog).Last(line => line.Contains("0821230016")).Split(' ').Last();
+
+            var wrong = await (await client.PostAsync("/Galrenia/VerifyAndRegisterUser", new FormUrlEncodedContent(new Dictionary<string, string>(user) { ["otp"] = otp == "1111" ? "2222" : "1111" })))
+                .Content.ReadFromJsonAsync<JsonElement>();
+            Assert.NotEqual(200, wrong.GetProperty("code").GetInt32());
+            var right = await (await client.PostAsync("/Galrenia/VerifyAndRegisterUser", new FormUrlEncodedContent(new Dictionary<string, string>(user) { ["otp"] = otp })))
+                .Content.ReadFromJsonAsync<JsonElement>();
+            Assert.Equal(200, right.GetProperty("code").GetInt32());
         }
 
         [Fact]
