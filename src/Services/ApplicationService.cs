@@ -13,6 +13,8 @@ namespace CynoTix.Services
     public class ApplicationService : Interfaces.IApplicationService
     {
         private readonly ApplicationDbContext _dbContext;
+        // The document and image types the form asks for (signature, lease agreement, identity document).
+        private static readonly string[] AllowedExtensions = { ".pdf", ".jpg", ".jpeg", ".png" };
         public ApplicationService(ApplicationDbContext dbContext)
         {
             this._dbContext = dbContext;
@@ -79,9 +81,9 @@ namespace CynoTix.Services
                 }
                 return response;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                response.Msg +=ex.ToString();
+                response.Msg = "Issue to submit the form, please try again";
                 return response;
             }
 
@@ -100,7 +102,12 @@ namespace CynoTix.Services
                     Directory.CreateDirectory(uploadFolder);
                 }
 
-                var fileName = Path.GetFileName(file.FileName);
+                // The stored file gets a fresh unique name; only the client's extension is kept,
+                // and only when it is one of the types the form asks for.
+                var extension = Path.GetExtension(Path.GetFileName(file.FileName)).ToLowerInvariant();
+                if (!AllowedExtensions.Contains(extension))
+                    throw new InvalidDataException("File type not allowed: " + extension);
+                var fileName = Guid.NewGuid().ToString("N") + extension;
                 if (string.IsNullOrWhiteSpace(fileName))
                     return string.Empty;
 
@@ -116,9 +123,10 @@ namespace CynoTix.Services
 
                 return "/BussinessFormDocuments/" + fileName; // For DB path
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return string.Empty;
+                // A refused type or a failed write fails the whole submission in SubmitForm.
+                throw;
             }
         }
 
