@@ -109,14 +109,14 @@ namespace CynoTix.Services
                         // the caller can see the new key.
                         r.RowId = n.RowId;
                         // Replaces the leading digit of the phone with the country prefix 27, for
-                        // example "0821234567" becomes "27821234567"; an empty phone throws here
-                        // and the method returns 0 even though the row is already saved.
-                        var phone = "27" + r.Phone.Substring(1);
+                        // example "0821234567" becomes "27821234567"; an empty phone stays empty,
+                        // so no SMS goes out but the saved row is still reported.
+                        var phone = string.IsNullOrEmpty(r.Phone) ? r.Phone : "27" + r.Phone.Substring(1);
                         var title = "Dear " + r.SurName;
                         var thankYou = title + ", Greenfield Local Municipality Indigent application request has been submitted. Thank you";
                         // The SMS call is started but not awaited, so the method returns 1 before
                         // the message is sent and a send failure is never seen here.
-                        var smsTask = _sms.SendSMs(thankYou, r.Phone, n.RowId);
+                        var smsTask = _sms.SendSMs(thankYou, phone, n.RowId);
                         return 1;
                     }
                 }
