@@ -166,8 +166,8 @@ namespace CynoTix.Services
                    $"~Reader=";
         }
         /// <summary>
-        /// Unlike the list calls, a non-success status from the platform leaves an empty
-        /// UtilityMeter with no ErrorMessage set.
+        /// A non-success status from the platform is reported through ErrorMessage, like the list
+        /// calls do.
         /// </summary>
         public async Task<UtilityMeter> GetMeterByEntityIdAsync(string meterEntityId)
         {
@@ -198,6 +198,10 @@ namespace CynoTix.Services
                                 {
                                     meter.ErrorMessage = "No data found.";
                                 }
+                            }
+                            else
+                            {
+                                meter.ErrorMessage = "Error: " + responses.StatusCode;
                             }
 
                         }
@@ -274,7 +278,7 @@ namespace CynoTix.Services
             return result;
         }
         /// <summary>
-        /// A non-success status returns an empty IssueReport with no ErrorMessage.
+        /// A non-success status returns an empty IssueReport with the status in ErrorMessage.
         /// </summary>
         public async Task<IssueReport> GetMeterIssueByIdAsync(string meterIssueId)
         {
@@ -305,6 +309,10 @@ namespace CynoTix.Services
                                     issue.ErrorMessage = "No data found.";
                                 }
                             }
+                            else
+                            {
+                                issue.ErrorMessage = "Error: " + responses.StatusCode;
+                            }
 
                         }
                     }
@@ -326,8 +334,8 @@ namespace CynoTix.Services
             return issue;
         }
         /// <summary>
-        /// Any exception other than HttpRequestException returns whatever result held so far,
-        /// without an ErrorMessage.
+        /// Login failure, empty body and exceptions are all reported through ErrorMessage, as in
+        /// ListMetersAsync.
         /// </summary>
         public async Task<MeterReadingResponse> MeterReadingAsync(MeterRequest meter)
         {
@@ -373,9 +381,9 @@ namespace CynoTix.Services
             {
                 result = new MeterReadingResponse { ErrorMessage = "Request exception: " + ex.Message };
             }
-            catch
+            catch (Exception ex)
             {
-                return result;
+                result = new MeterReadingResponse { ErrorMessage = "Exception: " + ex.Message };
             }
             return result;
         }
@@ -396,7 +404,7 @@ namespace CynoTix.Services
                    $"~Active=1~Inactive=1";
         }
         /// <summary>
-        /// A non-success status returns an empty model with no ErrorMessage.
+        /// A non-success status returns an empty model with the status in ErrorMessage.
         /// </summary>
         public async Task<MeterReadingModel> GetSingleMeterReadingByIdAsync(string meterReadingId)
         {
@@ -426,6 +434,10 @@ namespace CynoTix.Services
                                 {
                                     reading.ErrorMessage = "No data found.";
                                 }
+                            }
+                            else
+                            {
+                                reading.ErrorMessage = "Error: " + responses.StatusCode;
                             }
 
                         }
@@ -591,10 +603,10 @@ namespace CynoTix.Services
             }
             catch
             {
-                // Both paths return false, so the result does not tell success from failure.
+                // An exception returns false; a completed run returns true.
                 return false;
             }
-            return false;
+            return true;
         }
 
     }
