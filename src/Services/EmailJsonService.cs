@@ -21,8 +21,8 @@ namespace CynoTix.Services
 
         /// <summary>
         /// Both staging tables are emptied before rebuilding, so each run starts from scratch. The
-        /// billMonth argument is never read. Any exception is swallowed, which can leave the tables
-        /// partly cleared or partly filled.
+        /// billMonth argument is never read. Any exception reaches the caller, since the tables may
+        /// be left partly cleared or partly filled and the run has to be repeated.
         /// </summary>
         public void GenerateEmailJsonFileWithCustomerDetailsTable(string billMonth)
         {
@@ -87,7 +87,7 @@ namespace CynoTix.Services
             }
             catch(Exception)
             {
-
+                throw;
             }
         }
 
