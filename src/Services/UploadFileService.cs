@@ -52,6 +52,7 @@ namespace CynoTix.Services
                         // other. Only the extension of the client's file name is kept.
                         var fileName = Guid.NewGuid().ToString("N") + Path.GetExtension(file.FileName);
                         var filePath = Path.Combine(_hosting.WebRootPath, "UploadFiles", fileName);
+                        Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                         using (var filestream = new FileStream(filePath, FileMode.Create))
                         {
                             await file.CopyToAsync(filestream);
@@ -59,9 +60,9 @@ namespace CynoTix.Services
                             // before ReadAllLines reopens the same path.
                             await filestream.DisposeAsync();
                         }
-                        // The copy stays under wwwroot/UploadFiles after the import; nothing here
-                        // deletes it.
+                        // The copy under wwwroot/UploadFiles is deleted once it has been read.
                         var readText = File.ReadAllLines(filePath);
+                        File.Delete(filePath);
                         foreach (string s in readText)
                         {
                             // Fields are split on '|' only, with no quoting, so a '|' inside a
@@ -138,7 +139,7 @@ namespace CynoTix.Services
                                 HomeTelNo = (string.IsNullOrEmpty(monthData[65].Trim())) ? "NA" : monthData[65].Trim(),//HomeTelNo
                                 GenComm = (string.IsNullOrEmpty(monthData[66].Trim())) ? "NA" : monthData[66].Trim(),//GenComm
                                 LastReceiptDate = (string.IsNullOrEmpty(monthData[67].Trim())) ? "NA" : monthData[67].Trim(),//LastReceiptDate
-                                BillMonth = (DateTime.Now.Month - 1).ToString() + DateTime.Now.Year.ToString(),
+                                BillMonth = DateTime.Now.AddMonths(-1).Month.ToString() + DateTime.Now.AddMonths(-1).Year.ToString(),
                                 UpdatedDate = DateTime.UtcNow,
                             });
 
@@ -179,18 +180,19 @@ namespace CynoTix.Services
                     {
                         var fileName = Guid.NewGuid().ToString("N") + Path.GetExtension(file.FileName);
                         var filePath = Path.Combine(_hosting.WebRootPath, "UploadFiles", fileName);
+                        Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                         using (var filestream = new FileStream(filePath, FileMode.Create))
                         {
                             await file.CopyToAsync(filestream);
                             await filestream.DisposeAsync();
                         }
                         var readText = File.ReadAllLines(filePath);
+                        File.Delete(filePath);
                         foreach (string s in readText)
                         {
-                            // BillMonth below is the previous month number followed by the year,
+                            // BillMonth below is the previous month number followed by its year,
                             // with no zero padding. For example, a March 2024 run gives "2" +
-                            // "2024" = "22024". A January run gives "0" + the current year, not
-                            // December of the previous year.
+                            // "2024" = "22024", and a January 2024 run gives "122023".
                             var monthData = s.Split('|');
                             printbalances.Add(new Extrtran999
                             {
@@ -213,7 +215,7 @@ namespace CynoTix.Services
                                 ImproveValuation = (string.IsNullOrEmpty(monthData[16].Trim())) ? "NA" : monthData[16].Trim(),//ImproveValuation
                                 GroundExemption = (string.IsNullOrEmpty(monthData[17].Trim())) ? "NA" : monthData[17].Trim(),//GroundExemption
                                 ImproveExemption = (string.IsNullOrEmpty(monthData[18].Trim())) ? "NA" : monthData[18].Trim(),//ImproveExemption
-                                BillMonth = (DateTime.Now.Month - 1).ToString() + DateTime.Now.Year.ToString(),
+                                BillMonth = DateTime.Now.AddMonths(-1).Month.ToString() + DateTime.Now.AddMonths(-1).Year.ToString(),
                                 UpdatedDate = DateTime.UtcNow,
                             });
 
@@ -253,12 +255,14 @@ namespace CynoTix.Services
                     {
                         var fileName = Guid.NewGuid().ToString("N") + Path.GetExtension(file.FileName);
                         var filePath = Path.Combine(_hosting.WebRootPath, "UploadFiles", fileName);
+                        Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                         using (var filestream = new FileStream(filePath, FileMode.Create))
                         {
                             await file.CopyToAsync(filestream);
                             await filestream.DisposeAsync();
                         }
                         var readText = File.ReadAllLines(filePath);
+                        File.Delete(filePath);
                         foreach (string s in readText)
                         {
                             var monthData = s.Split('|');
@@ -361,12 +365,14 @@ namespace CynoTix.Services
                     {
                         var fileName = Guid.NewGuid().ToString("N") + Path.GetExtension(file.FileName);
                         var filePath = Path.Combine(_hosting.WebRootPath, "UploadFiles", fileName);
+                        Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                         using (var filestream = new FileStream(filePath, FileMode.Create))
                         {
                             await file.CopyToAsync(filestream);
                             await filestream.DisposeAsync();
                         }
                         var readText = File.ReadAllLines(filePath);
+                        File.Delete(filePath);
                         foreach (string s in readText)
                         {
                             var monthData = s.Split('|');
@@ -387,7 +393,7 @@ namespace CynoTix.Services
                                 ServiceCode = (string.IsNullOrEmpty(monthData[12].Trim())) ? "NA" : monthData[12].Trim(),
                                 ReadingTime = (string.IsNullOrEmpty(monthData[13].Trim())) ? "NA" : monthData[13].Trim(),
                                 Status = (string.IsNullOrEmpty(monthData[14].Trim())) ? "NA" : monthData[14].Trim(),
-                                BillMonth = (DateTime.Now.Month - 1).ToString() + DateTime.Now.Year.ToString(),
+                                BillMonth = DateTime.Now.AddMonths(-1).Month.ToString() + DateTime.Now.AddMonths(-1).Year.ToString(),
                                 UpdatedDate = DateTime.UtcNow,
                             });
 
@@ -425,12 +431,13 @@ namespace CynoTix.Services
                     foreach (var file in excelModels.ToList())
                     {
                         // Each call checks the database for a clash. Codes generated earlier in
-                        // this same batch are not saved yet, so two rows in one batch can in
-                        // principle get the same code.
+                        // this same batch are not saved yet, so they are checked here as well.
                         var s = GetUniqueCode();
+                        while (data.Any(x => x.TinyCode == s))
+                            s = GetUniqueCode();
                         // GetCurrentDeposit is awaited synchronously for each row, which blocks
-                        // the thread once per account. The bill month "62024" follows the
-                        // month-then-year format, here month 6 of 2024.
+                        // the thread once per account. The bill month is the previous month in
+                        // the month-then-year format the imports store, e.g. "62024" in July 2024.
                         data.Add(new TinyLinks()
                         {
                             AccountNumber = file.AccountNo,
@@ -438,7 +445,7 @@ namespace CynoTix.Services
                             TinyCode = s,
                             Tiny = "Tiny?a=" + s,
                             InsertedDate = DateTime.UtcNow,
-                            CurrentDeposit = GetCurrentDeposit(file.AccountNo, "62024").GetAwaiter().GetResult().ToString(),
+                            CurrentDeposit = GetCurrentDeposit(file.AccountNo, DateTime.Now.AddMonths(-1).Month.ToString() + DateTime.Now.AddMonths(-1).Year.ToString()).GetAwaiter().GetResult().ToString(),
                         });
                     }
                     _dbcontext.TinyLinkss.AddRange(data);
@@ -487,11 +494,11 @@ namespace CynoTix.Services
                     .Select(x => new { TransactionAmount = x.TransactionAmount, VatAmount = x.VatAmount }).ToListAsync();
                 if (currentDeposit != null && currentDeposit.Count > 0)
                 {
-                    // Convert.ToDecimal uses the current culture. A stored "NA", or a value in
-                    // another number format, throws, and the whole total falls back to 0 instead
-                    // of skipping that row.
-                    var amount = currentDeposit.Sum(x => Convert.ToDecimal(x.TransactionAmount));
-                    amount += currentDeposit.Sum(x => Convert.ToDecimal(x.VatAmount));
+                    // Convert.ToDecimal uses the current culture. A stored "NA" (an empty amount in
+                    // the import) counts as 0; a value in another number format throws, and the
+                    // whole total falls back to 0.
+                    var amount = currentDeposit.Sum(x => x.TransactionAmount == "NA" ? 0 : Convert.ToDecimal(x.TransactionAmount));
+                    amount += currentDeposit.Sum(x => x.VatAmount == "NA" ? 0 : Convert.ToDecimal(x.VatAmount));
                     return I = amount;
                 }
             }
@@ -547,6 +554,8 @@ namespace CynoTix.Services
                     foreach (var file in account)
                     {
                         var code = GetUniqueCode();
+                        while (data.Any(x => x.TinyCode == code))
+                            code = GetUniqueCode();
                         data.Add(new TinyLinks()
                         {
                             AccountNumber = file,
@@ -684,6 +693,9 @@ namespace CynoTix.Services
 
                 var tarrifData = new List<TarrifData>();
                 var arrangementAccounts = new List<ArrangementsData>();
+                // The statements bill the previous month, in the month-then-year form the other
+                // imports store, e.g. "12025" for an upload in February 2025.
+                var billMonth = DateTime.Now.AddMonths(-1).Month.ToString() + DateTime.Now.AddMonths(-1).Year.ToString();
 
                 // Process each statement
                 foreach (var statement in statements)
@@ -722,7 +734,7 @@ namespace CynoTix.Services
                             Days90 = ageingBalances?.Days90 ?? "0",
                             Deposit = ageingBalances?.Deposit ?? "0",
                             StatementData = statement,
-                            BillMonth = "12025",
+                            BillMonth = billMonth,
                             CreatedDate = DateTime.UtcNow
                         });
                     }
@@ -741,7 +753,7 @@ namespace CynoTix.Services
                             Arrangements = arrangements,
                             ParentChild = parentChild ?? "N/A",
                             StatementData = statement,
-                            BillMonth = "12025",
+                            BillMonth = billMonth,
                             CreatedDate = DateTime.UtcNow
                         });
                     }
@@ -787,18 +799,17 @@ namespace CynoTix.Services
             var matches = tariffRegex.Matches(text);
             if (matches.Count > 0)
             {
-                // Descriptions are matched independently of the main pattern and paired with it by
-                // position. Any "READ FROM" line that the main pattern does not match, for example
-                // one without READINGS, shifts the pairing. If there are fewer descriptions than
-                // main matches, indexing throws, and the caught exception rejects the whole file.
+                // Descriptions are matched independently of the main pattern and paired with the
+                // main match whose "READ FROM" they end at; a main match with no description gets an
+                // empty one.
                 var tabDescMatches = Regex.Matches(text, @"(?<description>[^\r\n]+?)\s+READ FROM", RegexOptions.Singleline);
                 // Loop through each match and structure it
                 for (int i = 0; i < matches.Count; i++)
                 {
                     var match = matches[i];  // Main data match
-                    var tabDescMatch = tabDescMatches[i];  // Corresponding description match
+                    var tabDescMatch = tabDescMatches.FirstOrDefault(d => d.Index + d.Length == match.Index + "READ FROM".Length);  // Corresponding description match
 
-                    var description = tabDescMatch.Groups["description"].Value;  // Capture the description
+                    var description = tabDescMatch?.Groups["description"].Value ?? string.Empty;  // Capture the description
                     var startDate = match.Groups["startDate"].Value;
                     var endDate = match.Groups["endDate"].Value;
                     var start = match.Groups["start"].Value;
