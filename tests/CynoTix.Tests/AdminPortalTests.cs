@@ -198,6 +198,43 @@ namespace CynoTix.Tests
             Assert.Equal("The OTP is 5150", (await Post(client, "/SelfServiceAdmin/GetOtp", ("phoneNumber", "0740000010"))).GetProperty("msg").GetString());
         }
 
+        // The statement import and link service is registered with no controller: the tests call it in a scope of the running program.
+        private T WithUploadService<T>(Func<CynoTix.Interfaces.IUploadFileService, T> call)
+        {
+            using var scope = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.CreateScope(_app.Services);
+            return call((CynoTix.Interfaces.IUploadFileService)scope.ServiceProvider.GetService(typeof(CynoTix.Interfaces.IUploadFileService)));
+        }
+
+        private static Microsoft.AspNetCore.Http.IFormFile TextFile(string name, string text) =>
+            new Microsoft.AspNetCore.Http.FormFile(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(text)), 0, System.Text.Encoding.UTF8.GetByteCount(text), "file", name);
+
+        private static string PreviousBillMonth() => DateTime.Now.AddMonths(-1).Month.ToString() + DateTime.Now.AddMonths(-1).Year;
+
+        [Fact]
+        public void StatementImports_StoreThePreviousBillMonth()
+        {
+            var line = "U1|IMP1|C1|" + DateTime.Now.AddMonths(-1).ToString("yyyyMM") + "|2025/01/31|WA|WA|B|REF|T1|10.00|1.50|1|2|1|0|0|0|0";
+            Assert.True(WithUploadService(s => s.UploadFileAsyncExtr999(TextFile("extr.txt", line + "\n")).GetAwaiter().GetResult()));
+            Assert.Equal(PreviousBillMonth(), _app.Query(db => db.Extrtran999s.Single(x => x.AccountNumber == "IMP1").BillMonth));
+
+            var statement = "Account No:55501\nAGEING 10.00 20.00 30.00 40.00 50.00\nARRANGEMENTS\n-----\nPAY 100 MONTHLY\n-----\nPO ALLOC\n";
+            Assert.True(WithUploadService(s => s.TarrifDataReading(TextFile("statements.txt", statement))));
+            Assert.Equal(PreviousBillMonth(), _app.Query(db => db.TarrifData.Single(x => x.AccountNumber == "55501").BillMonth));
+            Assert.Equal(PreviousBillMonth(), _app.Query(db => db.ArrangementsData.Single(x => x.AccountNumber == "55501").BillMonth));
+        }
+
+        [Fact]
+        public void StatementLinks_CarryTheDepositOfThePreviousBillMonth()
+        {
+            var yyyymm = DateTime.Now.AddMonths(-1).ToString("yyyyMM");
+            _app.Seed(db => db.Extrtran999s.AddRange(
+                new Extrtran999 { AccountNumber = "LNK1", BillMonth = PreviousBillMonth(), Yyyymm = yyyymm, TransactionType = "WA", TransactionAmount = "100.00", VatAmount = "NA" },
+                new Extrtran999 { AccountNumber = "LNK1", BillMonth = PreviousBillMonth(), Yyyymm = yyyymm, TransactionType = "WA", TransactionAmount = "15.00", VatAmount = "2.25" }));
+            var links = new List<CynoTix.Models.CommonModel.UploadExcelModel> { new() { AccountNo = "LNK1", URL = "https://example.org/lnk1" } };
+            Assert.True(WithUploadService(s => s.UploadExcelFileData(links, "https://example.org").GetAwaiter().GetResult()));
+            Assert.Equal(117.25m.ToString(), _app.Query(db => db.TinyLinkss.Single(x => x.AccountNumber == "LNK1").CurrentDeposit));
+        }
+
         [Fact]
         public async Task A11_ApplicationsListViewAndPdf()
         {

@@ -91,7 +91,27 @@ namespace CynoTix.Tests
             Assert.DoesNotContain("P5ACC", html);
             Assert.DoesNotContain("Dube", html);
             var row = _app.Query(db => db.ApplicationForms.Single(x => x.AccountNo == "P5ACC"));
-            Assert.Equal("/BussinessFormDocuments/p5-lease.pdf", row.LeaseAgreementPath);
+            Assert.Matches("^/BussinessFormDocuments/[0-9a-f]{32}\\.pdf$", row.LeaseAgreementPath);
+            Assert.True(File.Exists(Path.Combine("wwwroot", row.LeaseAgreementPath.TrimStart('/'))));
+        }
+
+        [Fact]
+        public async Task P5_SubmitFormKeepsEachUploadAndRefusesOtherFileTypes()
+        {
+            var client = _app.CreateClient();
+            foreach (var account in new[] { "P5SAME1", "P5SAME2" })
+            {
+                var form = Form(await Token(client, "/ApplicationFormW1"), "AccountNo", account, "Date", "2025-03-01",
+                    "file:ApplicantSignaturePath", "sign.png", "file:LeaseAgreementPath", "lease.pdf", "file:IdentityDocument", "id.pdf");
+                Assert.Contains("Success:", await (await client.PostAsync("/ApplicationFormW1/SubmitForm", form)).Content.ReadAsStringAsync());
+            }
+            var paths = _app.Query(db => db.ApplicationForms.Where(x => x.AccountNo.StartsWith("P5SAME")).Select(x => x.LeaseAgreementPath).ToList());
+            Assert.Equal(2, paths.Distinct().Count());
+
+            var page = Form(await Token(client, "/ApplicationFormW1"), "AccountNo", "P5PAGE", "Date", "2025-03-01",
+                "file:ApplicantSignaturePath", "sign.png", "file:LeaseAgreementPath", "lease.html", "file:IdentityDocument", "id.pdf");
+            Assert.Contains("Error:", await (await client.PostAsync("/ApplicationFormW1/SubmitForm", page)).Content.ReadAsStringAsync());
+            Assert.False(_app.Query(db => db.ApplicationForms.Any(x => x.AccountNo == "P5PAGE")));
         }
 
         [Fact]
@@ -116,6 +136,7 @@ namespace CynoTix.Tests
             var html = await (await client.PostAsync("/IndigentForm/Register", form)).Content.ReadAsStringAsync();
             Assert.Contains("Thank you:", html);
             Assert.Equal("0821234567", _app.Query(db => db.IndigentRegisterRequests.Single(x => x.AccountNumber == "P7ACC").Phone));
+            Assert.Contains("\t27821234567\tDear P7,", File.ReadLines(_app.StandIn.SmsLog).Last(line => line.Contains("Dear P7,")));
         }
 
         [Fact]
