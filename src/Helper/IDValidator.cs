@@ -44,9 +44,9 @@ namespace CynoTix.Helper
         private static DateTime? ParseDateOfBirth(string dob)
         {
             // Adjust the year for centuries (00-99 -> 1900-2099)
-            string centuryPrefix = (dob.StartsWith("0") || dob.StartsWith("1")) ? "20" : "19";
-            // A year starting with 0 or 1 becomes 20xx, anything else 19xx. For example, "050101"
-            // gives 2005-01-01 and "850101" gives 1985-01-01.
+            string centuryPrefix = int.Parse(dob.Substring(0, 2)) <= DateTime.Today.Year % 100 ? "20" : "19";
+            // A year not after the current two-digit year becomes 20xx, a later one 19xx. For example,
+            // "050101" gives 2005-01-01, "210101" gives 2021-01-01 and "850101" gives 1985-01-01.
             string fullDate = centuryPrefix + dob;
 
             // Exact parsing rejects impossible dates such as month 13 or 30 February, and accepts
