@@ -41,14 +41,14 @@ namespace CynoTix.Tests
 
         private static int Status(JsonElement answer) => answer.GetProperty("statusCode").GetInt32();
 
-        /// <summary>A verified user with an approved account, signed in through UserLogin.</summary>
-        private async Task<HttpClient> SignIn(string phone, string account)
+        /// <summary>A verified user with an account (approved unless told), signed in through UserLogin.</summary>
+        private async Task<HttpClient> SignIn(string phone, string account, AccountStatus status = AccountStatus.Approved)
         {
             _app.Seed(db =>
             {
                 var user = new CustomerDetails { PhoneNumber = phone, OTP = "4321", IsVerified = true, FirstName = "Thabo", LastName = "Mokoena", Email = $"{phone}@example.com", DOB = "1980-01-01" };
                 db.CustomerDetail.Add(user);
-                db.AccountDetails.Add(new AccountDetails { AccountNumber = account, AccountHolderName = "Thabo Mokoena", IsActive = true, IsApproved = AccountStatus.Approved, User = user });
+                db.AccountDetails.Add(new AccountDetails { AccountNumber = account, AccountHolderName = "Thabo Mokoena", IsActive = true, IsApproved = status, User = user });
             });
             var login = await Json(Api().PostAsJsonAsync("/api/Account/UserLogin", new { PhoneNumber = phone, OTP = "4321" }));
             return Api(login.GetProperty("data").GetProperty("accessToken").GetString());
@@ -101,6 +101,8 @@ namespace CynoTix.Tests
             Assert.NotEqual(200, Status(await Json(Api().PostAsJsonAsync("/api/Account/UserLogin", new { PhoneNumber = phone, OTP = "x" + otp }))));
             var login = (await Json(Api().PostAsJsonAsync("/api/Account/UserLogin", new { PhoneNumber = phone, OTP = otp }))).GetProperty("data");
             Assert.Equal("Lerato", login.GetProperty("firstName").GetString());
+            Assert.NotEqual(200, Status(await Json(Api().PostAsJsonAsync("/api/Account/UserLogin", new { PhoneNumber = phone, OTP = otp })))); // an OTP signs in once
+            Assert.NotEqual(200, Status(await Json(Api().PostAsJsonAsync("/api/Account/UserLogin", new { PhoneNumber = phone, OTP = "" }))));
 
             var refreshed = await Json(Api().PostAsJsonAsync("/api/Account/RefreshToken", new { Token = login.GetProperty("refreshToken").GetString() }));
             Assert.Equal(200, Status(refreshed));
@@ -148,6 +150,16 @@ namespace CynoTix.Tests
 
             Assert.Equal(200, Status(await Json(api.PostAsJsonAsync("/api/AccountsManager/AddNewAccount", new { AccountNo = "M2NEW", AccountHolderName = "Thabo" }))));
             Assert.True(_app.Query(db => db.AccountDetails.Any(a => a.AccountNumber == "M2NEW")));
+
+            // Another customer's account answers unauthorised, also once linked but not yet approved.
+            SeedStatement("M2OTHER");
+            foreach (var linked in new[] { false, true })
+            {
+                if (linked)
+                    Assert.Equal(200, Status(await Json(api.PostAsJsonAsync("/api/AccountsManager/AddNewAccount", new { AccountNo = "M2OTHER", AccountHolderName = "Thabo" }))));
+                foreach (var call in new[] { "GetBillHistoryByAccNo?accountNumber=M2OTHER", "GetStatementData?accountNumber=M2OTHER&billMonth=32025", "GenerateNewStatement?accountNumber=M2OTHER&billMonth=32025", "PayNowAction?accountNumber=M2OTHER&billMonth=32025" })
+                    Assert.Equal(401, Status(await Json(api.GetAsync("/api/AccountsManager/" + call))));
+            }
         }
 
         [Fact]
@@ -155,6 +167,7 @@ namespace CynoTix.Tests
         {
             SeedStatement("STNOEP", easyPay: null);
             var api = await SignIn("0720000002", "STNOEP");
+            _app.Seed(db => db.AccountDetails.Add(new AccountDetails { AccountNumber = "NOSUCHACC", IsActive = true, IsApproved = AccountStatus.Approved, UserId = db.CustomerDetail.Single(c => c.PhoneNumber == "0720000002").Id }));
             foreach (var account in new[] { "NOSUCHACC", "STNOEP" })
             {
                 Assert.Equal(HttpStatusCode.NoContent, (await api.GetAsync($"/api/AccountsManager/GenerateNewStatement?accountNumber={account}&billMonth=32025")).StatusCode);
@@ -184,6 +197,10 @@ namespace CynoTix.Tests
             var list = (await Json(api.GetAsync("/api/PaymentArrangement/GetPaymentArrangements"))).GetProperty("data");
             Assert.Equal("M4ACC", list.GetProperty("paymentArrangements")[0].GetProperty("accountNo").GetString());
             Assert.Equal("M4ACC", list.GetProperty("accountNumbers")[0].GetString());
+
+            var other = await SignIn("0740000002", "M4PEND", AccountStatus.Pending);
+            Assert.Equal(401, Status(await Json(other.PostAsJsonAsync("/api/PaymentArrangement/CreatePaymentArrangment", new { AccountNo = "M4ACC", ArragementsAmount = "50", Duration = "3", Notes = "not mine" }))));
+            Assert.Equal(404, Status(await Json(other.GetAsync("/api/PaymentArrangement/GetPaymentArrangements"))));
         }
 
         [Fact]
@@ -198,6 +215,9 @@ namespace CynoTix.Tests
             Assert.Equal(200, Status(await Json(api.GetAsync("/api/Profile/GetAccountDetails"))));
             Assert.Equal("M5ACC", (await Json(api.GetAsync("/api/Profile/GetAccountDetails?accountNumber=M5ACC"))).GetProperty("data").GetProperty("accountno").GetString());
             Assert.Equal(401, Status(await Json(api.GetAsync("/api/Profile/GetAccountDetails?accountNumber=M2ACC"))));
+            SeedStatement("M5PEND");
+            Assert.Equal(200, Status(await Json(api.PostAsJsonAsync("/api/AccountsManager/AddNewAccount", new { AccountNo = "M5PEND", AccountHolderName = "Thabo" }))));
+            Assert.Equal(401, Status(await Json(api.GetAsync("/api/Profile/GetAccountDetails?accountNumber=M5PEND")))); // not approved yet
         }
 
         [Fact]
@@ -223,6 +243,21 @@ namespace CynoTix.Tests
             Assert.Equal($"RMS-IN-{issue.Id}", list.GetProperty("supportLists")[0].GetProperty("ticketID").GetString());
             Assert.Equal(200, Status(await Json(api.GetAsync($"/api/Support/GetTicketById?ticketId={issue.Id}&reqType=true"))));
             Assert.True((await Json(api.GetAsync("/api/Support/IssuesList"))).GetProperty("data").GetArrayLength() > 0);
+            var other = await SignIn("0770000002", "M7OTHER");
+            Assert.Equal(401, Status(await Json(other.GetAsync($"/api/Support/GetTicketById?ticketId={issue.Id}&reqType=true"))));
+
+            // An image that cannot be saved fails the ticket instead of storing the error as its path.
+            var folder = CommonVariables.ImagePath;
+            CommonVariables.ImagePath = Path.Combine(folder, "missing");
+            try
+            {
+                Assert.NotEqual(200, Status(await Json(api.PostAsync("/api/Support/NewTicket", Form("fileImage", ("Type", "Water"), ("Description", "Leak"), ("Details", "M7 no folder"))))));
+            }
+            finally
+            {
+                CommonVariables.ImagePath = folder;
+            }
+            Assert.False(_app.Query(db => db.Issues.Any(i => i.Details == "M7 no folder")));
         }
 
         [Fact]
@@ -243,6 +278,13 @@ namespace CynoTix.Tests
             var row = _app.Query(db => db.MeterForms.Single(m => m.AccountNumber == "M8ACC"));
             Assert.Equal("1300", row.Readings);
             Assert.Equal("PNG-BYTES", await _app.CreateClient().GetStringAsync(row.MeterImagePath));
+            Assert.Equal(200, Status(await Json(api.GetAsync($"/api/Support/GetTicketById?ticketId={row.Id}&reqType=false"))));
+
+            // Another user: not the form, not the account's meters, and a pending link to the account shows no readings.
+            var other = await SignIn("0780000002", "M8ACC", AccountStatus.Pending);
+            Assert.Equal(401, Status(await Json(other.GetAsync($"/api/Support/GetTicketById?ticketId={row.Id}&reqType=false"))));
+            Assert.Equal(401, Status(await Json(other.GetAsync("/api/WaterMeters/GetMetersNumbers?accountNumber=M8ACC"))));
+            Assert.Equal(404, Status(await Json(other.GetAsync("/api/WaterMeters/GetWaterMetersList"))));
         }
 
         [Fact]

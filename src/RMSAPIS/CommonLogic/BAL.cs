@@ -63,9 +63,10 @@ namespace CynoTix.RMSAPIS.CommonLogic
                     return "/AppImages/" + fileName;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return ex.Message.ToString();
+                // A failed save goes to the caller, whose catch reports it; no path is returned for it.
+                throw;
             }
         }
 

@@ -6,9 +6,12 @@ using SelectPdf;
 using CynoTix.Interfaces;
 using CynoTix.RMSAPIS.CommonLogic;
 using CynoTix.RMSAPIS.Controllers.AIPLeCommerceBE.Helper;
+using CynoTix.RMSAPIS.Model.APIEnum;
 using CynoTix.RMSAPIS.Model.RequestDTO.AccountMangerDTO;
+using CynoTix.RMSAPIS.Model.ResponseDTO;
 using CynoTix.RMSAPIS.Security;
 using CynoTix.RMSAPIS.Services.Interface;
+using CynoTix.Resource;
 
 namespace CynoTix.RMSAPIS.Controllers
 {
@@ -40,6 +43,7 @@ namespace CynoTix.RMSAPIS.Controllers
         [HttpGet]
         public async Task<IActionResult> GetBillHistoryByAccNo([FromQuery] string accountNumber)
         {
+            if (!await IsOwnAccount(accountNumber)) { return Ok(UnauthorizedAccess()); }
             var response = await _accManagerService.GetBillHistoryByAccNoAsync(accountNumber);
 
             return Ok(response);
@@ -48,6 +52,7 @@ namespace CynoTix.RMSAPIS.Controllers
         [HttpGet]
         public async Task<IActionResult> GenerateNewStatement([FromQuery] string accountNumber, [FromQuery] int billMonth)
         {
+            if (!await IsOwnAccount(accountNumber)) { return Ok(UnauthorizedAccess()); }
             var data = await _statementService.GetStatementdataAsync(accountNumber, billMonth.ToString());
 
             if (data == null || data.EasyPayNumer == null)
@@ -99,6 +104,7 @@ namespace CynoTix.RMSAPIS.Controllers
         {
             // Validate user input
             if (string.IsNullOrEmpty(accountNumber) || billMonth <= 0) { return BadRequest("Invalid account number or billing month."); }
+            if (!await IsOwnAccount(accountNumber)) { return Ok(UnauthorizedAccess()); }
             // Fetch data from service
             ObtadorDataModel data = await _statementService.GetStatementdataAsync(accountNumber, billMonth.ToString());
 
@@ -115,6 +121,7 @@ namespace CynoTix.RMSAPIS.Controllers
         [HttpGet]
         public async Task<IActionResult> PayNowAction([FromQuery] string accountNumber, [FromQuery] string billMonth)
         {
+            if (!await IsOwnAccount(accountNumber)) { return Ok(UnauthorizedAccess()); }
             var response = await _accManagerService.PayNowActionAsync(accountNumber, billMonth);
             return Ok(response);
         }
@@ -125,5 +132,12 @@ namespace CynoTix.RMSAPIS.Controllers
             var response = await _accManagerService.AddNewAccountAsync(userId, model);
             return Ok(response);
         }
+
+        /// <summary>
+        /// Statements, bill history and pay links are given only for the signed-in user's approved accounts.
+        /// </summary>
+        private async Task<bool> IsOwnAccount(string accountNumber) => (await _selfSerivce.GetAccounts(userId)).Contains(accountNumber);
+
+        private static ResponseDTO<object> UnauthorizedAccess() => new ResponseDTO<object> { StatusCode = ResponseCode.Unauthorized, Message = ApplicationStrings.UnauthorizedAccess };
     }
 }

@@ -28,7 +28,7 @@ namespace CynoTix.RMSAPIS.Controllers
         [HttpGet]
         public async Task<IActionResult> GetTicketById(int ticketId, bool reqType)
         {
-            var response = await _supportService.GetTicketByIdAsync(ticketId, reqType);
+            var response = await _supportService.GetTicketByIdAsync(ticketId, reqType, userId);
             return Ok(response);
         }
 

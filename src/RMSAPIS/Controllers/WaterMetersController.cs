@@ -41,7 +41,7 @@ namespace CynoTix.RMSAPIS.Controllers
         [HttpGet]
         public async Task<IActionResult> GetMetersNumbers(string accountNumber)
         {
-            var response = await _waterMeterService.GetMetersByAccountAsync(accountNumber);
+            var response = await _waterMeterService.GetMetersByAccountAsync(accountNumber, userId);
             return Ok(response);
         }
         [HttpPost]

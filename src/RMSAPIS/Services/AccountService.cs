@@ -160,8 +160,9 @@ namespace CynoTix.RMSAPIS.Services
             try
             {
 
+                // An empty OTP never signs in: it is what a used OTP is cleared to below.
                 var existingUser = await _context.CustomerDetail.
-                    FirstOrDefaultAsync(x => (x.PhoneNumber == model.PhoneNumber && x.OTP == model.OTP) && x.IsVerified == true);
+                    FirstOrDefaultAsync(x => (x.PhoneNumber == model.PhoneNumber && x.OTP == model.OTP) && x.IsVerified == true && !string.IsNullOrEmpty(model.OTP));
 
 
                 if (existingUser == null)
@@ -170,7 +171,7 @@ namespace CynoTix.RMSAPIS.Services
                     return response;
                 }
 
-                var accountDetail = await _context.AccountDetails.Where(x=>x.UserId== existingUser.Id).FirstOrDefaultAsync();
+                var accountDetail = await _context.AccountDetails.Where(x=>x.UserId== existingUser.Id && x.IsApproved == Enums.AccountStatus.Approved).FirstOrDefaultAsync();
 
                 var tokens = _JWTManagerRepository.GenerateTokens(PermissionType.Customer, UserType.Customer,
                              existingUser.Id, accountDetail?.AccountNumber ?? "");
@@ -179,6 +180,7 @@ namespace CynoTix.RMSAPIS.Services
                 existingUser.UpdatedAt = DateTime.UtcNow;
                 existingUser.RefreshTokens = tokens?.RefreshToken?.Token;
                 existingUser.AccountNo = accountDetail?.AccountNumber ?? "";
+                existingUser.OTP = string.Empty; // used once; the next sign-in needs a new SendOTP
                 await _context.SaveChangesAsync();
 
 

@@ -95,6 +95,7 @@ namespace CynoTix.RMSAPIS.Services
                     return res;
                 }
 
+                res.SetNotFound(ApplicationStrings.List_Empty);
                 return res;
 
             }
@@ -123,6 +124,15 @@ namespace CynoTix.RMSAPIS.Services
             try
             {
                 if (userId <= 0)
+                {
+                    res.StatusCode = ResponseCode.Unauthorized;
+                    res.Message = ApplicationStrings.UnauthorizedAccess;
+
+                    return res;
+                }
+
+                // Only the user's own accounts, the ones GetPaymentArrangementsAsync lists, can take an arrangement
+                if (!await _dbContext.AccountDetails.AnyAsync(x => x.UserId == userId && x.AccountNumber == req.AccountNo && x.IsActive == true && x.IsApproved == Enums.AccountStatus.Approved))
                 {
                     res.StatusCode = ResponseCode.Unauthorized;
                     res.Message = ApplicationStrings.UnauthorizedAccess;

@@ -39,11 +39,11 @@ namespace CynoTix.RMSAPIS.Services
 
             try
             {
-                // With no account number given, the first account linked to the user is used; if
-                // none is linked, the blank number is passed on unchanged.
+                // With no account number given, the first approved account of the user is used; if
+                // none is approved, the blank number is passed on unchanged.
                 if (string.IsNullOrWhiteSpace(AccountNumber) && userId > 0) 
                 {
-                    var info = await _dbContext.AccountDetails.Where(x => x.UserId == userId).FirstOrDefaultAsync();
+                    var info = await _dbContext.AccountDetails.Where(x => x.UserId == userId && x.IsApproved == Enums.AccountStatus.Approved).FirstOrDefaultAsync();
                     if (info != null) 
                     {
                         AccountNumber = info.AccountNumber;
@@ -52,8 +52,9 @@ namespace CynoTix.RMSAPIS.Services
                 else if (!string.IsNullOrWhiteSpace(AccountNumber))
                 {
                     // The short-circuit skips the database query when there is no signed-in user,
-                    // which always counts as not owning the account.
-                    var ownsAccount = userId > 0 && await _dbContext.AccountDetails.AnyAsync(x => x.UserId == userId && x.AccountNumber == AccountNumber);
+                    // which always counts as not owning the account; a pending or rejected link
+                    // does not count either.
+                    var ownsAccount = userId > 0 && await _dbContext.AccountDetails.AnyAsync(x => x.UserId == userId && x.AccountNumber == AccountNumber && x.IsApproved == Enums.AccountStatus.Approved);
                     if (!ownsAccount)
                     {
                         res.StatusCode = ResponseCode.Unauthorized;
@@ -61,8 +62,8 @@ namespace CynoTix.RMSAPIS.Services
                         return res;
                     }
                 }
-                // Reached with a user-linked number, an owned number, or a blank number when no
-                // account was found.
+                // Reached with the user's first approved number, an owned number, or a blank number
+                // when no approved account was found.
                 var result = await _selfSerivce.GetBdpAccountDetails(AccountNumber);
            
                 if (result != null)

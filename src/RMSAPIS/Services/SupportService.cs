@@ -106,7 +106,7 @@ namespace CynoTix.RMSAPIS.Services
         }
 
 
-        public async Task<ResponseDTO<object>> GetTicketByIdAsync(int Id, bool reqType)
+        public async Task<ResponseDTO<object>> GetTicketByIdAsync(int Id, bool reqType, int userId)
         {
             ResponseDTO<object> res = new ResponseDTO<object>();
             res.SetMessage(ApplicationStrings.SomethingWentWrong, ResponseCode.InternalServerError);
@@ -125,6 +125,11 @@ namespace CynoTix.RMSAPIS.Services
                                      .AsNoTracking()
                                      .Where(x => x.Id == Id)
                                      .FirstOrDefaultAsync();
+                    if (data != null && data.UserId != userId)
+                    {
+                        res.SetUnAuthorized(ApplicationStrings.UnauthorizedAccess);
+                        return res;
+                    }
                     if (data != null)
                     {
                         var ticket = new TicketDetialDTO
@@ -156,6 +161,11 @@ namespace CynoTix.RMSAPIS.Services
                                  .AsNoTracking()
                                  .Where(x => x.Id == Id)
                                  .FirstOrDefaultAsync();
+                    if (record != null && record.UserId != userId)
+                    {
+                        res.SetUnAuthorized(ApplicationStrings.UnauthorizedAccess);
+                        return res;
+                    }
                     if (record != null)
                     {
                         var meterForm = new MeterFormDetialDTO

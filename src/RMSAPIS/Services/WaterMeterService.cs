@@ -140,9 +140,9 @@ namespace CynoTix.RMSAPIS.Services
         }
 
         /// <summary>
-        /// The meter numbers of the account.
+        /// The meter numbers of the account, which must be one of the user's approved accounts.
         /// </summary>
-        public async Task<ResponseDTO<List<string>>> GetMetersByAccountAsync(string accountNumber)
+        public async Task<ResponseDTO<List<string>>> GetMetersByAccountAsync(string accountNumber, int userId)
         {
             var res = new ResponseDTO<List<string>>
             {
@@ -152,6 +152,13 @@ namespace CynoTix.RMSAPIS.Services
 
             try
             {
+                if (!(await _selfSerivce.GetAccounts(userId)).Contains(accountNumber))
+                {
+                    res.StatusCode = ResponseCode.Unauthorized;
+                    res.Message = ApplicationStrings.UnauthorizedAccess;
+                    return res;
+                }
+
                 var meters = await _selfSerivce.GetMetersByAccountAsync(accountNumber);
 
                 if (meters is not { Count: > 0 })

@@ -9,7 +9,7 @@ namespace CynoTix.RMSAPIS.Services.Interface
     public interface ISupportService
     {
         Task<ResponseDTO<SupportDetailsDTO>> GetSupportListAsync(int userId);
-        Task<ResponseDTO<object>> GetTicketByIdAsync(int Id, bool reqType);
+        Task<ResponseDTO<object>> GetTicketByIdAsync(int Id, bool reqType, int userId);
         Task<ResponseDTO<List<string>>> IssuesListAsync();
         Task<ResponseDTO<object>> NewTicketAsync(int userId, NewTicketModel model);
     }

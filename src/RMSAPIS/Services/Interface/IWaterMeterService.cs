@@ -11,7 +11,7 @@ namespace CynoTix.RMSAPIS.Services.Interface
         Task<ResponseDTO<WaterMeterings>> WaterMeteringAsync(string accountNumber, string billMonth);
         Task<ResponseDTO<List<ReadinListModel>>> GetWaterMetersListAsync(string accountNumber);
         Task<ResponseDTO<List<string>>> GetAccountNumbersAsync(int userId);
-        Task<ResponseDTO<List<string>>> GetMetersByAccountAsync(string accountNumber);
+        Task<ResponseDTO<List<string>>> GetMetersByAccountAsync(string accountNumber, int userId);
         Task<ResponseDTO<object>> CreateMeterFormAsync(MeterFormsDTO req, int userId);
     }
 }
