@@ -226,11 +226,11 @@ namespace CynoTix.Services
                 var transactionList = await _dbContext.Extrtran999s.Where(x => x.AccountNumber == accountNumber && x.BillMonth == getDetails.BillMonth.ToString() && x.Yyyymm == (lastFourChars + firstTwo)).OrderBy(x=>x.TransactionDate).ToListAsync();
                 foreach (var item in transactionList.ToList())
                 {
-                    model.TotalAmount = model.TotalAmount + Convert.ToDecimal(item.TransactionAmount);
+                    model.TotalAmount = model.TotalAmount + (item.TransactionAmount == "NA" ? 0 : Convert.ToDecimal(item.TransactionAmount));
                 }
                 foreach (var item in transactionList.ToList())
                 {
-                    model.TotalAmount = model.TotalAmount + Convert.ToDecimal(item.VatAmount);
+                    model.TotalAmount = model.TotalAmount + (item.VatAmount == "NA" ? 0 : Convert.ToDecimal(item.VatAmount));
                 }
                 var easyPay = await _dbContext.CustomersEasyPays.Where(x => x.AccountNo == accountNumber).FirstOrDefaultAsync();
                 if (easyPay != null)

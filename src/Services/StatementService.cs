@@ -448,9 +448,10 @@ namespace CynoTix.Services
                     // Current charges leave out the rows of type "1" and "RB", as UploadFileService.GetCurrentDeposit does.
                     if (item.TransactionType != "1" && item.TransactionType != "RB")
                     {
-                        model.CurrentAmount += Convert.ToDecimal(item.TransactionAmount) + Convert.ToDecimal(item.VatAmount);
+                        model.CurrentAmount += (item.TransactionAmount == "NA" ? 0 : Convert.ToDecimal(item.TransactionAmount)) + (item.VatAmount == "NA" ? 0 : Convert.ToDecimal(item.VatAmount));
                     }
-                    model.TotalAmount += Convert.ToDecimal(item.TransactionAmount) + Convert.ToDecimal(item.VatAmount);
+                    // The import stores "NA" for an empty amount, which counts as 0.
+                    model.TotalAmount += (item.TransactionAmount == "NA" ? 0 : Convert.ToDecimal(item.TransactionAmount)) + (item.VatAmount == "NA" ? 0 : Convert.ToDecimal(item.VatAmount));
                 }
 
                 var customerInfo = await _dbContext.BP752s.AsNoTracking().FirstOrDefaultAsync(x => x.AccountNo == accountNumber);

@@ -54,14 +54,14 @@ namespace CynoTix.Tests
             return Api(login.GetProperty("data").GetProperty("accessToken").GetString());
         }
 
-        /// <summary>March 2025 statement: a levy of 100 + 15 VAT and a payment of 50.</summary>
+        /// <summary>March 2025 statement: a levy of 100 + 15 VAT and a payment of 50 with no VAT, stored "NA" as the import does.</summary>
         private void SeedStatement(string account, long? easyPay = 9170200001234)
         {
             _app.Seed(db =>
             {
                 db.Bdp92001s.Add(new Bdp92001 { AccountNo = account, BillMonth = "32025", Name = "MOKOENA T", ConsolidatedBalance = "150.00", UpdatedDate = new DateTime(2025, 4, 2) });
                 db.Extrtran999s.Add(new Extrtran999 { AccountNumber = account, BillMonth = "32025", Yyyymm = "202503", TransactionDate = "20250310", TransactionType = "L", ServiceCode = "BW", TransactionReference = "NA", TransactionAmount = "100.00", VatAmount = "15.00" });
-                db.Extrtran999s.Add(new Extrtran999 { AccountNumber = account, BillMonth = "32025", Yyyymm = "202503", TransactionDate = "20250315", TransactionType = "RB", ServiceCode = "NA", TransactionReference = "R77", TransactionAmount = "-50.00", VatAmount = "0.00" });
+                db.Extrtran999s.Add(new Extrtran999 { AccountNumber = account, BillMonth = "32025", Yyyymm = "202503", TransactionDate = "20250315", TransactionType = "RB", ServiceCode = "NA", TransactionReference = "R77", TransactionAmount = "-50.00", VatAmount = "NA" });
                 db.BP752s.Add(new BP752 { AccountNo = account, OwnerName = "THABO MOKOENA", PostalAddr1 = "12 Church Street", PostalCode = "0699" });
                 if (easyPay != null)
                     db.CustomersEasyPays.Add(new CustomersEasyPay { AccountNo = account, EasypayNo = easyPay });
