@@ -80,7 +80,7 @@ namespace CynoTix.RMSAPIS.Services
                 existingUser.IsVerified = true;
                 existingUser.IsTermsCondApproved=model.IsTermAndCondChecked;
                 existingUser.IDNumber = model.IdNumber;
-                existingUser.DOB = model.DOB!=null?model.DOB.Value.ToString("yyyy-MM-dd"):"";
+                existingUser.DOB = (model.DOB ?? dateOfBirth).Value.ToString("yyyy-MM-dd"); // with no DOB sent, the one the ID number gives
                 existingUser.CreatedAt = DateTime.UtcNow;
                 existingUser.UpdatedAt = DateTime.UtcNow;
 
