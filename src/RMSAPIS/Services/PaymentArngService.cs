@@ -134,8 +134,7 @@ namespace CynoTix.RMSAPIS.Services
                 // Only the user's own accounts, the ones GetPaymentArrangementsAsync lists, can take an arrangement
                 if (!await _dbContext.AccountDetails.AnyAsync(x => x.UserId == userId && x.AccountNumber == req.AccountNo && x.IsActive == true && x.IsApproved == Enums.AccountStatus.Approved))
                 {
-                    res.StatusCode = ResponseCode.Unauthorized;
-                    res.Message = ApplicationStrings.UnauthorizedAccess;
+                    res.SetUnAuthorized(ApplicationStrings.UnauthorizedAccess);
 
                     return res;
                 }

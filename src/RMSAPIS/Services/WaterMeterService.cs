@@ -154,8 +154,7 @@ namespace CynoTix.RMSAPIS.Services
             {
                 if (!(await _selfSerivce.GetAccounts(userId)).Contains(accountNumber))
                 {
-                    res.StatusCode = ResponseCode.Unauthorized;
-                    res.Message = ApplicationStrings.UnauthorizedAccess;
+                    res.SetUnAuthorized(ApplicationStrings.UnauthorizedAccess);
                     return res;
                 }
 
