@@ -27,8 +27,8 @@ namespace CynoTix.Services
             {
                 // An account is valid only when it has both a statement row and at least one
                 // transaction row.
-                Bdp92001 checkbp = await _dbContext.Bdp92001s.Where(x => x.AccountNo == accountNumber.ToString()).FirstOrDefaultAsync();
-                List<Extrtran999> checkextbr = await _dbContext.Extrtran999s.Where(x => x.AccountNumber == accountNumber.ToString()).ToListAsync();
+                Bdp92001 checkbp = await _dbContext.Bdp92001s.Where(x => x.AccountNo == accountNumber).FirstOrDefaultAsync();
+                List<Extrtran999> checkextbr = await _dbContext.Extrtran999s.Where(x => x.AccountNumber == accountNumber).ToListAsync();
                 if (checkbp != null && checkextbr.Count > 0)
                 {
                     IsValid = true;
@@ -105,7 +105,7 @@ namespace CynoTix.Services
             {
                 return billMonths;
             }
-            return billMonths; ;
+            return billMonths;
         }
         public async Task<List<string>> GetBillMonthByContact()
         {
@@ -139,7 +139,7 @@ namespace CynoTix.Services
         {
             // This is the reverse of ConvertBillMonth. "March 2024" becomes "32024" because the
             // month is not zero-padded. Input in any other pattern makes ParseExact throw.
-            DateTime parsedDate = DateTime.ParseExact(monthYear, "MMMM yyyy", null); return Convert.ToString($"{parsedDate.Month}{parsedDate.Year}");
+            DateTime parsedDate = DateTime.ParseExact(monthYear, "MMMM yyyy", null); return $"{parsedDate.Month}{parsedDate.Year}";
         }
 
         public string GetLatestBillMonth(List<string> billmonths)
@@ -406,14 +406,14 @@ namespace CynoTix.Services
             {
                 // If no statement matches the month, the balance is the default value for its
                 // type.
-                var check = await _dbContext.Bdp92001s.AsNoTracking().Where(x => x.AccountNo == accountNumber && x.BillMonth == billMonth).Select(x => x.ConsolidatedBalance).FirstOrDefaultAsync();
-                var res = await _dbContext.CustomersEasyPays.AsNoTracking().FirstOrDefaultAsync(x => x.AccountNo == accountNumber);
+                var consolidatedBalance = await _dbContext.Bdp92001s.AsNoTracking().Where(x => x.AccountNo == accountNumber && x.BillMonth == billMonth).Select(x => x.ConsolidatedBalance).FirstOrDefaultAsync();
+                var easyPay = await _dbContext.CustomersEasyPays.AsNoTracking().FirstOrDefaultAsync(x => x.AccountNo == accountNumber);
                 // Fields are filled only when an EasyPay record exists with a positive number.
                 // Otherwise an empty model is returned.
-                if (res != null && res.EasypayNo > 0)
+                if (easyPay != null && easyPay.EasypayNo > 0)
                 {
-                    model.EasypayNo = res.EasypayNo;
-                    model.AccountNo = check;
+                    model.EasypayNo = easyPay.EasypayNo;
+                    model.AccountNo = consolidatedBalance;
                 }
                 return model;
             }
