@@ -104,11 +104,11 @@ namespace CynoTix.Services
                     data.UpdateDate = DateTime.Now;
                     data.AccountNo = accountNumber;
                     data.BillMonth = billMonth;
-                    if(searchLogType == 1)
+                    if(searchLogType == (int)ApplicationEnums.SerchLogsType.View)
                     {
                         data.ViewCount = data.ViewCount + 1;
                     }
-                    else if(searchLogType == 0)
+                    else if(searchLogType == (int)ApplicationEnums.SerchLogsType.Download)
                     {
                         data.DownloadCount = data.DownloadCount + 1;
                     }
@@ -121,12 +121,12 @@ namespace CynoTix.Services
                     logsData.AccountNo = accountNumber;
                     logsData.BillMonth = billMonth;
                     logsData.UpdateDate = DateTime.Now;
-                    logsData.ViewCount = searchLogType == 1 ? 1 : 0;
-                    logsData.DownloadCount = searchLogType == 0 ? 1 : 0;
+                    logsData.ViewCount = searchLogType == (int)ApplicationEnums.SerchLogsType.View ? 1 : 0;
+                    logsData.DownloadCount = searchLogType == (int)ApplicationEnums.SerchLogsType.Download ? 1 : 0;
                     _dbContext.CustomerLogs.Add(logsData);
                     IsUpdated = true;
                 }
-                var statusData = await _dbContext.SaveChangesAsync();
+                await _dbContext.SaveChangesAsync();
             }
             catch
             {
@@ -197,14 +197,14 @@ namespace CynoTix.Services
                 {
                     return model;
                 }
-                string lastFourChars = getDetails.BillMonth.ToString().Substring(getDetails.BillMonth.ToString().Length - 4);
-                if (getDetails.BillMonth.ToString().Length == 5)
+                string lastFourChars = getDetails.BillMonth.Substring(getDetails.BillMonth.Length - 4);
+                if (getDetails.BillMonth.Length == 5)
                 {
-                    firstTwo = "0" + getDetails.BillMonth.ToString().Substring(0, 1);
+                    firstTwo = "0" + getDetails.BillMonth.Substring(0, 1);
                 }
                 else
                 {
-                    firstTwo = getDetails.BillMonth.ToString().Substring(0, 2);
+                    firstTwo = getDetails.BillMonth.Substring(0, 2);
                 }
                 var getCustomer = await _dbContext.AccountDetails.Include(x => x.User).Where(x => x.User != null && x.AccountNumber == accountNumber).FirstOrDefaultAsync();
                 if (getCustomer != null)
@@ -223,7 +223,7 @@ namespace CynoTix.Services
                     model.Email = getCustomer.User.Email ?? "";
                 }
                
-                var transactionList = await _dbContext.Extrtran999s.Where(x => x.AccountNumber == accountNumber && x.BillMonth == getDetails.BillMonth.ToString() && x.Yyyymm == (lastFourChars + firstTwo)).OrderBy(x=>x.TransactionDate).ToListAsync();
+                var transactionList = await _dbContext.Extrtran999s.Where(x => x.AccountNumber == accountNumber && x.BillMonth == getDetails.BillMonth && x.Yyyymm == (lastFourChars + firstTwo)).OrderBy(x=>x.TransactionDate).ToListAsync();
                 foreach (var item in transactionList.ToList())
                 {
                     model.TotalAmount = model.TotalAmount + (item.TransactionAmount == "NA" ? 0 : Convert.ToDecimal(item.TransactionAmount));
