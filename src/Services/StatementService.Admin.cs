@@ -169,7 +169,7 @@ namespace CynoTix.Services
         }
         public async Task<List<PaymentArrangementsDetails>> GetPaymentArrangements()
         {
-            var response = await _dbContext.PaymentArrangements
+            return await _dbContext.PaymentArrangements
                 .Join(
                     _dbContext.CustomerInfo.AsNoTracking(),
                     payment => payment.AccountNo,
@@ -183,11 +183,10 @@ namespace CynoTix.Services
                 .AsNoTracking()
                 .OrderByDescending(x => x.Status)
                 .ToListAsync();
-            return (response);
         }
         public async Task<List<IssuesDetails>> GetAccountIssues()
         {
-            var response = await _dbContext.Issues
+            return await _dbContext.Issues
            .Join(
                _dbContext.CustomerDetail.AsNoTracking(),
                issue => issue.UserId,
@@ -205,36 +204,31 @@ namespace CynoTix.Services
                })
            .AsNoTracking()
            .ToListAsync();
-            return response;
         }
         public async Task<long> ActivePaymentsAccountsCount()
         {
-            var count = await _dbContext.PaymentArrangements
+            return await _dbContext.PaymentArrangements
                 .AsNoTracking()
                 .CountAsync(payment => payment.Status != PaymentStatus.paymentSuccess);
-            return count;
         }
         public async Task<long> IssuesActive()
         {
-            var count = await _dbContext.Issues
+            return await _dbContext.Issues
             .AsNoTracking()
             .CountAsync(x => x.Status != IssueStatus.Success);
-            return count;
         }
         public async Task<long> AccountsCount()
         {
-            var count = await _dbContext.Issues
+            return await _dbContext.Issues
             .AsNoTracking()
             .Where(x => x.Status != IssueStatus.Success)
             .Select(x => x.UserId)
             .Distinct()
             .CountAsync();
-            return count;
         }
         public async Task<List<CustomerDetails>> GetHelpdeskUsers()
         {
-            var response=await _dbContext.CustomerDetail.Where(x=>x.UserRole == UserRole.Helpdesk && x.IsVerified == true).ToListAsync();
-            return response;
+            return await _dbContext.CustomerDetail.Where(x=>x.UserRole == UserRole.Helpdesk && x.IsVerified == true).ToListAsync();
         }
         public async Task<ResponseModel> CreateHelpdeskModel(AgentModel model)
         {

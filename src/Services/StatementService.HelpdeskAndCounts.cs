@@ -177,9 +177,7 @@ namespace CynoTix.Services
                                                             .Select(x => x.Name)
                                                             .FirstOrDefaultAsync();
 
-                    string accountHolderNameStr = accountHolderName ?? "Unknown";
-
-                    var bdp = new PopModel()
+                    var proof = new PopModel()
                     {
                         Id = payment.Id,
                         MerchantId = payment.MerchantId,
@@ -192,10 +190,10 @@ namespace CynoTix.Services
                         EchoData = payment.EchoData,
                         CreatedAt = payment.CreatedAt,
                         LastUpdatedAt = payment.LastUpdatedAt,
-                        AccountHolderName = accountHolderNameStr,
+                        AccountHolderName = accountHolderName ?? "Unknown",
 
                     };
-                    paymentHistory.Add(bdp);
+                    paymentHistory.Add(proof);
                 }
 
                 return paymentHistory;
@@ -253,20 +251,17 @@ namespace CynoTix.Services
         public async Task<long> CountBussinessApplication()
         {
             // AsNoTracking has no effect on a count query.
-            var model = await _dbContext.IndigentBussinessRegistrations.AsNoTracking().CountAsync();
-            return model;
+            return await _dbContext.IndigentBussinessRegistrations.AsNoTracking().CountAsync();
         }
 
         public async Task<long> CountIndigentApplication()
         {
-            var model = await _dbContext.IndigentRegistrations.AsNoTracking().CountAsync();
-            return model;
+            return await _dbContext.IndigentRegistrations.AsNoTracking().CountAsync();
         }
 
         public async Task<long> CountResidentialApplication()
         {
-            var model = await _dbContext.ApplicationForms.AsNoTracking().CountAsync();
-            return model;
+            return await _dbContext.ApplicationForms.AsNoTracking().CountAsync();
         }
     }
 }
