@@ -4,7 +4,6 @@ using CynoTix.DatabaseEntity.DatabaseContext;
 using CynoTix.Interfaces;
 using static CynoTix.Models.APIModels.CommonModel;
 using static CynoTix.Models.CommonModel;
-using static QRCoder.PayloadGenerator;
 
 namespace CynoTix.Services
 {
@@ -15,27 +14,25 @@ namespace CynoTix.Services
             var chatHistories = new List<ChatModel>();
             try
             {
-                var getusers = await _dbContext.CustomerDetail.FirstOrDefaultAsync(a => a.ChatId == chatId);
-                if (getusers == null)
+                var user = await _dbContext.CustomerDetail.FirstOrDefaultAsync(a => a.ChatId == chatId);
+                if (user == null)
                 {
                     return chatHistories;
                 }
-                var getUserMessages = await _dbContext.UserRecentlyReceivedMessage.Where(a => a.ReceiverUser == getusers.Id || a.SenderUser == getusers.Id).ToListAsync();
+                var getUserMessages = await _dbContext.UserRecentlyReceivedMessage.Where(a => a.ReceiverUser == user.Id || a.SenderUser == user.Id).ToListAsync();
 
                 if (getUserMessages != null && getUserMessages.Any())
                 {
                     foreach (var item in getUserMessages.ToList())
                     {
                         CustomerDetails value = new CustomerDetails();
-                        if (item.SenderUser == getusers.Id)
+                        if (item.SenderUser == user.Id)
                         {
-                            var getSenderInfo = await _dbContext.CustomerDetail.FirstOrDefaultAsync(a => a.Id == item.ReceiverUser);
-                            value = getSenderInfo;
+                            value = await _dbContext.CustomerDetail.FirstOrDefaultAsync(a => a.Id == item.ReceiverUser);
                         }
                         else
                         {
-                            var getReceiverInfo = await _dbContext.CustomerDetail.FirstOrDefaultAsync(a => a.Id == item.SenderUser);
-                            value = getReceiverInfo;
+                            value = await _dbContext.CustomerDetail.FirstOrDefaultAsync(a => a.Id == item.SenderUser);
                         }
 
                         if (value != null)
@@ -80,7 +77,7 @@ namespace CynoTix.Services
                     });
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return chatHistories;
             }
@@ -115,7 +112,7 @@ namespace CynoTix.Services
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return model;
             }
@@ -141,7 +138,7 @@ namespace CynoTix.Services
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return Isfine;
             }
@@ -182,7 +179,7 @@ namespace CynoTix.Services
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return messageChat;
             }
@@ -208,7 +205,7 @@ namespace CynoTix.Services
                     name = getUserDetails.PhoneNumber != null ? getUserDetails.PhoneNumber : "NA";
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return name;
             }
@@ -227,7 +224,7 @@ namespace CynoTix.Services
                 }
                 icon = getUserDetails.ProfilePic != null ? getUserDetails.ProfilePic : "";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return icon;
             }
@@ -242,13 +239,13 @@ namespace CynoTix.Services
                 chat.RegisterUser = await _dbContext.CustomerDetail.Where(x => x.IsVerified == true).CountAsync();
                 chat.UnRegistered = await _dbContext.CustomerDetail.Where(x => x.IsVerified == false).CountAsync();
 
-                var submitResource = await _dbContext.CustomerLogs.Where(x => x.ViewCount > 0).ToListAsync();
-                chat.ViewedStatement = submitResource.Select((log) => new { data = log.ViewCount != null ? log.ViewCount.Value : 0 }).ToList().Sum(x => x.data);
+                var viewedLogs = await _dbContext.CustomerLogs.Where(x => x.ViewCount > 0).ToListAsync();
+                chat.ViewedStatement = viewedLogs.Select((log) => new { data = log.ViewCount != null ? log.ViewCount.Value : 0 }).ToList().Sum(x => x.data);
 
-                var submitResource1 = await _dbContext.CustomerLogs.Where(x => x.DownloadCount > 0).ToListAsync();
-                chat.DownloadedStatement = submitResource1.Select((log) => new { data = log.DownloadCount != null ? log.DownloadCount.Value : 0 }).ToList().Sum(x => x.data);
+                var downloadedLogs = await _dbContext.CustomerLogs.Where(x => x.DownloadCount > 0).ToListAsync();
+                chat.DownloadedStatement = downloadedLogs.Select((log) => new { data = log.DownloadCount != null ? log.DownloadCount.Value : 0 }).ToList().Sum(x => x.data);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return chat;
             }
@@ -262,14 +259,14 @@ namespace CynoTix.Services
             model.Msg = "Mobile no is not found in the database or OTP has not yet created";
             try
             {
-                var getPhoneNumber = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber != null && x.PhoneNumber == phoneNumber).FirstOrDefaultAsync();
-                if (getPhoneNumber != null && getPhoneNumber.OTP != null)
+                var user = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber != null && x.PhoneNumber == phoneNumber).FirstOrDefaultAsync();
+                if (user != null && user.OTP != null)
                 {
                     model.Code = 200;
-                    model.Msg = "The OTP is " + getPhoneNumber.OTP;
+                    model.Msg = "The OTP is " + user.OTP;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return model;
             }
