@@ -38,7 +38,7 @@ namespace CynoTix.Interfaces
         Task<List<AccountDetailModel>> GetUnRegisteredAccountNumbers();
         Task<List<BillHistory>> GetAccountDetailsByUserId(int userId);
         Task<List<PaymentArrangements>> GetPaymentProofList(int userId);
-        Task<PopModel> GetPaymentProofDetails(int userId);
+        Task<PopModel> GetPaymentProofDetails(int id);
         Task<List<IndigentBussinessRegistration>> GetBussinessApplications();
         Task<List<MeterForms>> GetMeterApplications();
         Task<List<IndigentRegistration>> GetIndigentApplications();

@@ -64,7 +64,7 @@ namespace CynoTix.Services
                         // With smsStatus true, the admin's comment is sent verbatim as the SMS
                         // body in place of the standard status message.
                         if (!smsStatus)
-                            messageBody = $"Good day, your account request, Account no {check.AccountNumber} for account approval status has changed to {(status == 1 ? "Approved" : "Rejected")} from Greenvale Council.";
+                            messageBody = $"Good day, your account request, Account no {check.AccountNumber} for account approval status has changed to {(status == (int)Enums.AccountStatus.Approved ? "Approved" : "Rejected")} from Greenvale Council.";
                         else
                             messageBody = comment;
 
@@ -168,7 +168,6 @@ namespace CynoTix.Services
                 var users = await _dbContext.AccountDetails.Where(x => x.UserId == userId).ToListAsync();
                 if (users.Count > 0)
                 {
-                    payment = new List<PaymentArrangementListViewModel>();
                     foreach (var item in users)
                     {
                         var pModel = new PaymentArrangementListViewModel();
@@ -226,15 +225,15 @@ namespace CynoTix.Services
             {
                 string billMonth = string.Empty;
                
-                var extr99DateObj = _dbContext.Extrtran999s
+                var latestTransaction = _dbContext.Extrtran999s
                     .Where(x => x.AccountNumber != null && x.AccountNumber == accountNumber)
                     .OrderByDescending(x => x.UpdatedDate)
                     .FirstOrDefault();
 
-                if (extr99DateObj == null)
+                if (latestTransaction == null)
                     return totalAmount;
 
-                billMonth = extr99DateObj.BillMonth ?? string.Empty;
+                billMonth = latestTransaction.BillMonth ?? string.Empty;
 
                 string str = billMonth;
                 int length = str.Length;
@@ -252,12 +251,12 @@ namespace CynoTix.Services
                 // This query is deferred, so it runs when the foreach enumerates it. It sums only
                 // the rows of the latest bill month, chosen above by the most recent UpdatedDate
                 // for this account.
-                var extr99AmountObj = _dbContext.Extrtran999s
+                var transactions = _dbContext.Extrtran999s
                     .Where(x => x.AccountNumber == accountNumber
                     && x.BillMonth == billMonth && x.Yyyymm == (lastFourChars + firstTwo))
                      .OrderBy(x => x.TransactionDate);
                                        
-                foreach (var item in extr99AmountObj)
+                foreach (var item in transactions)
                 {
                     // Amounts stored as text that do not parse are skipped instead of failing the
                     // whole sum.
@@ -292,13 +291,12 @@ namespace CynoTix.Services
         }
 
 
-        public async Task<PopModel> GetPaymentProofDetails(int userId)
+        public async Task<PopModel> GetPaymentProofDetails(int id)
         {
             PopModel payment = null;
             try
             {
-                // The parameter is matched against the payment history Id, not against a user id.
-                var result = await _dbContext.EazyPayPaymentHistories.Where(x => x.Id == userId).FirstOrDefaultAsync();
+                var result = await _dbContext.EazyPayPaymentHistories.Where(x => x.Id == id).FirstOrDefaultAsync();
                 if (result != null)
                 {
                     // The account holder's name comes from the first Bdp92001 row with the same
