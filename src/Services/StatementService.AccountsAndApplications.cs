@@ -235,14 +235,13 @@ namespace CynoTix.Services
 
                 billMonth = latestTransaction.BillMonth ?? string.Empty;
 
-                string str = billMonth;
-                int length = str.Length;
+                int length = billMonth.Length;
                 int excludeLastFourChars = length - 4;
                 // BillMonth is read as month followed by a four-digit year, so the last four
                 // characters are the year. For example, "032024" gives "2024" and "72024" gives
                 // "2024". Anything shorter than four characters makes Substring throw, and the
                 // catch then returns 0.
-                string lastFourChars = str.Substring(excludeLastFourChars, length - excludeLastFourChars);
+                string lastFourChars = billMonth.Substring(excludeLastFourChars, length - excludeLastFourChars);
                 // The month is padded to two digits only when BillMonth has exactly five
                 // characters. "72024" gives "07" and "112024" gives "11". Together with the year
                 // this forms the Yyyymm key, so "72024" matches "202407".
