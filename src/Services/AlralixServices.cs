@@ -41,7 +41,7 @@ namespace CynoTix.Services
             // throws, since the catch returns it unchanged.
             var response = new ApiResponse()
             {
-                Code = (int)StatusCodes.Status201Created,
+                Code = StatusCodes.Status201Created,
                 Message = "User doesn't exist"
             };
 
@@ -66,7 +66,7 @@ namespace CynoTix.Services
                         var deserializedData = JsonConvert.DeserializeObject<LoginResponse>(responseData);
                         if (deserializedData != null)
                         {
-                            response.Code = (int)StatusCodes.Status200OK;
+                            response.Code = StatusCodes.Status200OK;
                             // Message carries the bearer token itself, not a text for display.
                             response.Message = deserializedData.access_token;
                         }
@@ -74,7 +74,7 @@ namespace CynoTix.Services
                         {
                             // Also reported as 201 with an empty Message, so the callers'
                             // empty-string check rejects it.
-                            response.Code = (int)StatusCodes.Status201Created;
+                            response.Code = StatusCodes.Status201Created;
                             response.Message = string.Empty;
                         }
                     }
@@ -101,7 +101,7 @@ namespace CynoTix.Services
             try
             {
                 var response = await LoginAsync();
-                if (response != null && response.Code == (int)StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
+                if (response != null && response.Code == StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
                 {
                     using (var client = new HttpClient())
                     {
@@ -176,7 +176,7 @@ namespace CynoTix.Services
             {
 
                 var response = await LoginAsync();
-                if (response.Code == (int)StatusCodes.Status200OK)
+                if (response.Code == StatusCodes.Status200OK)
                 {
                     if (!string.IsNullOrEmpty(response.Message))
                     {
@@ -232,7 +232,7 @@ namespace CynoTix.Services
             try
             {
                 var response = await LoginAsync();
-                if (response != null && response.Code == (int)StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
+                if (response != null && response.Code == StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
                 {
                     using (var client = new HttpClient())
                     {
@@ -287,7 +287,7 @@ namespace CynoTix.Services
             {
 
                 var response = await LoginAsync();
-                if (response.Code == (int)StatusCodes.Status200OK)
+                if (response.Code == StatusCodes.Status200OK)
                 {
                     if (!string.IsNullOrEmpty(response.Message))
                     {
@@ -343,7 +343,7 @@ namespace CynoTix.Services
             try
             {
                 var response = await LoginAsync();
-                if (response != null && response.Code == (int)StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
+                if (response != null && response.Code == StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
                 {
                     using (var client = new HttpClient())
                     {
@@ -413,7 +413,7 @@ namespace CynoTix.Services
             {
 
                 var response = await LoginAsync();
-                if (response.Code == (int)StatusCodes.Status200OK)
+                if (response.Code == StatusCodes.Status200OK)
                 {
                     if (!string.IsNullOrEmpty(response.Message))
                     {
@@ -471,7 +471,7 @@ namespace CynoTix.Services
                 var login = await LoginAsync();
                 var token = login.Message;
                 var response = login.Code;
-                if (response == (int)StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
+                if (response == StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
                 {
                     using (var httpClient = new HttpClient())
                     {
@@ -516,7 +516,7 @@ namespace CynoTix.Services
                 var login = await LoginAsync();
                 var token = login.Message;
                 var response = login.Code;
-                if (response == (int)StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
+                if (response == StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
                 {
                     using (var httpClient = new HttpClient())
                     {
