@@ -470,8 +470,7 @@ namespace CynoTix.Services
             {
                 var login = await LoginAsync();
                 var token = login.Message;
-                var response = login.Code;
-                if (response == StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
+                if (login.Code == StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
                 {
                     using (var httpClient = new HttpClient())
                     {
@@ -480,8 +479,7 @@ namespace CynoTix.Services
                         var responses = await httpClient.GetAsync(requestUrl);
                         if (responses.IsSuccessStatusCode)
                         {
-                            string result = await responses.Content.ReadAsStringAsync();
-                            return result;
+                            return await responses.Content.ReadAsStringAsync();
                         }
                     }
                 }
@@ -515,8 +513,7 @@ namespace CynoTix.Services
             {
                 var login = await LoginAsync();
                 var token = login.Message;
-                var response = login.Code;
-                if (response == StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
+                if (login.Code == StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
                 {
                     using (var httpClient = new HttpClient())
                     {
