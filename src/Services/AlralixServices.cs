@@ -558,10 +558,9 @@ namespace CynoTix.Services
                 }).ToListAsync();
                 foreach (var customer in Customers)
                 {
-                    CustomerDetails customerDetails = new CustomerDetails();
                     // Prefers a customer with an email as the owner of every account in the phone
                     // group, falling back to any customer with that number.
-                    customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == customer.PhoneNumber && x.Email != null).FirstOrDefaultAsync();
+                    var customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == customer.PhoneNumber && x.Email != null).FirstOrDefaultAsync();
                     if (customerDetails == null)
                     {
                         customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == customer.PhoneNumber).FirstOrDefaultAsync();
@@ -572,15 +571,15 @@ namespace CynoTix.Services
                         // Every customer sharing the phone number gets its own account row, but
                         // all rows point at the single chosen customer's Id and creation date.
                         var customersList = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == customer.PhoneNumber).ToListAsync();
-                        foreach (var db in customersList.ToList())
+                        foreach (var member in customersList)
                         {
                             // IsActive and AccountNumber come from each customer in the group,
                             // while UserId, CreatedDate and UpdatedDate come from the chosen
                             // customer.
                             AccountDetails accountDetails = new AccountDetails
                             {
-                                IsActive = db.IsVerified,
-                                AccountNumber = db.AccountNo,
+                                IsActive = member.IsVerified,
+                                AccountNumber = member.AccountNo,
                                 ApprovedBy = 0,
                                 ApprovedComment = "Approved by System",
                                 CreatedDate = customerDetails.CreatedAt,
