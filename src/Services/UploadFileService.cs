@@ -154,7 +154,7 @@ namespace CynoTix.Services
                 }
 
             }
-            catch (Exception ex)
+            catch
             {
 
             }
@@ -228,7 +228,7 @@ namespace CynoTix.Services
                 }
 
             }
-            catch (Exception ex)
+            catch
             {
 
             }
@@ -340,7 +340,7 @@ namespace CynoTix.Services
                 }
 
             }
-            catch (Exception ex)
+            catch
             {
 
             }
@@ -410,7 +410,7 @@ namespace CynoTix.Services
                 }
 
             }
-            catch (Exception ex)
+            catch
             {
 
             }
