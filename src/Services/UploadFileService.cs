@@ -468,29 +468,29 @@ namespace CynoTix.Services
         /// </summary>
         private async Task<decimal> GetCurrentDeposit(string accountNumber,string billMonth)
         {
-            decimal I = 0;
-            var firstTwo = string.Empty;
+            decimal deposit = 0;
+            var month = string.Empty;
             try
             {
                 // Converts a bill month of month-then-year (five or six characters) into the
                 // Yyyymm form stored on each row. For example, "62024" gives year "2024" and month
                 // "06", so it matches "202406". "122024" gives "202412". A string shorter than
                 // four characters makes Substring throw, which returns 0.
-                var lastFourChars = billMonth.ToString().Substring(billMonth.ToString().Length - 4);
-                if (billMonth.ToString().Length == 5)
+                var year = billMonth.Substring(billMonth.Length - 4);
+                if (billMonth.Length == 5)
                 {
-                    firstTwo = "0" + billMonth.ToString().Substring(0, 1);
+                    month = "0" + billMonth.Substring(0, 1);
                 }
                 else
                 {
-                    firstTwo = billMonth.ToString().Substring(0, 2);
+                    month = billMonth.Substring(0, 2);
                 }
                 var currentDeposit = await _dbcontext.Extrtran999s
                     .Where(x => x.AccountNumber == accountNumber
                         && x.TransactionType != "1"
                         && x.TransactionType != "RB"
-                        && x.BillMonth == billMonth.ToString()
-                        && x.Yyyymm == lastFourChars + firstTwo)
+                        && x.BillMonth == billMonth
+                        && x.Yyyymm == year + month)
                     .Select(x => new { TransactionAmount = x.TransactionAmount, VatAmount = x.VatAmount }).ToListAsync();
                 if (currentDeposit != null && currentDeposit.Count > 0)
                 {
@@ -499,14 +499,14 @@ namespace CynoTix.Services
                     // whole total falls back to 0.
                     var amount = currentDeposit.Sum(x => x.TransactionAmount == "NA" ? 0 : Convert.ToDecimal(x.TransactionAmount));
                     amount += currentDeposit.Sum(x => x.VatAmount == "NA" ? 0 : Convert.ToDecimal(x.VatAmount));
-                    return I = amount;
+                    return amount;
                 }
             }
             catch
             {
-                return I;
+                return deposit;
             }
-            return I;
+            return deposit;
         }
         /// <summary>
         /// Returns a 6-character uppercase hex code that no TinyLinks row uses yet. It retries with
