@@ -428,24 +428,24 @@ namespace CynoTix.Services
             {
                 if (excelModels != null && excelModels.Count > 0)
                 {
-                    foreach (var file in excelModels.ToList())
+                    foreach (var excelModel in excelModels)
                     {
                         // Each call checks the database for a clash. Codes generated earlier in
                         // this same batch are not saved yet, so they are checked here as well.
-                        var s = GetUniqueCode();
-                        while (data.Any(x => x.TinyCode == s))
-                            s = GetUniqueCode();
+                        var code = GetUniqueCode();
+                        while (data.Any(x => x.TinyCode == code))
+                            code = GetUniqueCode();
                         // GetCurrentDeposit is awaited synchronously for each row, which blocks
                         // the thread once per account. The bill month is the previous month in
                         // the month-then-year format the imports store, e.g. "62024" in July 2024.
                         data.Add(new TinyLinks()
                         {
-                            AccountNumber = file.AccountNo,
-                            URL = file.URL,
-                            TinyCode = s,
-                            Tiny = "Tiny?a=" + s,
+                            AccountNumber = excelModel.AccountNo,
+                            URL = excelModel.URL,
+                            TinyCode = code,
+                            Tiny = "Tiny?a=" + code,
                             InsertedDate = DateTime.UtcNow,
-                            CurrentDeposit = GetCurrentDeposit(file.AccountNo, DateTime.Now.AddMonths(-1).Month.ToString() + DateTime.Now.AddMonths(-1).Year.ToString()).GetAwaiter().GetResult().ToString(),
+                            CurrentDeposit = GetCurrentDeposit(excelModel.AccountNo, DateTime.Now.AddMonths(-1).Month.ToString() + DateTime.Now.AddMonths(-1).Year.ToString()).GetAwaiter().GetResult().ToString(),
                         });
                     }
                     _dbcontext.TinyLinkss.AddRange(data);
@@ -550,17 +550,16 @@ namespace CynoTix.Services
                 var accountNumbers = await _dbcontext.Bdp92001s.Where(b => b.BillMonth == billMonth && b.ActInactiveInd == "A" && !_dbcontext.TinyLinkss.Select(t => t.AccountNumber).Contains(b.AccountNo)).Select(b => b.AccountNo).ToListAsync();
                 if (accountNumbers != null && accountNumbers.Count() > 0)
                 {
-                    var account = accountNumbers.ToList();
-                    foreach (var file in account)
+                    foreach (var accountNumber in accountNumbers)
                     {
                         var code = GetUniqueCode();
                         while (data.Any(x => x.TinyCode == code))
                             code = GetUniqueCode();
                         data.Add(new TinyLinks()
                         {
-                            AccountNumber = file,
+                            AccountNumber = accountNumber,
                             BillMonth = billMonth,
-                            URL = "https://www.statements.example/Obtador/GenerateNewStatement?accountnumber=" + file + "&billMonth=" + billMonth,
+                            URL = "https://www.statements.example/Obtador/GenerateNewStatement?accountnumber=" + accountNumber + "&billMonth=" + billMonth,
                             CurrentDeposit = "0",
                             InsertedDate = DateTime.UtcNow,
                             Tiny = "https://www.statements.example/Tiny?a=" + code,
