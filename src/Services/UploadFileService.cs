@@ -709,9 +709,6 @@ namespace CynoTix.Services
                     var match = Regex.Match(statement, @"AGEING\s+([\d.]+)\s+([\d.]+)\s+([\d.]+)\s+([\d.]+)\s+([\d.]+)");
                     var ageingBalances = match.Success ? new { Current = match.Groups[1].Value, Days30 = match.Groups[2].Value, Days60 = match.Groups[3].Value, Days90 = match.Groups[4].Value, Deposit = match.Groups[5].Value } : null;
 
-                    // Extract Unit No
-                    string unitNo = ExtractData(statement, @"Unit No:([\d\s]+[\d])", "Unit number", optional: true);
-
                     // Extract VAT Reg No
                     string vatNumber = ExtractData(statement, @"VAT Reg\.No:\s*(\d{10})?", "VAT number", optional: true);
 
@@ -836,8 +833,7 @@ namespace CynoTix.Services
                 }
             }
             // Serialize the structured data to JSON
-            var jsonResult = JsonSerializer.Serialize(waterTariffs, new JsonSerializerOptions { WriteIndented = true });
-            return jsonResult;
+            return JsonSerializer.Serialize(waterTariffs, new JsonSerializerOptions { WriteIndented = true });
         }
         // Function to extract specific data using regex
         private string ExtractData(string text, string pattern, string fieldName, bool optional = false)
