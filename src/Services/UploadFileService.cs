@@ -167,7 +167,7 @@ namespace CynoTix.Services
         /// </summary>
         public async Task<bool> UploadFileAsyncExtr999(IFormFile file)
         {
-            var printbalances = new List<Extrtran999>();
+            var transactions = new List<Extrtran999>();
             var result = false;
             try
             {
@@ -194,7 +194,7 @@ namespace CynoTix.Services
                             // with no zero padding. For example, a March 2024 run gives "2" +
                             // "2024" = "22024", and a January 2024 run gives "122023".
                             var monthData = s.Split('|');
-                            printbalances.Add(new Extrtran999
+                            transactions.Add(new Extrtran999
                             {
                                 UnitNumber = (string.IsNullOrEmpty(monthData[0].Trim())) ? "NA" : monthData[0].Trim(),//UnitNumber
                                 AccountNumber = (string.IsNullOrEmpty(monthData[1].Trim())) ? "NA" : monthData[1].Trim(),//AccountNumber
@@ -221,7 +221,7 @@ namespace CynoTix.Services
 
                         }
                         // The whole list is bulk inserted in one call, as in UploadFileAsync.
-                        await _dbcontext.BulkInsertAsync(printbalances);
+                        await _dbcontext.BulkInsertAsync(transactions);
                         result = true;
                         return result;
                     }
@@ -244,7 +244,7 @@ namespace CynoTix.Services
         /// </summary>
         public async Task<bool> UploadBP752FileAsync(IFormFile file)
         {
-            var printbalances = new List<BP752>();
+            var valuations = new List<BP752>();
             var result = false;
             try
             {
@@ -266,7 +266,7 @@ namespace CynoTix.Services
                         foreach (string s in readText)
                         {
                             var monthData = s.Split('|');
-                            printbalances.Add(new BP752
+                            valuations.Add(new BP752
                             {
                                 Township = (string.IsNullOrEmpty(monthData[0].Trim())) ? "NA" : monthData[0].Trim(),
                                 StandNo = (string.IsNullOrEmpty(monthData[1].Trim())) ? "NA" : monthData[1].Trim(),
@@ -328,7 +328,7 @@ namespace CynoTix.Services
                         }
                         // AddRange plus SaveChangesAsync tracks every row in the context, which is
                         // slower on large files than the bulk insert used elsewhere.
-                        _dbcontext.BP752s.AddRange(printbalances);
+                        _dbcontext.BP752s.AddRange(valuations);
                         var i = await _dbcontext.SaveChangesAsync();
                         // SaveChangesAsync returns the number of rows written. A file with no
                         // lines gives 0, so the method reports false even though nothing failed.
@@ -352,7 +352,7 @@ namespace CynoTix.Services
         /// </summary>
         public async Task<bool> UploadMeterReadingPrintFiles(IFormFile file)
         {
-            var printbalances = new List<MeterReadingRecord>();
+            var readings = new List<MeterReadingRecord>();
             var result = false;
             try
             {
@@ -376,7 +376,7 @@ namespace CynoTix.Services
                         foreach (string s in readText)
                         {
                             var monthData = s.Split('|');
-                            printbalances.Add(new MeterReadingRecord
+                            readings.Add(new MeterReadingRecord
                             {
                                 UnitNumber = (string.IsNullOrEmpty(monthData[0].Trim())) ? "NA" : monthData[0].Trim(),
                                 AccountNumber = (string.IsNullOrEmpty(monthData[1].Trim())) ? "NA" : monthData[1].Trim(),
@@ -400,7 +400,7 @@ namespace CynoTix.Services
                         }
                         // The rows are tracked and saved in one SaveChangesAsync call. As with
                         // BP752, a file with no lines returns false.
-                        _dbcontext.MeterReadingRecord.AddRange(printbalances);
+                        _dbcontext.MeterReadingRecord.AddRange(readings);
                         var i = await _dbcontext.SaveChangesAsync();
                         if (i > 0)
                         {
