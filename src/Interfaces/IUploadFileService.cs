@@ -16,7 +16,7 @@ namespace CynoTix.Interfaces
         Task<bool> UploadExcelFileData(List<UploadExcelModel> excelModels, string baseUrl);
         string GetUniqueCode();
         Task<bool> CreateTinyLinksForAccount(string billMonth);
-        Task<bool> CreateCustomerAppointments(UpdatedAccountDetailsModel request);
+        Task<bool> CreateUpdatedAccountDetails(UpdatedAccountDetailsModel request);
         Task<PaginatedResult<UpdatedAccountDetailsModel>> GetUpdatedAccountDetailsAsync(int page, int pageSize);
         bool TarrifDataReading(IFormFile file);
         Task<bool> UploadBP102(IFormFile file);

@@ -587,7 +587,7 @@ namespace CynoTix.Services
         /// or removes earlier rows for the same account. Returns false for a null request or a
         /// failed save.
         /// </summary>
-        public async Task<bool> CreateCustomerAppointments(UpdatedAccountDetailsModel request)
+        public async Task<bool> CreateUpdatedAccountDetails(UpdatedAccountDetailsModel request)
         {
             try
             {
