@@ -552,25 +552,25 @@ namespace CynoTix.Services
             {
                 // Builds one entry per distinct phone number, including a null phone number if any
                 // customer has one.
-                var Customers = await _dbContext.CustomerDetail.GroupBy(x => x.PhoneNumber).Select(group => new
+                var phoneGroups = await _dbContext.CustomerDetail.GroupBy(x => x.PhoneNumber).Select(group => new
                 {
                     PhoneNumber = group.Key
                 }).ToListAsync();
-                foreach (var customer in Customers)
+                foreach (var phoneGroup in phoneGroups)
                 {
                     // Prefers a customer with an email as the owner of every account in the phone
                     // group, falling back to any customer with that number.
-                    var customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == customer.PhoneNumber && x.Email != null).FirstOrDefaultAsync();
+                    var customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == phoneGroup.PhoneNumber && x.Email != null).FirstOrDefaultAsync();
                     if (customerDetails == null)
                     {
-                        customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == customer.PhoneNumber).FirstOrDefaultAsync();
+                        customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == phoneGroup.PhoneNumber).FirstOrDefaultAsync();
                     }
 
                     if (customerDetails != null)
                     {
                         // Every customer sharing the phone number gets its own account row, but
                         // all rows point at the single chosen customer's Id and creation date.
-                        var customersList = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == customer.PhoneNumber).ToListAsync();
+                        var customersList = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == phoneGroup.PhoneNumber).ToListAsync();
                         foreach (var member in customersList)
                         {
                             // IsActive and AccountNumber come from each customer in the group,
