@@ -41,7 +41,7 @@ namespace CynoTix.Services
             // throws, since the catch returns it unchanged.
             var response = new ApiResponse()
             {
-                Code = (int)StatusCodes.Status201Created,
+                Code = StatusCodes.Status201Created,
                 Message = "User doesn't exist"
             };
 
@@ -66,7 +66,7 @@ namespace CynoTix.Services
                         var deserializedData = JsonConvert.DeserializeObject<LoginResponse>(responseData);
                         if (deserializedData != null)
                         {
-                            response.Code = (int)StatusCodes.Status200OK;
+                            response.Code = StatusCodes.Status200OK;
                             // Message carries the bearer token itself, not a text for display.
                             response.Message = deserializedData.access_token;
                         }
@@ -74,7 +74,7 @@ namespace CynoTix.Services
                         {
                             // Also reported as 201 with an empty Message, so the callers'
                             // empty-string check rejects it.
-                            response.Code = (int)StatusCodes.Status201Created;
+                            response.Code = StatusCodes.Status201Created;
                             response.Message = string.Empty;
                         }
                     }
@@ -101,7 +101,7 @@ namespace CynoTix.Services
             try
             {
                 var response = await LoginAsync();
-                if (response != null && response.Code == (int)StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
+                if (response != null && response.Code == StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
                 {
                     using (var client = new HttpClient())
                     {
@@ -176,7 +176,7 @@ namespace CynoTix.Services
             {
 
                 var response = await LoginAsync();
-                if (response.Code == (int)StatusCodes.Status200OK)
+                if (response.Code == StatusCodes.Status200OK)
                 {
                     if (!string.IsNullOrEmpty(response.Message))
                     {
@@ -232,7 +232,7 @@ namespace CynoTix.Services
             try
             {
                 var response = await LoginAsync();
-                if (response != null && response.Code == (int)StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
+                if (response != null && response.Code == StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
                 {
                     using (var client = new HttpClient())
                     {
@@ -287,7 +287,7 @@ namespace CynoTix.Services
             {
 
                 var response = await LoginAsync();
-                if (response.Code == (int)StatusCodes.Status200OK)
+                if (response.Code == StatusCodes.Status200OK)
                 {
                     if (!string.IsNullOrEmpty(response.Message))
                     {
@@ -343,7 +343,7 @@ namespace CynoTix.Services
             try
             {
                 var response = await LoginAsync();
-                if (response != null && response.Code == (int)StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
+                if (response != null && response.Code == StatusCodes.Status200OK && !string.IsNullOrEmpty(response.Message))
                 {
                     using (var client = new HttpClient())
                     {
@@ -413,7 +413,7 @@ namespace CynoTix.Services
             {
 
                 var response = await LoginAsync();
-                if (response.Code == (int)StatusCodes.Status200OK)
+                if (response.Code == StatusCodes.Status200OK)
                 {
                     if (!string.IsNullOrEmpty(response.Message))
                     {
@@ -470,8 +470,7 @@ namespace CynoTix.Services
             {
                 var login = await LoginAsync();
                 var token = login.Message;
-                var response = login.Code;
-                if (response == (int)StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
+                if (login.Code == StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
                 {
                     using (var httpClient = new HttpClient())
                     {
@@ -480,8 +479,7 @@ namespace CynoTix.Services
                         var responses = await httpClient.GetAsync(requestUrl);
                         if (responses.IsSuccessStatusCode)
                         {
-                            string result = await responses.Content.ReadAsStringAsync();
-                            return result;
+                            return await responses.Content.ReadAsStringAsync();
                         }
                     }
                 }
@@ -515,8 +513,7 @@ namespace CynoTix.Services
             {
                 var login = await LoginAsync();
                 var token = login.Message;
-                var response = login.Code;
-                if (response == (int)StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
+                if (login.Code == StatusCodes.Status200OK && !string.IsNullOrEmpty(token))
                 {
                     using (var httpClient = new HttpClient())
                     {
@@ -555,35 +552,34 @@ namespace CynoTix.Services
             {
                 // Builds one entry per distinct phone number, including a null phone number if any
                 // customer has one.
-                var Customers = await _dbContext.CustomerDetail.GroupBy(x => x.PhoneNumber).Select(group => new
+                var phoneGroups = await _dbContext.CustomerDetail.GroupBy(x => x.PhoneNumber).Select(group => new
                 {
                     PhoneNumber = group.Key
                 }).ToListAsync();
-                foreach (var customer in Customers)
+                foreach (var phoneGroup in phoneGroups)
                 {
-                    CustomerDetails customerDetails = new CustomerDetails();
                     // Prefers a customer with an email as the owner of every account in the phone
                     // group, falling back to any customer with that number.
-                    customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == customer.PhoneNumber && x.Email != null).FirstOrDefaultAsync();
+                    var customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == phoneGroup.PhoneNumber && x.Email != null).FirstOrDefaultAsync();
                     if (customerDetails == null)
                     {
-                        customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == customer.PhoneNumber).FirstOrDefaultAsync();
+                        customerDetails = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == phoneGroup.PhoneNumber).FirstOrDefaultAsync();
                     }
 
                     if (customerDetails != null)
                     {
                         // Every customer sharing the phone number gets its own account row, but
                         // all rows point at the single chosen customer's Id and creation date.
-                        var customersList = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == customer.PhoneNumber).ToListAsync();
-                        foreach (var db in customersList.ToList())
+                        var customersList = await _dbContext.CustomerDetail.Where(x => x.PhoneNumber == phoneGroup.PhoneNumber).ToListAsync();
+                        foreach (var member in customersList)
                         {
                             // IsActive and AccountNumber come from each customer in the group,
                             // while UserId, CreatedDate and UpdatedDate come from the chosen
                             // customer.
                             AccountDetails accountDetails = new AccountDetails
                             {
-                                IsActive = db.IsVerified,
-                                AccountNumber = db.AccountNo,
+                                IsActive = member.IsVerified,
+                                AccountNumber = member.AccountNo,
                                 ApprovedBy = 0,
                                 ApprovedComment = "Approved by System",
                                 CreatedDate = customerDetails.CreatedAt,

@@ -154,7 +154,7 @@ namespace CynoTix.Services
                 }
 
             }
-            catch (Exception ex)
+            catch
             {
 
             }
@@ -167,7 +167,7 @@ namespace CynoTix.Services
         /// </summary>
         public async Task<bool> UploadFileAsyncExtr999(IFormFile file)
         {
-            var printbalances = new List<Extrtran999>();
+            var transactions = new List<Extrtran999>();
             var result = false;
             try
             {
@@ -194,7 +194,7 @@ namespace CynoTix.Services
                             // with no zero padding. For example, a March 2024 run gives "2" +
                             // "2024" = "22024", and a January 2024 run gives "122023".
                             var monthData = s.Split('|');
-                            printbalances.Add(new Extrtran999
+                            transactions.Add(new Extrtran999
                             {
                                 UnitNumber = (string.IsNullOrEmpty(monthData[0].Trim())) ? "NA" : monthData[0].Trim(),//UnitNumber
                                 AccountNumber = (string.IsNullOrEmpty(monthData[1].Trim())) ? "NA" : monthData[1].Trim(),//AccountNumber
@@ -221,14 +221,14 @@ namespace CynoTix.Services
 
                         }
                         // The whole list is bulk inserted in one call, as in UploadFileAsync.
-                        await _dbcontext.BulkInsertAsync(printbalances);
+                        await _dbcontext.BulkInsertAsync(transactions);
                         result = true;
                         return result;
                     }
                 }
 
             }
-            catch (Exception ex)
+            catch
             {
 
             }
@@ -244,7 +244,7 @@ namespace CynoTix.Services
         /// </summary>
         public async Task<bool> UploadBP752FileAsync(IFormFile file)
         {
-            var printbalances = new List<BP752>();
+            var valuations = new List<BP752>();
             var result = false;
             try
             {
@@ -266,7 +266,7 @@ namespace CynoTix.Services
                         foreach (string s in readText)
                         {
                             var monthData = s.Split('|');
-                            printbalances.Add(new BP752
+                            valuations.Add(new BP752
                             {
                                 Township = (string.IsNullOrEmpty(monthData[0].Trim())) ? "NA" : monthData[0].Trim(),
                                 StandNo = (string.IsNullOrEmpty(monthData[1].Trim())) ? "NA" : monthData[1].Trim(),
@@ -328,7 +328,7 @@ namespace CynoTix.Services
                         }
                         // AddRange plus SaveChangesAsync tracks every row in the context, which is
                         // slower on large files than the bulk insert used elsewhere.
-                        _dbcontext.BP752s.AddRange(printbalances);
+                        _dbcontext.BP752s.AddRange(valuations);
                         var i = await _dbcontext.SaveChangesAsync();
                         // SaveChangesAsync returns the number of rows written. A file with no
                         // lines gives 0, so the method reports false even though nothing failed.
@@ -340,7 +340,7 @@ namespace CynoTix.Services
                 }
 
             }
-            catch (Exception ex)
+            catch
             {
 
             }
@@ -352,7 +352,7 @@ namespace CynoTix.Services
         /// </summary>
         public async Task<bool> UploadMeterReadingPrintFiles(IFormFile file)
         {
-            var printbalances = new List<MeterReadingRecord>();
+            var readings = new List<MeterReadingRecord>();
             var result = false;
             try
             {
@@ -376,7 +376,7 @@ namespace CynoTix.Services
                         foreach (string s in readText)
                         {
                             var monthData = s.Split('|');
-                            printbalances.Add(new MeterReadingRecord
+                            readings.Add(new MeterReadingRecord
                             {
                                 UnitNumber = (string.IsNullOrEmpty(monthData[0].Trim())) ? "NA" : monthData[0].Trim(),
                                 AccountNumber = (string.IsNullOrEmpty(monthData[1].Trim())) ? "NA" : monthData[1].Trim(),
@@ -400,7 +400,7 @@ namespace CynoTix.Services
                         }
                         // The rows are tracked and saved in one SaveChangesAsync call. As with
                         // BP752, a file with no lines returns false.
-                        _dbcontext.MeterReadingRecord.AddRange(printbalances);
+                        _dbcontext.MeterReadingRecord.AddRange(readings);
                         var i = await _dbcontext.SaveChangesAsync();
                         if (i > 0)
                         {
@@ -410,7 +410,7 @@ namespace CynoTix.Services
                 }
 
             }
-            catch (Exception ex)
+            catch
             {
 
             }
@@ -428,24 +428,24 @@ namespace CynoTix.Services
             {
                 if (excelModels != null && excelModels.Count > 0)
                 {
-                    foreach (var file in excelModels.ToList())
+                    foreach (var excelModel in excelModels)
                     {
                         // Each call checks the database for a clash. Codes generated earlier in
                         // this same batch are not saved yet, so they are checked here as well.
-                        var s = GetUniqueCode();
-                        while (data.Any(x => x.TinyCode == s))
-                            s = GetUniqueCode();
+                        var code = GetUniqueCode();
+                        while (data.Any(x => x.TinyCode == code))
+                            code = GetUniqueCode();
                         // GetCurrentDeposit is awaited synchronously for each row, which blocks
                         // the thread once per account. The bill month is the previous month in
                         // the month-then-year format the imports store, e.g. "62024" in July 2024.
                         data.Add(new TinyLinks()
                         {
-                            AccountNumber = file.AccountNo,
-                            URL = file.URL,
-                            TinyCode = s,
-                            Tiny = "Tiny?a=" + s,
+                            AccountNumber = excelModel.AccountNo,
+                            URL = excelModel.URL,
+                            TinyCode = code,
+                            Tiny = "Tiny?a=" + code,
                             InsertedDate = DateTime.UtcNow,
-                            CurrentDeposit = GetCurrentDeposit(file.AccountNo, DateTime.Now.AddMonths(-1).Month.ToString() + DateTime.Now.AddMonths(-1).Year.ToString()).GetAwaiter().GetResult().ToString(),
+                            CurrentDeposit = GetCurrentDeposit(excelModel.AccountNo, DateTime.Now.AddMonths(-1).Month.ToString() + DateTime.Now.AddMonths(-1).Year.ToString()).GetAwaiter().GetResult().ToString(),
                         });
                     }
                     _dbcontext.TinyLinkss.AddRange(data);
@@ -468,29 +468,29 @@ namespace CynoTix.Services
         /// </summary>
         private async Task<decimal> GetCurrentDeposit(string accountNumber,string billMonth)
         {
-            decimal I = 0;
-            var firstTwo = string.Empty;
+            decimal deposit = 0;
+            var month = string.Empty;
             try
             {
                 // Converts a bill month of month-then-year (five or six characters) into the
                 // Yyyymm form stored on each row. For example, "62024" gives year "2024" and month
                 // "06", so it matches "202406". "122024" gives "202412". A string shorter than
                 // four characters makes Substring throw, which returns 0.
-                var lastFourChars = billMonth.ToString().Substring(billMonth.ToString().Length - 4);
-                if (billMonth.ToString().Length == 5)
+                var year = billMonth.Substring(billMonth.Length - 4);
+                if (billMonth.Length == 5)
                 {
-                    firstTwo = "0" + billMonth.ToString().Substring(0, 1);
+                    month = "0" + billMonth.Substring(0, 1);
                 }
                 else
                 {
-                    firstTwo = billMonth.ToString().Substring(0, 2);
+                    month = billMonth.Substring(0, 2);
                 }
                 var currentDeposit = await _dbcontext.Extrtran999s
                     .Where(x => x.AccountNumber == accountNumber
                         && x.TransactionType != "1"
                         && x.TransactionType != "RB"
-                        && x.BillMonth == billMonth.ToString()
-                        && x.Yyyymm == lastFourChars + firstTwo)
+                        && x.BillMonth == billMonth
+                        && x.Yyyymm == year + month)
                     .Select(x => new { TransactionAmount = x.TransactionAmount, VatAmount = x.VatAmount }).ToListAsync();
                 if (currentDeposit != null && currentDeposit.Count > 0)
                 {
@@ -499,14 +499,14 @@ namespace CynoTix.Services
                     // whole total falls back to 0.
                     var amount = currentDeposit.Sum(x => x.TransactionAmount == "NA" ? 0 : Convert.ToDecimal(x.TransactionAmount));
                     amount += currentDeposit.Sum(x => x.VatAmount == "NA" ? 0 : Convert.ToDecimal(x.VatAmount));
-                    return I = amount;
+                    return amount;
                 }
             }
             catch
             {
-                return I;
+                return deposit;
             }
-            return I;
+            return deposit;
         }
         /// <summary>
         /// Returns a 6-character uppercase hex code that no TinyLinks row uses yet. It retries with
@@ -550,17 +550,16 @@ namespace CynoTix.Services
                 var accountNumbers = await _dbcontext.Bdp92001s.Where(b => b.BillMonth == billMonth && b.ActInactiveInd == "A" && !_dbcontext.TinyLinkss.Select(t => t.AccountNumber).Contains(b.AccountNo)).Select(b => b.AccountNo).ToListAsync();
                 if (accountNumbers != null && accountNumbers.Count() > 0)
                 {
-                    var account = accountNumbers.ToList();
-                    foreach (var file in account)
+                    foreach (var accountNumber in accountNumbers)
                     {
                         var code = GetUniqueCode();
                         while (data.Any(x => x.TinyCode == code))
                             code = GetUniqueCode();
                         data.Add(new TinyLinks()
                         {
-                            AccountNumber = file,
+                            AccountNumber = accountNumber,
                             BillMonth = billMonth,
-                            URL = "https://www.statements.example/Obtador/GenerateNewStatement?accountnumber=" + file + "&billMonth=" + billMonth,
+                            URL = "https://www.statements.example/Obtador/GenerateNewStatement?accountnumber=" + accountNumber + "&billMonth=" + billMonth,
                             CurrentDeposit = "0",
                             InsertedDate = DateTime.UtcNow,
                             Tiny = "https://www.statements.example/Tiny?a=" + code,
@@ -588,7 +587,7 @@ namespace CynoTix.Services
         /// or removes earlier rows for the same account. Returns false for a null request or a
         /// failed save.
         /// </summary>
-        public async Task<bool> CreateCustomerAppointments(UpdatedAccountDetailsModel request)
+        public async Task<bool> CreateUpdatedAccountDetails(UpdatedAccountDetailsModel request)
         {
             try
             {
@@ -709,9 +708,6 @@ namespace CynoTix.Services
                     // Extract ageing balances with optional field validation
                     var match = Regex.Match(statement, @"AGEING\s+([\d.]+)\s+([\d.]+)\s+([\d.]+)\s+([\d.]+)\s+([\d.]+)");
                     var ageingBalances = match.Success ? new { Current = match.Groups[1].Value, Days30 = match.Groups[2].Value, Days60 = match.Groups[3].Value, Days90 = match.Groups[4].Value, Deposit = match.Groups[5].Value } : null;
-
-                    // Extract Unit No
-                    string unitNo = ExtractData(statement, @"Unit No:([\d\s]+[\d])", "Unit number", optional: true);
 
                     // Extract VAT Reg No
                     string vatNumber = ExtractData(statement, @"VAT Reg\.No:\s*(\d{10})?", "VAT number", optional: true);
@@ -837,8 +833,7 @@ namespace CynoTix.Services
                 }
             }
             // Serialize the structured data to JSON
-            var jsonResult = JsonSerializer.Serialize(waterTariffs, new JsonSerializerOptions { WriteIndented = true });
-            return jsonResult;
+            return JsonSerializer.Serialize(waterTariffs, new JsonSerializerOptions { WriteIndented = true });
         }
         // Function to extract specific data using regex
         private string ExtractData(string text, string pattern, string fieldName, bool optional = false)
