@@ -7,7 +7,7 @@ namespace CynoTix.Interfaces
     public interface ICommonService
     {
         Task<string> GetUrl(string id);
-        int SaveIndigentRegister(IndigentRegister_Request r);
+        int SaveIndigentRegister(IndigentRegister_Request model);
         Task<Apiresonse> AddIndigentRegistration(RegisterViewModel model);
         Task<Apiresonse> AddIndigentBussinessRegistration(BussinessRegisterViewModel model);
     }

@@ -68,7 +68,7 @@ namespace CynoTix.Services
                     await _statementService.InsertUpdateCustomerLogs(getDetails.AccountNumber,0, getDetails.BillMonth);
                 }
             }
-            catch(Exception ex)
+            catch(Exception)
             {
                 // Any exception, including a database failure, yields the empty string rather than
                 // propagating.
@@ -81,42 +81,42 @@ namespace CynoTix.Services
         /// Returns 1 when the request row is saved, 2 when the request is null, and 0 when nothing
         /// was saved or an exception occurred.
         /// </summary>
-        public int SaveIndigentRegister(IndigentRegister_Request r)
+        public int SaveIndigentRegister(IndigentRegister_Request model)
         {
             try
             {
-                IndigentRegisterRequest n = new IndigentRegisterRequest();
-                if (r != null)
+                IndigentRegisterRequest request = new IndigentRegisterRequest();
+                if (model != null)
                 {
-                    n = new IndigentRegisterRequest
+                    request = new IndigentRegisterRequest
                     {
-                        AccountNumber = r.AccountNumber,
-                        Address = r.Address,
-                        createdOn = System.DateTime.UtcNow,
-                        Email = r.Email,
-                        FirstName = r.FirstName,
-                        IDNumber = r.IDNumber,
-                        MiddleName = r.MiddleName,
-                        Phone = r.Phone,
+                        AccountNumber = model.AccountNumber,
+                        Address = model.Address,
+                        createdOn = DateTime.UtcNow,
+                        Email = model.Email,
+                        FirstName = model.FirstName,
+                        IDNumber = model.IDNumber,
+                        MiddleName = model.MiddleName,
+                        Phone = model.Phone,
                         Status = 0,
-                        SurName = r.SurName,
-                        Title = r.Title
+                        SurName = model.SurName,
+                        Title = model.Title
                     };
-                    _dbContext.IndigentRegisterRequests.Add(n);
+                    _dbContext.IndigentRegisterRequests.Add(request);
                     if(_dbContext.SaveChanges() > 0)
                     {
                         // The generated RowId is copied back onto the caller's request object so
                         // the caller can see the new key.
-                        r.RowId = n.RowId;
+                        model.RowId = request.RowId;
                         // Replaces the leading digit of the phone with the country prefix 27, for
                         // example "0821234567" becomes "27821234567"; an empty phone stays empty,
                         // so no SMS goes out but the saved row is still reported.
-                        var phone = string.IsNullOrEmpty(r.Phone) ? r.Phone : "27" + r.Phone.Substring(1);
-                        var title = "Dear " + r.SurName;
+                        var phone = string.IsNullOrEmpty(model.Phone) ? model.Phone : "27" + model.Phone.Substring(1);
+                        var title = "Dear " + model.SurName;
                         var thankYou = title + ", Greenfield Local Municipality Indigent application request has been submitted. Thank you";
                         // The SMS call is started but not awaited, so the method returns 1 before
                         // the message is sent and a send failure is never seen here.
-                        var smsTask = _sms.SendSMs(thankYou, phone, n.RowId);
+                        _ = _sms.SendSMs(thankYou, phone, request.RowId);
                         return 1;
                     }
                 }
@@ -125,7 +125,7 @@ namespace CynoTix.Services
                     return 2;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             return 0;
@@ -137,7 +137,7 @@ namespace CynoTix.Services
         /// </summary>
         public async Task<Apiresonse> AddIndigentRegistration(RegisterViewModel model)
         {
-            Apiresonse _response = new Apiresonse();
+            Apiresonse response = new Apiresonse();
             try
             {
                 // Timestamps here use local time, while the request in SaveIndigentRegister and
@@ -207,14 +207,14 @@ namespace CynoTix.Services
                 int saveStatus = await _dbContext.SaveChangesAsync();
                 if (saveStatus > 0)
                 {
-                    _response.code = 200;
+                    response.code = 200;
                 }
-                return _response;
+                return response;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                _response.code = 201;
-                return _response;
+                response.code = 201;
+                return response;
             }
         }
 
@@ -224,7 +224,7 @@ namespace CynoTix.Services
         /// </summary>
         public async Task<Apiresonse> AddIndigentBussinessRegistration(BussinessRegisterViewModel model)
         {
-            Apiresonse _response = new Apiresonse();
+            Apiresonse response = new Apiresonse();
             try
             {
                 IndigentBussinessRegistration registration = new IndigentBussinessRegistration()
@@ -269,14 +269,14 @@ namespace CynoTix.Services
                 int saveStatus = await _dbContext.SaveChangesAsync();
                 if (saveStatus > 0)
                 {
-                    _response.code = 200;
+                    response.code = 200;
                 }
-                return _response;
+                return response;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                _response.code = 201;
-                return _response;
+                response.code = 201;
+                return response;
             }
         }
 
@@ -332,7 +332,7 @@ namespace CynoTix.Services
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             return status;
@@ -375,7 +375,7 @@ namespace CynoTix.Services
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             return status;
@@ -418,7 +418,7 @@ namespace CynoTix.Services
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             return status;
