@@ -295,7 +295,7 @@ namespace CynoTix.Services
         /// Returns true only when new meter rows were fetched and the save wrote at least one row;
         /// every exception is swallowed and gives false.
         /// </summary>
-        public static async Task<bool> UpdateAlraLixMeterWeekly(ApplicationDbContext _db, IAlralixServices _service)
+        public static async Task<bool> UpdateAlraLixMeterWeekly(ApplicationDbContext db, IAlralixServices service)
         {
             var status = false;
             try
@@ -316,16 +316,16 @@ namespace CynoTix.Services
                     OrderBy = "MeterType",
                     Filters = filters
                 };
-                var resp = await _service.ListMetersAsync(model);
+                var resp = await service.ListMetersAsync(model);
                 //with results
                 if (resp != null && resp.Entities.Any())
                 {
                     //clear old records
-                    _db.AlraLixDatas.RemoveRange(_db.AlraLixDatas);
+                    db.AlraLixDatas.RemoveRange(db.AlraLixDatas);
                     // Removal and insertion are saved in one SaveChangesAsync call, so the table
                     // is not left empty if the insert fails.
-                    _db.AlraLixDatas.AddRange(resp.Entities);
-                    int result = await _db.SaveChangesAsync();
+                    db.AlraLixDatas.AddRange(resp.Entities);
+                    int result = await db.SaveChangesAsync();
                     if (result > 0)
                     {
                         status = true;
@@ -342,7 +342,7 @@ namespace CynoTix.Services
         /// Same replace-on-results pattern as the meter refresh, applied to meter issues and
         /// ordered by issue type.
         /// </summary>
-        public static async Task<bool> UpdateMeterIssueWeekly(ApplicationDbContext _db, IAlralixServices _service)
+        public static async Task<bool> UpdateMeterIssueWeekly(ApplicationDbContext db, IAlralixServices service)
         {
             var status = false;
             try
@@ -361,14 +361,14 @@ namespace CynoTix.Services
                     OrderBy = "IssueType",
                     Filters = filters
                 };
-                var resp = await _service.ListMeterIssuesAsync(model);
+                var resp = await service.ListMeterIssuesAsync(model);
                 //with results
                 if (resp != null && resp.Entities.Any())
                 {
                     //clear old records
-                    _db.MeterIssueDatas.RemoveRange(_db.MeterIssueDatas);
-                    _db.MeterIssueDatas.AddRange(resp.Entities);
-                    int result = await _db.SaveChangesAsync();
+                    db.MeterIssueDatas.RemoveRange(db.MeterIssueDatas);
+                    db.MeterIssueDatas.AddRange(resp.Entities);
+                    int result = await db.SaveChangesAsync();
                     if (result > 0)
                     {
                         status = true;
@@ -385,7 +385,7 @@ namespace CynoTix.Services
         /// Same replace-on-results pattern as the meter refresh, applied to meter readings and
         /// ordered by flag.
         /// </summary>
-        public static async Task<bool> UpdateMeterReadingWeekly(ApplicationDbContext _db, IAlralixServices _service)
+        public static async Task<bool> UpdateMeterReadingWeekly(ApplicationDbContext db, IAlralixServices service)
         {
             var status = false;
             try
@@ -404,14 +404,14 @@ namespace CynoTix.Services
                     OrderBy = "Flag",
                     Filters = filters
                 };
-                var resp = await _service.MeterReadingAsync(model);
+                var resp = await service.MeterReadingAsync(model);
                 //with results
                 if (resp != null && resp.Entities.Any())
                 {
                     //clear old records
-                    _db.MetermoReadingDatas.RemoveRange(_db.MetermoReadingDatas);
-                    _db.MetermoReadingDatas.AddRange(resp.Entities);
-                    int result = await _db.SaveChangesAsync();
+                    db.MetermoReadingDatas.RemoveRange(db.MetermoReadingDatas);
+                    db.MetermoReadingDatas.AddRange(resp.Entities);
+                    int result = await db.SaveChangesAsync();
                     if (result > 0)
                     {
                         status = true;
