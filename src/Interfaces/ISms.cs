@@ -4,7 +4,7 @@ namespace CynoTix.Interfaces
 {
     public interface ISms
     {
-        Task<bool> SendBulkSMs(string sms);
-        Task<bool> SendSMs(string sms, string mobile, int Id);
+        Task<bool> SendBulkSms(string sms);
+        Task<bool> SendSms(string sms, string mobile, int requestId);
     }
 }

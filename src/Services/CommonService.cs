@@ -116,7 +116,7 @@ namespace CynoTix.Services
                         var thankYou = title + ", Greenfield Local Municipality Indigent application request has been submitted. Thank you";
                         // The SMS call is started but not awaited, so the method returns 1 before
                         // the message is sent and a send failure is never seen here.
-                        _ = _sms.SendSMs(thankYou, phone, request.RowId);
+                        _ = _sms.SendSms(thankYou, phone, request.RowId);
                         return 1;
                     }
                 }

@@ -14,7 +14,7 @@ namespace CynoTix.Services
         {
             _dbContext = dbContext;
         }
-        public async Task<bool> SendBulkSMs(string sms)
+        public async Task<bool> SendBulkSms(string sms)
         {
             bool result = false;
             try
@@ -27,17 +27,17 @@ namespace CynoTix.Services
                 List<BulkSms>? bulks = await _dbContext.BulkSms.Where(x => x.IsSent == false).ToListAsync();
                 if (bulks != null && bulks.Any())
                 {
-                    foreach (var bulk in bulks.ToList())
+                    foreach (var bulk in bulks)
                     {
                         // Each recipient is saved right after its own send, so a later failure
                         // leaves earlier ones marked sent.
-                        bool IsSent = SMSHelper.SendSMS(bulk.MobileNumber, sms).GetAwaiter().GetResult();
-                        if (IsSent)
+                        bool isSent = SMSHelper.SendSMS(bulk.MobileNumber, sms).GetAwaiter().GetResult();
+                        if (isSent)
                         {
                             bulk.IsSent = true;
                             _dbContext.BulkSms.Update(bulk);
-                            int logger = await _dbContext.SaveChangesAsync();
-                            if (logger > 0)
+                            int saved = await _dbContext.SaveChangesAsync();
+                            if (saved > 0)
                             {
                                 // True means at least one recipient was sent and saved, not that
                                 // all were.
@@ -56,7 +56,7 @@ namespace CynoTix.Services
             return result;
         }
 
-        public async Task<bool> SendSMs(string sms,string mobile,int Id)
+        public async Task<bool> SendSms(string sms,string mobile,int requestId)
         {
             bool result = false;
             try
@@ -66,10 +66,10 @@ namespace CynoTix.Services
 
                 // The text goes out before the request is looked up, so an unknown Id still sends
                 // it but returns false.
-                bool IsSent = SMSHelper.SendSMS(mobile, sms).GetAwaiter().GetResult();
-                if(IsSent)
+                bool isSent = SMSHelper.SendSMS(mobile, sms).GetAwaiter().GetResult();
+                if(isSent)
                 {
-                    IndigentRegisterRequest? request = await _dbContext.IndigentRegisterRequests.Where(x => x.RowId == Id).FirstOrDefaultAsync();
+                    IndigentRegisterRequest? request = await _dbContext.IndigentRegisterRequests.Where(x => x.RowId == requestId).FirstOrDefaultAsync();
                     if (request == null)
                     {
                         return false;
@@ -77,8 +77,8 @@ namespace CynoTix.Services
                     request.IsSMSSent = true;
                     request.updatedOn = DateTime.UtcNow;
                     _dbContext.IndigentRegisterRequests.Update(request);
-                    int logger = await _dbContext.SaveChangesAsync();
-                    if (logger > 0)
+                    int saved = await _dbContext.SaveChangesAsync();
+                    if (saved > 0)
                     {
                         return true;
                     }
