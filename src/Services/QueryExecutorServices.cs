@@ -18,14 +18,13 @@ namespace CynoTix.Services
         /// </summary>
         public async Task<int> ExecuteCustomQuery(string query)
         {
-            int status = 0;
             try
             {
                 return await _dbContext.Database.ExecuteSqlRawAsync(query);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return status;
+                return 0;
             }
         }
     }
