@@ -61,7 +61,7 @@ namespace CynoTix.Services
                 res.CreatedAt = DateTime.Now;
                 res.UpdatedAt = DateTime.Now;
 
-                string uploadFolder = Path.Combine( CommonURLs.ApplicationsDocsLocation);
+                string uploadFolder = CommonURLs.ApplicationsDocsLocation;
                 Helper.CommonHelper.EnsureDirectoryExists(uploadFolder);
 
                 res.ApplicantSignaturePath = await SaveFileAsync(model.ApplicantSignaturePath);
