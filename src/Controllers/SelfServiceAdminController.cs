@@ -57,8 +57,7 @@ namespace CynoTix.Controllers
 
         public async Task<IActionResult> PaymentArrangementsList()
         {
-            var paymentArrangementModels = new List<PaymentArrangementModelWithUserDetails>();
-            paymentArrangementModels = await _statementService.GetPaymentArrangementAdmin();
+            var paymentArrangementModels = await _statementService.GetPaymentArrangementAdmin();
 
             return View(paymentArrangementModels);
         }
@@ -86,16 +85,13 @@ namespace CynoTix.Controllers
                 response.Msg = ApplicationStrings.SomethingWentWrong;
                 return Json(response);
             }
-            var isProcessed = await _statementService.UpdatePaymentsByAdmin(id, status, comment, smsStatus, userModel.Id);
-            response = isProcessed;
+            response = await _statementService.UpdatePaymentsByAdmin(id, status, comment, smsStatus, userModel.Id);
             return Json(response);
         }
         public async Task<IActionResult> Issues()
         {
             ViewBag.url= BaseUrl.GetBaseUrl(this.Request);
-            var issueModels = new List<HelpDeskModel>();
-            var response = await _statementService.GetHelpdeskIssuesDetails();
-            issueModels = response;
+            var issueModels = await _statementService.GetHelpdeskIssuesDetails();
             return View(issueModels);
         }
         [HttpPost]
@@ -110,8 +106,7 @@ namespace CynoTix.Controllers
                 response.Msg = ApplicationStrings.SomethingWentWrong;
                 return Json(response);
             }
-            var isProcessed = await _statementService.IssueResolveAndStatusChange(id, comment,status, userModel.Id, smsStatus);
-            response = isProcessed;
+            response = await _statementService.IssueResolveAndStatusChange(id, comment,status, userModel.Id, smsStatus);
             return Json(response);
         }
         public IActionResult Logout()
@@ -138,16 +133,12 @@ namespace CynoTix.Controllers
         public async Task<IActionResult> HelpdeskChatList()
         {
             var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
-            var chatModels = new List<ChatModel>();
-            var response = await _statementService.GetUserChatHistory(userModel.ChatId);
-            chatModels = response;
+            var chatModels = await _statementService.GetUserChatHistory(userModel.ChatId);
             return PartialView("_HelpdeskChatList", chatModels);
         }
         public async Task<IActionResult> HelpdeskMainChat(int recievingID)
         {
-            var chatModel = new MessageChatModel();
-            var response = await _statementService.GetUserChat(recievingID);
-            chatModel = response;
+            var chatModel = await _statementService.GetUserChat(recievingID);
             return PartialView("_HelpdeskMainChat", chatModel);
         }
         public IActionResult LoadHelpdeskNull()
@@ -157,21 +148,17 @@ namespace CynoTix.Controllers
         }
         public async Task<IActionResult> ChatNotification()
         {
-            var chatModels = new List<AdminChatNotification>();
-            var response = await _statementService.GetOnlineUsers();
-            chatModels = response;
+            var chatModels = await _statementService.GetOnlineUsers();
             var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
             ViewBag.ChatID = userModel.ChatId.ToString();
             return PartialView("_ChatNotification", chatModels);
         }
         public async Task<IActionResult> CreateAgents()
         {
-            var helpdeskModel = new List<CustomerDetails>();
             var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
             if(userModel.UserRole == UserRole.Admin)
             {
-                var response = await _statementService.GetHelpdeskUsers();
-                helpdeskModel = response;
+                var helpdeskModel = await _statementService.GetHelpdeskUsers();
                 return View(helpdeskModel);
             }
             else
@@ -230,8 +217,7 @@ namespace CynoTix.Controllers
             }
             if (ModelState.IsValid)
             {
-                var creataion = await _statementService.CreateHelpdeskModel(model);
-                response = creataion;
+                response = await _statementService.CreateHelpdeskModel(model);
             }
             return Json(response);
         }
@@ -251,10 +237,8 @@ namespace CynoTix.Controllers
 
         public async Task<IActionResult> Chart()
         {
-            var chatModel = new ChatDetailsModel();
-            var response = await _statementService.GetChartDetails();
-            chatModel = response;
-            return View(chatModel);
+            var chartModel = await _statementService.GetChartDetails();
+            return View(chartModel);
         }
 
         public IActionResult GetOtp()
@@ -264,16 +248,12 @@ namespace CynoTix.Controllers
         [HttpPost]
         public async Task<IActionResult> GetOtp(string phoneNumber)
         {
-            var response = new ResponseModel();
-            var isProcessed = await _statementService.GetOtpByPhoneNumber(phoneNumber);
-            response = isProcessed;
+            var response = await _statementService.GetOtpByPhoneNumber(phoneNumber);
             return Json(response);
         }
         public async Task<IActionResult> ApproveAccounts()
         {
-            var accountModels = new List<AccountDetailModel>();
-            var response = await _statementService.GetUnRegisteredAccountNumbers();
-            accountModels = response;
+            var accountModels = await _statementService.GetUnRegisteredAccountNumbers();
             return View(accountModels);
         }
         public IActionResult ChangeStatusOfAccountApprovalPartialView(int id)
@@ -294,8 +274,7 @@ namespace CynoTix.Controllers
                 return Json(response);
             }
             var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
-            var isProcessed = await _statementService.UpdateAccountDetailsByAdmin(id, status, comment, userModel.ChatId, userModel.Id, smsStatus);
-            response = isProcessed;
+            response = await _statementService.UpdateAccountDetailsByAdmin(id, status, comment, userModel.ChatId, userModel.Id, smsStatus);
             return Json(response);
         }
 
@@ -307,8 +286,7 @@ namespace CynoTix.Controllers
 
         public async Task<IActionResult> GetPaymentArrangement()
         {
-            var paymentArrangementModels = new List<PaymentArrangementModelWithUserDetails>();
-            paymentArrangementModels = await _statementService.GetPaymentArrangementAdmin();
+            var paymentArrangementModels = await _statementService.GetPaymentArrangementAdmin();
 
             return PartialView("_PaymentArrangementView", paymentArrangementModels);
         }
