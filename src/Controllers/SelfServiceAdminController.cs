@@ -77,7 +77,7 @@ namespace CynoTix.Controllers
         [ValidateAntiForgeryToken]
         public async Task<IActionResult> PaymentArrangementChangeStatus(int id, int status, string comment, bool smsStatus)
         {
-            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
+            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, HelperConstant.AdminKey);
             var response = new ResponseModel();
             response.Code = 500;
             if (id <= 0 || status <= 0 || string.IsNullOrWhiteSpace(comment))
@@ -100,7 +100,7 @@ namespace CynoTix.Controllers
         {
             var response = new ResponseModel();
             response.Code = 500;
-            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
+            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, HelperConstant.AdminKey);
             if (id <= 0 || string.IsNullOrWhiteSpace(comment))
             {
                 response.Msg = ApplicationStrings.SomethingWentWrong;
@@ -111,28 +111,28 @@ namespace CynoTix.Controllers
         }
         public IActionResult Logout()
         {
-            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
+            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, HelperConstant.AdminKey);
             if (userModel.UserRole == UserRole.Admin)
             {
-                HttpContext.Session.Remove("ObtadorAdmin");
+                HttpContext.Session.Remove(HelperConstant.AdminKey);
                 return RedirectToAction("AdminLogin","SelfService");
             }
             else
             {
-                HttpContext.Session.Remove("ObtadorAdmin");
+                HttpContext.Session.Remove(HelperConstant.AdminKey);
                 return RedirectToAction("HelpdeskLogin", "SelfService");
             }
         }
 
         public IActionResult HelpdeskChat()
         {
-            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
+            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, HelperConstant.AdminKey);
             ViewBag.ChatID = userModel.ChatId;
             return View();
         }
         public async Task<IActionResult> HelpdeskChatList()
         {
-            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
+            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, HelperConstant.AdminKey);
             var chatModels = await _statementService.GetUserChatHistory(userModel.ChatId);
             return PartialView("_HelpdeskChatList", chatModels);
         }
@@ -149,13 +149,13 @@ namespace CynoTix.Controllers
         public async Task<IActionResult> ChatNotification()
         {
             var chatModels = await _statementService.GetOnlineUsers();
-            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
+            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, HelperConstant.AdminKey);
             ViewBag.ChatID = userModel.ChatId.ToString();
             return PartialView("_ChatNotification", chatModels);
         }
         public async Task<IActionResult> CreateAgents()
         {
-            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
+            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, HelperConstant.AdminKey);
             if(userModel.UserRole == UserRole.Admin)
             {
                 var helpdeskModel = await _statementService.GetHelpdeskUsers();
@@ -186,7 +186,7 @@ namespace CynoTix.Controllers
             var response = new ResponseModel();
             response.Code = 500;
             response.Msg = ApplicationStrings.SomethingWentWrong;
-            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
+            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, HelperConstant.AdminKey);
             if (userModel.UserRole != UserRole.Admin)
             {
                 return Json(response);
@@ -273,7 +273,7 @@ namespace CynoTix.Controllers
                 response.Msg = ApplicationStrings.SomethingWentWrong;
                 return Json(response);
             }
-            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, "ObtadorAdmin");
+            var userModel = ManageUserSession.GetObjectFromJson<CustomerDetailsModel>(this.HttpContext.Session, HelperConstant.AdminKey);
             response = await _statementService.UpdateAccountDetailsByAdmin(id, status, comment, userModel.ChatId, userModel.Id, smsStatus);
             return Json(response);
         }

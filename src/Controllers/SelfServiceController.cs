@@ -28,7 +28,7 @@ namespace CynoTix.Controllers
         [AllowAnonymous]
         public IActionResult LoginRegister()
         {
-            if (HttpContext.Session.GetString("Obtador") != null)
+            if (HttpContext.Session.GetString(HelperConstant.SessionKey) != null)
             {
                 return RedirectToAction(ControllerHeader.Dashboard, ControllerHeader.SelfService);
             }
@@ -48,7 +48,7 @@ namespace CynoTix.Controllers
         {
             try
             {
-                if (HttpContext.Session.GetString("ObtadorAdmin") != null)
+                if (HttpContext.Session.GetString(HelperConstant.AdminKey) != null)
                 {
                     return RedirectToAction(ControllerHeader.Index, ControllerHeader.SelfServiceAdmin);
                 }
@@ -95,7 +95,7 @@ namespace CynoTix.Controllers
         {
             try
             {
-                if (HttpContext.Session.GetString("ObtadorAdmin") != null)
+                if (HttpContext.Session.GetString(HelperConstant.AdminKey) != null)
                 {
                     return RedirectToAction(ControllerHeader.Index, ControllerHeader.SelfServiceAdmin);
                 }
