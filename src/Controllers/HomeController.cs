@@ -15,17 +15,15 @@ namespace CynoTix.Controllers
         private readonly ILogger<HomeController> _logger;
         private readonly ICommonService _commonService;
         private readonly IStatementService _statementService;
-        private readonly IAcc_ManagerService _acc_ManagerService4;
 
         private const string BillMonth = "32025";
 
         public HomeController(ILogger<HomeController> logger, ICommonService commonService, IStatementService statementService
-            , IAcc_ManagerService acc_ManagerService4)
+            , IAcc_ManagerService accManagerService)
         {
             _logger = logger;
             _commonService = commonService;
             _statementService = statementService;
-            _acc_ManagerService4 = acc_ManagerService4;
         }
 
         public IActionResult Index()
@@ -55,8 +53,7 @@ namespace CynoTix.Controllers
             var url = string.Empty;
             if (!string.IsNullOrEmpty(a))
             {
-                string GetUrl = await _commonService.GetUrl(a);
-                url = GetUrl;
+                url = await _commonService.GetUrl(a);
                 if (url == "INACTIVE")
                 {
                     return RedirectToAction("InActiveAccount");
@@ -92,7 +89,7 @@ namespace CynoTix.Controllers
                 if (res.Code == 200)
                 {
                     string body = "Your registration OTP is " + newotp;
-                    bool isSent = SMSHelper.SendSMS(contactDetails.ToString(), body ?? "NA").GetAwaiter().GetResult();
+                    bool isSent = SMSHelper.SendSMS(contactDetails, body).GetAwaiter().GetResult();
                     if (isSent)
                     {
                         ApiResponse.Code = 200;
@@ -123,29 +120,22 @@ namespace CynoTix.Controllers
         // Method to Get View Link
         public static string GetViewLink(string accountNumber)
         {
-            var result = $"https://www.municipality.example/Portal/Statement?accountnumber={accountNumber}&billMonth={BillMonth}";
-            return result;
+            return $"https://www.municipality.example/Portal/Statement?accountnumber={accountNumber}&billMonth={BillMonth}";
         }
 
         // Method to Get Download Link
         public static string GetDownloadLink(string accountNumber)
         {
-            var result = $"https://www.municipality.example/Portal/GenerateNewStatement?accountnumber={accountNumber}&billMonth={BillMonth}";
-            return result;
+            return $"https://www.municipality.example/Portal/GenerateNewStatement?accountnumber={accountNumber}&billMonth={BillMonth}";
         }
 
         // Method to Get PayNow Link
         public async Task<string> GetPayNowLink(string accountNumber)
         {
-            var paynowLink = string.Empty;
-            var result = await PayNowActionAsync(accountNumber, BillMonth);
-            paynowLink = result;
-            return paynowLink;
+            return await PayNowActionAsync(accountNumber, BillMonth);
         }
         public async Task<string> PayNowActionAsync(string accountNumber, string billMonth)
         {
-            string Link = string.Empty;
-            string actionLink = string.Empty;
             try
             {
                 var easyPayLink = await _statementService.GetStatementTotalAmount(accountNumber, billMonth);
@@ -153,8 +143,7 @@ namespace CynoTix.Controllers
                 {
                     return null;
                 }
-                actionLink = $"https://www.easypay.co.za/ReA?b={easyPayLink.EasypayNo}&a={easyPayLink.AccountNo}";
-                return actionLink;
+                return $"https://www.easypay.co.za/ReA?b={easyPayLink.EasypayNo}&a={easyPayLink.AccountNo}";
             }
             catch (Exception ex)
             {
@@ -170,9 +159,6 @@ namespace CynoTix.Controllers
             {
                 return BadRequest("File is empty");
             }
-
-            // Read the file extension
-            var extension = Path.GetExtension(file.FileName);
 
             // Read the text file and extract the account numbers
             var statements = await ProcessTextFileAsync(file);
