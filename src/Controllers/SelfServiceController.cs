@@ -74,8 +74,7 @@ namespace CynoTix.Controllers
                 return Json(customerDetails);
             }
 
-            var adminUser = await _statementService.VerifyAdminCrenditials(admin);
-            customerDetails = adminUser;
+            customerDetails = await _statementService.VerifyAdminCrenditials(admin);
             if (customerDetails.Code == (int)ResponseStatus.Success)
             {
                 ManageUserSession.SetObjectAsJson(HttpContext.Session, ApplicationEnums.SessionAdminKeys.ObtadorAdmin.ToString(), customerDetails);
@@ -121,8 +120,7 @@ namespace CynoTix.Controllers
                 return Json(customerDetails);
             }
 
-            var adminUser = await _statementService.VerifyHelpdeskCrenditials(admin);
-            customerDetails = adminUser;
+            customerDetails = await _statementService.VerifyHelpdeskCrenditials(admin);
             if (customerDetails.Code == (int)ResponseStatus.Success)
             {
                 ManageUserSession.SetObjectAsJson(HttpContext.Session, ApplicationEnums.SessionAdminKeys.ObtadorAdmin.ToString(), customerDetails);
@@ -166,8 +164,6 @@ namespace CynoTix.Controllers
             return View();
         }
 
-        #region//Self Service
-
         #region//Meter Section
         public IActionResult _AddAccountNumber()
         {
@@ -177,9 +173,8 @@ namespace CynoTix.Controllers
 
         public async Task<IActionResult> Dashboard()
         {
-            DashboardModel model = new DashboardModel();
             var _userSession = ManageUserSession.GetObjectFromJson<UserDetails>(HttpContext.Session, ApplicationEnums.SessionKeys.Obtador.ToString());
-            model = await _statementService.GetDashboardData(_userSession.AccountNo, _userSession.Email ?? "");
+            DashboardModel model = await _statementService.GetDashboardData(_userSession.AccountNo, _userSession.Email ?? "");
             model.bills = await _statementService.GetBillsHistoryData(_userSession.Email ?? "", _userSession.AccountNo);
             return View(model);
         }
@@ -224,8 +219,7 @@ namespace CynoTix.Controllers
         public async Task<IActionResult> ProofOfPayment()
         {
             var _userSession = ManageUserSession.GetObjectFromJson<UserDetails>(HttpContext.Session, ApplicationEnums.SessionKeys.Obtador.ToString());
-            List<PopModel> model = new List<PopModel>();
-            model = await _statementService.GetEasyPayPaymentProofList(_userSession.Id);
+            List<PopModel> model = await _statementService.GetEasyPayPaymentProofList(_userSession.Id);
             return View(model);
         }
 
@@ -263,9 +257,8 @@ namespace CynoTix.Controllers
 
         public async Task<ActionResult> AccountInfo()
         {
-            customerAccountInfoModel model = new customerAccountInfoModel();
             var _userSession = ManageUserSession.GetObjectFromJson<UserDetails>(HttpContext.Session, ApplicationEnums.SessionKeys.Obtador.ToString());
-            model = await _selfSerivce.GetBdpAccountDetails(_userSession.AccountNo);
+            customerAccountInfoModel model = await _selfSerivce.GetBdpAccountDetails(_userSession.AccountNo);
          return View(model);
         }
 
@@ -363,7 +356,7 @@ namespace CynoTix.Controllers
                 if (response.Code == (int)ResponseStatus.Success)
                 {
                     string TemplateText = ("Your registration OTP is " + otp);
-                    var IsSMSSent = SMSHelper.SendSMS(contactDetails.ToString(), TemplateText ?? "NA").GetAwaiter().GetResult();
+                    var IsSMSSent = SMSHelper.SendSMS(contactDetails, TemplateText).GetAwaiter().GetResult();
                     if (IsSMSSent)
                     {
                         apiResponse.Code = (int)ResponseStatus.Success;
@@ -448,12 +441,10 @@ namespace CynoTix.Controllers
             return Json(apiresonse);
         }
 
-        #region//Updated End Point
         [HttpPost]
         [AllowAnonymous]
         public async Task<IActionResult> SendOTP([FromBody] OTPRequestModel req)
         {
-            ApiResponse request = new ApiResponse();
             CommonHelper commonHelper = new CommonHelper();
             var otp = commonHelper.Generatenewotp();
             if (string.IsNullOrWhiteSpace(req.phoneNumber) || req.phoneNumber.Length != 10)
@@ -462,19 +453,18 @@ namespace CynoTix.Controllers
             }
 
             var response = await _selfSerivce.SaveOtp(req.phoneNumber, req.email, otp,req.reqType);
-            request = response;
-            if (request.Code == (int)ResponseStatus.Success)
+            if (response.Code == (int)ResponseStatus.Success)
             {
                 string TemplateText = ("Your registration OTP is " + otp);
-                var IsSMSSent = SMSHelper.SendSMS(req.phoneNumber.ToString(), TemplateText ?? "NA").GetAwaiter().GetResult();
+                var IsSMSSent = SMSHelper.SendSMS(req.phoneNumber, TemplateText).GetAwaiter().GetResult();
                 if (!IsSMSSent)
                 {
-                    request.Code = (int)ResponseStatus.InternalServerError;
-                    request.Message = "The OTP could not be sent, please try again.";
+                    response.Code = (int)ResponseStatus.InternalServerError;
+                    response.Message = "The OTP could not be sent, please try again.";
                 }
             }
 
-            return Ok(new { Code = request.Code, Message = request.Message });
+            return Ok(new { Code = response.Code, Message = response.Message });
         }
 
         [HttpPost]
@@ -578,7 +568,7 @@ namespace CynoTix.Controllers
         public async Task<IActionResult> CreateNewAccount([FromBody] NewAccountModel model)
         {
             var _userSession = ManageUserSession.GetObjectFromJson<UserDetails>(HttpContext.Session, ApplicationEnums.SessionKeys.Obtador.ToString());
-            model.UserId = _userSession.Id; ;
+            model.UserId = _userSession.Id;
             var response = await _selfSerivce.NewAccountModel(model);
 
             return Json(new { Code = response.Code, Message = response.Message });
@@ -618,7 +608,6 @@ namespace CynoTix.Controllers
             }
             return Json(response);
         }
-        #endregion
 
         [AllowAnonymous]
         public IActionResult GetBearProjectSummary()
@@ -716,7 +705,6 @@ namespace CynoTix.Controllers
                 return null;
             }
         }
-        #endregion
         #endregion
     }
 }
