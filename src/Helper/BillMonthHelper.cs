@@ -1,5 +1,4 @@
 using static CynoTix.Models.CommonModel;
-using static CynoTix.Helper.BillMonthHelper;
 namespace CynoTix.Helper
 {
     /// <summary>

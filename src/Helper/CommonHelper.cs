@@ -15,14 +15,12 @@ namespace CynoTix.Helper
         public string Generatenewotp()
         {
             string Otpvalue = string.Empty;
-            string srtrandomnumber = string.Empty;
 
             string[] list = { "1", "2", "3", "4", "5", "6", "7", "8", "9", "0", };
             for (int i = 0; i < 4; i++)
             {
                 // The upper bound of GetInt32 is exclusive, so the index covers 0 to 9.
-                srtrandomnumber = list[RandomNumberGenerator.GetInt32(0, list.Length)];
-                Otpvalue += srtrandomnumber;
+                Otpvalue += list[RandomNumberGenerator.GetInt32(0, list.Length)];
             }
             return Otpvalue;
         }
@@ -113,12 +111,10 @@ namespace CynoTix.Helper
 
 
             // Query the customer by ID and select the phone number
-            var phoneNumber = await context.CustomerDetail
+            return await context.CustomerDetail
                 .Where(u => u.Id == userId) // Filter customers by Id
                 .Select(u => u.PhoneNumber)  // Select PhoneNumber
                 .FirstOrDefaultAsync();     // Get the first match or null if none
-
-            return phoneNumber; // Return the phone number or null
         }
         /// <summary>
         /// Writes one audit row, stamped in UTC.

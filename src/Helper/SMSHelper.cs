@@ -10,17 +10,16 @@ namespace CynoTix.Helper
         /// </summary>
         public static async Task<bool> SendSMS(string phoneNumber, string message)
         {
-            bool IsMailSent = false;
+            bool isSent = false;
             if (string.IsNullOrEmpty(phoneNumber) || string.IsNullOrEmpty(message))
             {
-                return IsMailSent;
+                return isSent;
             }
 
             string a_number = "REA-27870";
             try
             {
 
-                string url = Url;
                 // Escaping keeps the XML well formed when the text contains markup characters,
                 // e.g. "&" becomes "&amp;".
                 string safePhoneNumber = System.Security.SecurityElement.Escape(phoneNumber);
@@ -41,14 +40,14 @@ namespace CynoTix.Helper
                 using (var client = new HttpClient())
                 {
                     var content = new StringContent(xmlPayload, System.Text.Encoding.UTF8, "application/xml");
-                    var response = await client.PostAsync(url, content);
+                    var response = await client.PostAsync(Url, content);
 
                     // True means the gateway accepted the request over HTTP. It does not confirm
                     // delivery to the phone.
                     if (response.IsSuccessStatusCode)
                     {
                         Console.WriteLine("SMS sent successfully.");
-                        IsMailSent = true;
+                        isSent = true;
                     }
                     else
                     {
@@ -57,12 +56,12 @@ namespace CynoTix.Helper
                 }
 
 
-                return IsMailSent;
+                return isSent;
             }
             catch(Exception ex)
             {
                 Console.WriteLine("An error occurred: " + ex.Message);
-                return IsMailSent;
+                return isSent;
             }
 
         }
