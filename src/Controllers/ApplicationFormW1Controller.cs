@@ -27,7 +27,7 @@ namespace CynoTix.Controllers
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> SubmitForm(ApplicationFormModel model)
         {
-            var ety_model = new ApplicationFormModel();
+            var emptyModel = new ApplicationFormModel();
             var response = await _applicationService.SubmitForm(model);
 
             // Only an exact 200 counts as success; any other code, including other 2xx values,
@@ -38,7 +38,7 @@ namespace CynoTix.Controllers
                 // A fresh empty model is rendered so the form clears after success, while the
                 // error branch re-renders the submitted model to keep the resident's entries.
                 ModelState.Clear();
-                return View("Index",ety_model);
+                return View("Index",emptyModel);
 
             }
             else

@@ -69,8 +69,8 @@ namespace CynoTix.Controllers
         [HttpPost]
         public ActionResult Register(IndigentRegister_Request r)
         {
-            int _result = _commonService.SaveIndigentRegister(r);
-            if (_result == 1 || _result == 2)
+            int result = _commonService.SaveIndigentRegister(r);
+            if (result == 1 || result == 2)
             {
                 ModelState.Clear();
                 IndigentRegister_Request req = new IndigentRegister_Request();
