@@ -190,10 +190,9 @@ namespace CynoTix.Controllers
                     var line = await stream.ReadLineAsync();
 
                     // Each line holds comma-separated values, the account number first
-                    var lineContent = line;
-                    if (!string.IsNullOrWhiteSpace(lineContent))
+                    if (!string.IsNullOrWhiteSpace(line))
                     {
-                        var columns = lineContent.Split(',');
+                        var columns = line.Split(',');
                         if (columns.Length > 0)
                         {
                             var accountNumber = columns[0].Trim(); // Get the account number from the first column
@@ -216,7 +215,7 @@ namespace CynoTix.Controllers
             {
                 // Generate EasyPay number
                 var paddedAccountNumber = accountNumber.PadLeft(12, '0');
-                var easyPayNumberWithoutCheckDigit = "91702" + paddedAccountNumber;
+                var easyPayNumberWithoutCheckDigit = "9" + ReceiverIdentifier + paddedAccountNumber;
 
                 var checkDigit = CalculateCheckDigit(easyPayNumberWithoutCheckDigit);
                 var easyPayNumber = easyPayNumberWithoutCheckDigit + checkDigit;
