@@ -29,7 +29,6 @@ namespace CynoTix.Controllers
         [HttpGet("get")]
         public async Task<IActionResult> Get()
         {
-            List<FeatureToggleDTO> val;
             if (!(await _context.FeatureToggles.AnyAsync()))
             {
                 List<FeatureToggle> initialFeatures = new List<FeatureToggle>
@@ -97,12 +96,12 @@ namespace CynoTix.Controllers
                 _context.FeatureToggles.AddRange(initialFeatures);
                 await _context.SaveChangesAsync();
             }
-            val = await _context.FeatureToggles.Select((FeatureToggle x) => new FeatureToggleDTO
+            var features = await _context.FeatureToggles.Select(x => new FeatureToggleDTO
             {
                 page = x.FeatureName,
                 allowed = x.IsEnabled
             }).ToListAsync();
-            return Ok(val);
+            return Ok(features);
         }
 
         [HttpPost("toggle")]
@@ -111,7 +110,7 @@ namespace CynoTix.Controllers
         {
             try
             {
-                FeatureToggle feature = await _context.FeatureToggles.FirstOrDefaultAsync((FeatureToggle f) => f.FeatureName == toggle.FeatureName);
+                FeatureToggle feature = await _context.FeatureToggles.FirstOrDefaultAsync(f => f.FeatureName == toggle.FeatureName);
                 if (feature != null)
                 {
                     feature.IsEnabled = toggle.IsEnabled;

@@ -172,7 +172,7 @@ namespace TelreTix.Controllers
             List<double> statement = new List<double> { 52025.00 };
             response.AccountNumber = accountNumber;
             response.ContactDetails = contactDetails;
-            response.BillMonth = statement.ToList();
+            response.BillMonth = statement;
             return PartialView("_GetStatementPartialView", response);
         }
     }
