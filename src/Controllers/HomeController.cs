@@ -102,7 +102,7 @@ namespace CynoTix.Controllers
                     return Json(ApiResponse);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return Json(ApiResponse);
             }
@@ -145,7 +145,7 @@ namespace CynoTix.Controllers
                 }
                 return $"https://www.easypay.co.za/ReA?b={easyPayLink.EasypayNo}&a={easyPayLink.AccountNo}";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }

@@ -154,7 +154,7 @@ namespace CynoTix.Controllers
 
                 return "/BussinessFormDocuments/" + fileName;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw; // the action answers the failure; the application is not saved without its document
             }

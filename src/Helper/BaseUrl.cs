@@ -11,7 +11,7 @@ namespace CynoTix.Helper
                 var uri = new Uri($"{Request.Scheme}://{Request.Host}");
                 baseUrl = uri.AbsoluteUri;
             }
-            catch(Exception ex)
+            catch(Exception)
             {
                 return baseUrl;
             }

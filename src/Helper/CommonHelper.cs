@@ -94,7 +94,7 @@ namespace CynoTix.Helper
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return statusName;
             }
