@@ -34,7 +34,7 @@ namespace CynoTix.RMSAPIS.Controllers
         }
 
         [HttpPost]
-        public async Task<IActionResult> UserLogin([FromBody] UserLoginRequestDTOcs model)
+        public async Task<IActionResult> UserLogin([FromBody] UserLoginRequestDTO model)
         {
             var response = await _accountService.UserLogin(model);
             return Ok(response);

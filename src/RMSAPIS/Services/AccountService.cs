@@ -153,7 +153,7 @@ namespace CynoTix.RMSAPIS.Services
 
             return response;
         }
-        public async Task<ResponseDTO<object>> UserLogin(UserLoginRequestDTOcs model)
+        public async Task<ResponseDTO<object>> UserLogin(UserLoginRequestDTO model)
         {
             var response = new ResponseDTO<object>();
             response.StatusCode = ResponseCode.InternalServerError;
@@ -297,7 +297,7 @@ namespace CynoTix.RMSAPIS.Services
             }
         }
 
-        public async Task<UserLoginRequestDTOcs> CheckIsAValidDevice(string phoneNumber,string deviceId)
+        public async Task<UserLoginRequestDTO> CheckIsAValidDevice(string phoneNumber,string deviceId)
         {
             try
             {
@@ -308,7 +308,7 @@ namespace CynoTix.RMSAPIS.Services
                 {
                     if (IsValidDeviceId(existingUser.DeviceId,deviceId))
                     {
-                        var userData = new UserLoginRequestDTOcs()
+                        var userData = new UserLoginRequestDTO()
                         {
                             PhoneNumber = phoneNumber,
                             OTP = existingUser.OTP

@@ -9,9 +9,9 @@ namespace CynoTix.RMSAPIS.Services.Interface
     {
         Task<ResponseDTO<UserRegistrationResponseDTO>> UserRegistration(UserRegistrationRequestDTO model);
         Task<ResponseDTO<object>> SendOTP(OTPRequestDTO model);
-        Task<ResponseDTO<object>> UserLogin(UserLoginRequestDTOcs model);
+        Task<ResponseDTO<object>> UserLogin(UserLoginRequestDTO model);
         Task<ResponseDTO<RefreshTokenDTO>> RefreshTokenAsync(RefreshTokenDTO request);
         Task<ResponseDTO<object>> CreateIssueAsync(CreateIssueViewModel req);
-        Task<UserLoginRequestDTOcs> CheckIsAValidDevice(string phoneNumber, string deviceId);
+        Task<UserLoginRequestDTO> CheckIsAValidDevice(string phoneNumber, string deviceId);
     }
 }
