@@ -20,7 +20,7 @@ public static class UserHelper
             return null;
         }
         var principal = _httpContextAccessor.HttpContext.User;
-        string? userId = (principal?.GetLoggedInUserId(ClaimType.UserId) ?? "");
+        string? userId = (principal?.GetLoggedInUserClaimOrZero(ClaimType.UserId) ?? "");
         if (userId != null)
         {
             return userId;
@@ -42,7 +42,7 @@ public static class UserHelper
         return principal.FindFirstValue(claimType.ToString()).ToLower();
     }
 
-    public static string GetLoggedInUserId(this ClaimsPrincipal principal, ClaimType claimType)
+    public static string GetLoggedInUserClaimOrZero(this ClaimsPrincipal principal, ClaimType claimType)
     {
         if (string.IsNullOrEmpty(principal.FindFirstValue(claimType.ToString())))
             return "0";

@@ -25,7 +25,7 @@ namespace CynoTix.RMSAPIS.Controllers.AIPLeCommerceBE.Helper
             {
                 try
                 {
-                    _userType = (PermissionType)Convert.ToInt32(User.GetLoggedInUserId(ClaimType.UserType));
+                    _userType = (PermissionType)Convert.ToInt32(User.GetLoggedInUserClaimOrZero(ClaimType.UserType));
                 }
                 catch
                 {
@@ -42,7 +42,7 @@ namespace CynoTix.RMSAPIS.Controllers.AIPLeCommerceBE.Helper
             {
                 try
                 {
-                    _AccountNumber = User.GetLoggedInUserId(ClaimType.AccountNumber);
+                    _AccountNumber = User.GetLoggedInUserClaimOrZero(ClaimType.AccountNumber);
                 }
                 catch { }
                 return _AccountNumber;
@@ -56,7 +56,7 @@ namespace CynoTix.RMSAPIS.Controllers.AIPLeCommerceBE.Helper
                 {
                     try
                     {
-                        _UserId = User.GetLoggedInUserId(ClaimType.UserId);
+                        _UserId = User.GetLoggedInUserClaimOrZero(ClaimType.UserId);
                     }
                     catch { }
                 }
