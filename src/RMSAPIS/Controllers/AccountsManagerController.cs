@@ -1,4 +1,5 @@
 using static CynoTix.Models.CommonModel;
+using static CynoTix.Enums.ApplicationEnums;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Razor.Templating.Core;
@@ -92,7 +93,7 @@ namespace CynoTix.RMSAPIS.Controllers
 
             // Conversion End
 
-            var isInserted = await _statementService.InsertUpdateCustomerLogs(accountNumber, 0, billMonth.ToString());
+            await _statementService.InsertUpdateCustomerLogs(accountNumber, (int)SerchLogsType.Download, billMonth.ToString());
             // return resulted pdf document
             return File(pdf, "application/pdf", accountNumber + ".pdf");
 
@@ -114,7 +115,7 @@ namespace CynoTix.RMSAPIS.Controllers
             data.TotalAmountWithVat = data.bdpData?.ConsolidatedBalance ?? string.Empty;
             data.QRCodeBase64 = BAL.GenerateQRCodeAsBase64(data.EasyPayNumer?.EasypayNo?.ToString() ?? string.Empty, data.TotalAmountWithVat);
             // Log the transaction
-            await _statementService.InsertUpdateCustomerLogs(accountNumber, 1, billMonth.ToString());
+            await _statementService.InsertUpdateCustomerLogs(accountNumber, (int)SerchLogsType.View, billMonth.ToString());
             return Ok(data);
         }
 
