@@ -33,9 +33,9 @@ namespace CynoTix.RMSAPIS.Controllers
         }
 
         [HttpPost]
-        public async Task<IActionResult> NewTicket([FromForm] NewTicketModel ticketId)
+        public async Task<IActionResult> NewTicket([FromForm] NewTicketModel model)
         {
-            var response = await _supportService.NewTicketAsync(userId, ticketId);
+            var response = await _supportService.NewTicketAsync(userId, model);
             return Ok(response);
         }
         [HttpGet]
