@@ -46,7 +46,7 @@ namespace CynoTix.RMSAPIS.Services
                     return res;
                 }
 
-                var list = await _statementService.GetAccountDetailsByUserId(userId!);
+                var list = await _statementService.GetAccountDetailsByUserId(userId);
 
                 if (list is not { Count: > 0 })
                     return res;
@@ -136,7 +136,7 @@ namespace CynoTix.RMSAPIS.Services
 
                 if (bdpInfo is { } && bdpInfo.Any())
                 {
-                    foreach (var item in bdpInfo.ToList())
+                    foreach (var item in bdpInfo)
                     {
                         billMonths.Add(new BillsModel
                         {
@@ -174,14 +174,14 @@ namespace CynoTix.RMSAPIS.Services
                 Message = ApplicationStrings.SomethingWentWrong
             };
 
-            string redirectUrl = string.Empty;
+            string amount = string.Empty;
             string actionUrl = string.Empty;
 
             try
             {
                 var statementInfo = await _statementService.GetStatementdataAsync(accountNumber, billMonth);
 
-                redirectUrl = statementInfo.bdpData.ConsolidatedBalance ?? string.Empty;
+                amount = statementInfo.bdpData.ConsolidatedBalance ?? string.Empty;
 
                 if (statementInfo.EasyPayNumer?.EasypayNo == null)
                 {
@@ -189,7 +189,7 @@ namespace CynoTix.RMSAPIS.Services
                     return res;
                 }
 
-                actionUrl = string.Format("{0}?b={1}&a={2}", "https://www.easypay.co.za/ReA", statementInfo.EasyPayNumer.EasypayNo, redirectUrl);
+                actionUrl = string.Format("{0}?b={1}&a={2}", "https://www.easypay.co.za/ReA", statementInfo.EasyPayNumer.EasypayNo, amount);
 
                 res.SetSuccess(ApplicationStrings.Success);
                 res.Data = new Model.RequestDTO.ActionUrlDTO
