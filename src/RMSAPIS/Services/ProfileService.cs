@@ -126,7 +126,6 @@ namespace CynoTix.RMSAPIS.Services
                 {
                     res.StatusCode = ResponseCode.Success;
                     res.Message = ApplicationStrings.Success;
-                    res.Data = res.Data;
                     return res;
                 }
 
@@ -148,7 +147,7 @@ namespace CynoTix.RMSAPIS.Services
         /// </summary>
         public async Task<ResponseDTO<object>> UpdateProfileAsync(int userId, ProfileDTO updatedProfile)
         {
-            var res = new ResponseDTO<object> { StatusCode = ResponseCode.InternalServerError, Message = ApplicationStrings.SomethingWentWrong }; ;
+            var res = new ResponseDTO<object> { StatusCode = ResponseCode.InternalServerError, Message = ApplicationStrings.SomethingWentWrong };
             try
             {
                 if (userId <= 0)
