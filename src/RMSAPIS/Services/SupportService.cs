@@ -25,13 +25,13 @@ namespace CynoTix.RMSAPIS.Services
     public class SupportService : ISupportService
     {
         private readonly ILogger<SupportService> _logger;
-        private readonly ApplicationDbContext _dbContex;
+        private readonly ApplicationDbContext _dbContext;
         private readonly ISelfSerivce _selfSerivce;
         private readonly IWebHostEnvironment _environment;
         private readonly IStatementService _statementService;
         public SupportService(ApplicationDbContext dbContext, ISelfSerivce selfSerivce, ILogger<SupportService> logger, IWebHostEnvironment environment, IStatementService statementService)
         {
-            _dbContex = dbContext;
+            _dbContext = dbContext;
             _selfSerivce = selfSerivce;
             _logger = logger;
             _environment = environment;
@@ -60,19 +60,19 @@ namespace CynoTix.RMSAPIS.Services
                     return res;
                 }
 
-                var issues = await _dbContex.Issues
+                var issues = await _dbContext.Issues
                               .AsNoTracking()
                               .Where(x => x.UserId == userId)
                               .OrderByDescending(x => x.Id)
                               .ToListAsync();
 
-                var Data = await _dbContex.MeterForms
+                var meterForms = await _dbContext.MeterForms
                              .AsNoTracking()
                              .Where(x => x.UserId == userId)
                              .OrderByDescending(x => x.Id)
                              .ToListAsync();
 
-                if (issues.Any() || Data.Any())
+                if (issues.Any() || meterForms.Any())
                 {
                     var issueList = issues.Select(item => new InitList
                     {
@@ -80,7 +80,7 @@ namespace CynoTix.RMSAPIS.Services
                         Date = item.Date.ToString("dd/MM/yyyy")
                     }).ToList();
 
-                    var meterFromList = Data.Select(item => new InitList
+                    var meterFormList = meterForms.Select(item => new InitList
                     {
                         TicketID = $"RMS-MF-{item.Id}",
                         Date = item.CreatedAt.ToString("dd/MM/yyyy"),
@@ -88,7 +88,7 @@ namespace CynoTix.RMSAPIS.Services
                     }).ToList();
 
                     res.Data.SupportLists = issueList;
-                    res.Data.MeterForms = meterFromList;
+                    res.Data.MeterForms = meterFormList;
                     res.SetSuccess(ApplicationStrings.Success);
                     return res;
                 }
@@ -121,7 +121,7 @@ namespace CynoTix.RMSAPIS.Services
                         return res;
                     }
 
-                    var data = await _dbContex.Issues
+                    var data = await _dbContext.Issues
                                      .AsNoTracking()
                                      .Where(x => x.Id == Id)
                                      .FirstOrDefaultAsync();
@@ -145,7 +145,7 @@ namespace CynoTix.RMSAPIS.Services
                         res.SetSuccess(ApplicationStrings.Success);
                         res.Data = ticket;
                         return res;
-                    };
+                    }
                     res.SetNotFound(ApplicationStrings.DatumNotFound);
                     return res;
                 }
@@ -157,7 +157,7 @@ namespace CynoTix.RMSAPIS.Services
                         return res;
                     }
 
-                    var record = await _dbContex.MeterForms
+                    var record = await _dbContext.MeterForms
                                  .AsNoTracking()
                                  .Where(x => x.Id == Id)
                                  .FirstOrDefaultAsync();
@@ -201,12 +201,12 @@ namespace CynoTix.RMSAPIS.Services
         {
             try
             {
-                var res = _statementService.GetIssueTypes();
+                var issueTypes = _statementService.GetIssueTypes();
                 return new ResponseDTO<List<string>>
                 {
                     StatusCode = ResponseCode.Success,
                     Message = ApplicationStrings.Success,
-                    Data = res
+                    Data = issueTypes
                 };
             }
             catch (Exception e)
@@ -237,8 +237,6 @@ namespace CynoTix.RMSAPIS.Services
                     res.Message = ApplicationStrings.UnauthorizedAccess;
                     return res;
                 }
-                string list = string.Empty;
-                string gid = Guid.NewGuid().ToString();
 
                 if (model != null && model.fileImage != null && model.fileImage.Length > 0)
                 {
@@ -249,7 +247,7 @@ namespace CynoTix.RMSAPIS.Services
                         return res;
                     }
 
-                    var IssueObj = new Issues
+                    var issue = new Issues
                     {
                         Status = IssueStatus.Pending,
                         UserId = userId,
@@ -259,8 +257,8 @@ namespace CynoTix.RMSAPIS.Services
                         ImagePath = await BAL.SaveImageAsync(model.fileImage),
                         IssuesType = model.Type
                     };
-                    _dbContex.Issues.Add(IssueObj);
-                    int save = await _dbContex.SaveChangesAsync();
+                    _dbContext.Issues.Add(issue);
+                    int save = await _dbContext.SaveChangesAsync();
                     if (save > 0)
                     {
                         res.StatusCode = ResponseCode.Success;
