@@ -64,7 +64,7 @@ namespace CynoTix.RMSAPIS.Services
 
                 var accountManagerCount = await _dbContext.AccountDetails.Where(ad => ad.UserId == userId && ad.IsActive && ad.IsApproved == AccountStatus.Approved).CountAsync(); // Account managers linked to the user
                                                                                                                                                                                      
-                var supportCount = await _dbContext.Issues.Where(Is => Is.UserId == userId && Is.Status == IssueStatus.Pending).CountAsync();  // Number of active support tickets
+                var supportCount = await _dbContext.Issues.Where(i => i.UserId == userId && i.Status == IssueStatus.Pending).CountAsync();  // Number of active support tickets
 
                 var bdpInfo = await _dbContext.Bdp92001s
                       .Where(x => x.AccountNo == accountNumber)
@@ -72,7 +72,7 @@ namespace CynoTix.RMSAPIS.Services
                       .Take(5)
                       .ToListAsync();
                 // Recent statements (last 5)
-                if (bdpInfo.Count > 0 && bdpInfo.Any())
+                if (bdpInfo.Count > 0)
                 {
                     statements = bdpInfo
                         .Select(item => new RecentStatementsDTO
