@@ -114,10 +114,9 @@ namespace CynoTix.RMSAPIS.Services
                 CommonHelper common = new CommonHelper();
                 
                 string otp = common.Generatenewotp();
-                ApiResponse apiResponse = new ApiResponse();
 
              
-                apiResponse = await _selfServicesService.SaveOtp(model.PhoneNumber, model.Email, otp,(int)model.OTPType);
+                ApiResponse apiResponse = await _selfServicesService.SaveOtp(model.PhoneNumber, model.Email, otp,(int)model.OTPType);
 
                 if (apiResponse != null && apiResponse.Code == 200)
                 {
@@ -308,13 +307,11 @@ namespace CynoTix.RMSAPIS.Services
                 {
                     if (IsValidDeviceId(existingUser.DeviceId,deviceId))
                     {
-                        var userData = new UserLoginRequestDTO()
+                        return new UserLoginRequestDTO()
                         {
                             PhoneNumber = phoneNumber,
                             OTP = existingUser.OTP
                         };
-
-                        return userData;
                     }
                 }
 
