@@ -12,19 +12,19 @@ namespace CynoTix.RMSAPIS.CommonLogic
         public static string FormatDOB(string dateOfBirth)
         {
 
-            DateTime FormattedDOB;
-            string Dob = string.Empty;
+            DateTime parsedDob;
+            string formattedDob = string.Empty;
             string dob = dateOfBirth ?? "";
 
-            if (DateTime.TryParseExact(dob, new[] { "dd/MM/yyyy", "MM-dd-yyyy", "MM/dd/yyyy", "yyyy-MM-dd" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out FormattedDOB))
+            if (DateTime.TryParseExact(dob, new[] { "dd/MM/yyyy", "MM-dd-yyyy", "MM/dd/yyyy", "yyyy-MM-dd" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsedDob))
             {
-                Dob = FormattedDOB.ToString("yyyy-MM-dd");
+                formattedDob = parsedDob.ToString("yyyy-MM-dd");
             }
             else
             {
-                Dob = string.Empty;
+                formattedDob = string.Empty;
             }
-            return Dob;
+            return formattedDob;
         }
 
 
