@@ -13,13 +13,13 @@ public class CommonVariables
 }
 public static class UserHelper
 {
-    public static string? GetUserId(IHttpContextAccessor _httpContextAccessor)
+    public static string? GetUserId(IHttpContextAccessor httpContextAccessor)
     {
-        if (_httpContextAccessor.HttpContext is null)
+        if (httpContextAccessor.HttpContext is null)
         {
             return null;
         }
-        var principal = _httpContextAccessor.HttpContext.User;
+        var principal = httpContextAccessor.HttpContext.User;
         string? userId = (principal?.GetLoggedInUserClaimOrZero(ClaimType.UserId) ?? "");
         if (userId != null)
         {
