@@ -13,14 +13,14 @@ public class CommonVariables
 }
 public static class UserHelper
 {
-    public static string? GetUserId(IHttpContextAccessor _httpContextAccessor)
+    public static string? GetUserId(IHttpContextAccessor httpContextAccessor)
     {
-        if (_httpContextAccessor.HttpContext is null)
+        if (httpContextAccessor.HttpContext is null)
         {
             return null;
         }
-        var principal = _httpContextAccessor.HttpContext.User;
-        string? userId = (principal?.GetLoggedInUserId(ClaimType.UserId) ?? "");
+        var principal = httpContextAccessor.HttpContext.User;
+        string? userId = (principal?.GetLoggedInUserClaimOrZero(ClaimType.UserId) ?? "");
         if (userId != null)
         {
             return userId;
@@ -42,7 +42,7 @@ public static class UserHelper
         return principal.FindFirstValue(claimType.ToString()).ToLower();
     }
 
-    public static string GetLoggedInUserId(this ClaimsPrincipal principal, ClaimType claimType)
+    public static string GetLoggedInUserClaimOrZero(this ClaimsPrincipal principal, ClaimType claimType)
     {
         if (string.IsNullOrEmpty(principal.FindFirstValue(claimType.ToString())))
             return "0";

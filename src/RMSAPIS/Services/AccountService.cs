@@ -114,10 +114,9 @@ namespace CynoTix.RMSAPIS.Services
                 CommonHelper common = new CommonHelper();
                 
                 string otp = common.Generatenewotp();
-                ApiResponse apiResponse = new ApiResponse();
 
              
-                apiResponse = await _selfServicesService.SaveOtp(model.PhoneNumber, model.Email, otp,(int)model.OTPType);
+                ApiResponse apiResponse = await _selfServicesService.SaveOtp(model.PhoneNumber, model.Email, otp,(int)model.OTPType);
 
                 if (apiResponse != null && apiResponse.Code == 200)
                 {
@@ -153,7 +152,7 @@ namespace CynoTix.RMSAPIS.Services
 
             return response;
         }
-        public async Task<ResponseDTO<object>> UserLogin(UserLoginRequestDTOcs model)
+        public async Task<ResponseDTO<object>> UserLogin(UserLoginRequestDTO model)
         {
             var response = new ResponseDTO<object>();
             response.StatusCode = ResponseCode.InternalServerError;
@@ -297,7 +296,7 @@ namespace CynoTix.RMSAPIS.Services
             }
         }
 
-        public async Task<UserLoginRequestDTOcs> CheckIsAValidDevice(string phoneNumber,string deviceId)
+        public async Task<UserLoginRequestDTO> CheckIsAValidDevice(string phoneNumber,string deviceId)
         {
             try
             {
@@ -308,13 +307,11 @@ namespace CynoTix.RMSAPIS.Services
                 {
                     if (IsValidDeviceId(existingUser.DeviceId,deviceId))
                     {
-                        var userData = new UserLoginRequestDTOcs()
+                        return new UserLoginRequestDTO()
                         {
                             PhoneNumber = phoneNumber,
                             OTP = existingUser.OTP
                         };
-
-                        return userData;
                     }
                 }
 
