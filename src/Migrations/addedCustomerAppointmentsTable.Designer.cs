@@ -3,13 +3,8 @@ using System;
 using Microsoft.EntityFrameworkCore;
 
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using Microsoft.EntityFrameworkCore.Infrastructure;
 
 using Microsoft.EntityFrameworkCore.Migrations;
-
-using Microsoft.EntityFrameworkCore.Migrations;
-
-using CynoTix.DatabaseEntity.DatabaseContext;
 
 using CynoTix.DatabaseEntity.DatabaseContext;
 
