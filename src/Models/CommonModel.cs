@@ -405,9 +405,9 @@ namespace CynoTix.Models
             public FINANCIAL_ASPECTS FINANCIAL_ASPECTS { get; set; }
             public IMMOVABLE_ASSETS IMMOVABLE_ASSETS { get; set; }
             public MONTHLY_INCOME MONTHLY_INCOME { get; set; }
-            public aTTACHEMENT ATTACHEMENTS { get; set; }
+            public ATTACHEMENT ATTACHEMENTS { get; set; }
         }
-        public class aTTACHEMENT
+        public class ATTACHEMENT
         {
             public string MunicipalAccDocPath { get; set; }
             public string AccHolderDocPath { get; set; }

@@ -365,7 +365,7 @@ namespace CynoTix.Models.APIModels
         /// <summary>
         /// Carries a query as free text; nothing in this type restricts what it holds.
         /// </summary>
-        public class ExceuteQuery
+        public class ExecuteQuery
         {
             public string Query { get; set; }
         }
