@@ -35,27 +35,6 @@ namespace CynoTix.Models
             _context = context;
         }
 
-        internal async Task SetMessageStatusByUserId(int SenderId, int ReceiverId)
-        {
-            try
-            {
-                var messages = await _context.UserChatHistorys.Where(a => a.SenderUser == SenderId && a.ReceiverUser == ReceiverId).ToListAsync();
-                if (messages != null)
-                {
-                    foreach (var message in messages)
-                    {
-                        message.IsSeen = true;
-                        message.SeenAt = DateTime.UtcNow;
-                        await _context.SaveChangesAsync();
-                    }
-                }
-            }
-            catch
-            {
-            }
-        }
-
-
         internal async Task SetMessageStatus(int SenderId, int ReceiverId)
         {
             try
