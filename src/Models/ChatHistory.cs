@@ -59,8 +59,8 @@ namespace CynoTix.Models
         {
             try
             {
-                var OfflineCustomer = await _context.CustomerDetail.Where(a => a.ChatId != null && a.ChatId != "" && a.ChatId == senderId).FirstOrDefaultAsync(); ;
-                if (OfflineCustomer != null)
+                var customer = await _context.CustomerDetail.Where(a => a.ChatId != null && a.ChatId != "" && a.ChatId == senderId).FirstOrDefaultAsync();
+                if (customer != null)
                 {
                     var SenderData = await _context.OnlineUsers.Where(x => x.SenderChatId == senderId).FirstOrDefaultAsync();
                     if (SenderData != null)
@@ -119,20 +119,20 @@ namespace CynoTix.Models
                         chatHistory.SenderUser = SenderUser.Id;
                         chatHistory.ReceiverUser = ReceiverUser.Id;
                         chatHistory.RowStatus = Enums.RowStatus.active;
-                        var IsUserRecentlyAvailable = await _context.UserRecentlyReceivedMessage.Where(a => a.ReceiverUser == ReceiverUser.Id && a.SenderUser == SenderUser.Id || a.ReceiverUser == SenderUser.Id && a.SenderUser == ReceiverUser.Id).FirstOrDefaultAsync();
-                        if (IsUserRecentlyAvailable == null)
+                        var recentMessage = await _context.UserRecentlyReceivedMessage.Where(a => a.ReceiverUser == ReceiverUser.Id && a.SenderUser == SenderUser.Id || a.ReceiverUser == SenderUser.Id && a.SenderUser == ReceiverUser.Id).FirstOrDefaultAsync();
+                        if (recentMessage == null)
                         {
-                            IsUserRecentlyAvailable = new UserRecentlyReceivedMessage();
-                            IsUserRecentlyAvailable.SenderUser = SenderUser.Id;
-                            IsUserRecentlyAvailable.ReceiverUser = ReceiverUser.Id;
-                            IsUserRecentlyAvailable.Message = chatModel.Message;
-                            IsUserRecentlyAvailable.LastUpdated = DateTime.UtcNow;
-                            await _context.UserRecentlyReceivedMessage.AddAsync(IsUserRecentlyAvailable);
+                            recentMessage = new UserRecentlyReceivedMessage();
+                            recentMessage.SenderUser = SenderUser.Id;
+                            recentMessage.ReceiverUser = ReceiverUser.Id;
+                            recentMessage.Message = chatModel.Message;
+                            recentMessage.LastUpdated = DateTime.UtcNow;
+                            await _context.UserRecentlyReceivedMessage.AddAsync(recentMessage);
                         }
                         else
                         {
-                            IsUserRecentlyAvailable.Message = chatModel.Message;
-                            IsUserRecentlyAvailable.LastUpdated = DateTime.UtcNow;
+                            recentMessage.Message = chatModel.Message;
+                            recentMessage.LastUpdated = DateTime.UtcNow;
                         }
                         await _context.UserChatHistorys.AddAsync(chatHistory);
                         await _context.SaveChangesAsync();
