@@ -5,7 +5,6 @@ using CynoTix.Helper;
 using CynoTix.Interfaces;
 using CynoTix.Models;
 using static CynoTix.Models.CommonModel;
-using CynoTix.RMSAPIS.Services.Interface;
 using System.Diagnostics;
 
 namespace CynoTix.Controllers
@@ -18,8 +17,7 @@ namespace CynoTix.Controllers
 
         private const string BillMonth = "32025";
 
-        public HomeController(ILogger<HomeController> logger, ICommonService commonService, IStatementService statementService
-            , IAcc_ManagerService accManagerService)
+        public HomeController(ILogger<HomeController> logger, ICommonService commonService, IStatementService statementService)
         {
             _logger = logger;
             _commonService = commonService;

@@ -569,7 +569,7 @@ namespace CynoTix.Controllers
         {
             var _userSession = ManageUserSession.GetObjectFromJson<UserDetails>(HttpContext.Session, ApplicationEnums.SessionKeys.Obtador.ToString());
             model.UserId = _userSession.Id;
-            var response = await _selfSerivce.NewAccountModel(model);
+            var response = await _selfSerivce.AddNewAccount(model);
 
             return Json(new { Code = response.Code, Message = response.Message });
         }

@@ -21,7 +21,7 @@ namespace CynoTix.Interfaces
         bool ValidateUser(string email, string phoneNumber, string otp);
         Task<List<ChatMessagesDto>> FetchChatHistory(string chatId);
         Task<UserDetails> CheckTheUser(string otp, string mobile);
-        Task<ApiResponse> NewAccountModel(NewAccountModel model);
+        Task<ApiResponse> AddNewAccount(NewAccountModel model);
         Task<int> AddNewUser(CreateIssueViewModel model);
         Task<List<string>> GetAccounts(int userId);
         Task<List<string>> GetMetersByAccountAsync(string accountNumber);

@@ -32,7 +32,7 @@ namespace CynoTix.Interfaces
         Task<List<AdminChatNotification>> GetOnlineUsers();
         Task<bool> AcceptingUserRequest(string chatID);
         Task<MessageChatModel> GetUserChat(int recieverId);
-        Task<ChatDetailsModel> GetChartDetails();
+        Task<ChartDetailsModel> GetChartDetails();
         Task<ResponseModel> GetOtpByPhoneNumber(string phoneNumber);
         Task<ResponseModel> UpdateAccountDetailsByAdmin(int id, int status, string comment, string chatId, int supportId, bool smsStatus);
         Task<List<AccountDetailModel>> GetUnRegisteredAccountNumbers();

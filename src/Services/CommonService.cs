@@ -289,7 +289,7 @@ namespace CynoTix.Services
     /// Weekly refresh jobs that replace each cached metering table wholesale with the latest month
     /// of data from the external service.
     /// </summary>
-    public static class CommonStaticClass
+    public static class WeeklyMeterRefresh
     {
         /// <summary>
         /// Returns true only when new meter rows were fetched and the save wrote at least one row;

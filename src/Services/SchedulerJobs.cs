@@ -21,9 +21,9 @@ namespace CynoTix.Services
         {
             // The three updates run in sequence, each awaited before the next starts. If one
             // throws, the later ones do not run for this trigger.
-            await CommonStaticClass.UpdateAlraLixMeterWeekly(_db,_service);
-            await CommonStaticClass.UpdateMeterIssueWeekly(_db, _service);
-            await CommonStaticClass.UpdateMeterReadingWeekly(_db, _service);
+            await WeeklyMeterRefresh.UpdateAlraLixMeterWeekly(_db,_service);
+            await WeeklyMeterRefresh.UpdateMeterIssueWeekly(_db, _service);
+            await WeeklyMeterRefresh.UpdateMeterReadingWeekly(_db, _service);
         }
     }
 }

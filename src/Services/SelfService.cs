@@ -493,7 +493,7 @@ namespace CynoTix.Services
             return userDetails;
         }
 
-        public async Task<ApiResponse> NewAccountModel(NewAccountModel model)
+        public async Task<ApiResponse> AddNewAccount(NewAccountModel model)
         {
             ApiResponse response = new ApiResponse();
             response.Code = 500;

@@ -231,25 +231,25 @@ namespace CynoTix.Services
             return icon;
         }
 
-        public async Task<ChatDetailsModel> GetChartDetails()
+        public async Task<ChartDetailsModel> GetChartDetails()
         {
-            var chat = new ChatDetailsModel();
+            var chart = new ChartDetailsModel();
             try
             {
-                chat.RegisterUser = await _dbContext.CustomerDetail.Where(x => x.IsVerified == true).CountAsync();
-                chat.UnRegistered = await _dbContext.CustomerDetail.Where(x => x.IsVerified == false).CountAsync();
+                chart.RegisterUser = await _dbContext.CustomerDetail.Where(x => x.IsVerified == true).CountAsync();
+                chart.UnRegistered = await _dbContext.CustomerDetail.Where(x => x.IsVerified == false).CountAsync();
 
                 var viewedLogs = await _dbContext.CustomerLogs.Where(x => x.ViewCount > 0).ToListAsync();
-                chat.ViewedStatement = viewedLogs.Select((log) => new { data = log.ViewCount != null ? log.ViewCount.Value : 0 }).ToList().Sum(x => x.data);
+                chart.ViewedStatement = viewedLogs.Select((log) => new { data = log.ViewCount != null ? log.ViewCount.Value : 0 }).ToList().Sum(x => x.data);
 
                 var downloadedLogs = await _dbContext.CustomerLogs.Where(x => x.DownloadCount > 0).ToListAsync();
-                chat.DownloadedStatement = downloadedLogs.Select((log) => new { data = log.DownloadCount != null ? log.DownloadCount.Value : 0 }).ToList().Sum(x => x.data);
+                chart.DownloadedStatement = downloadedLogs.Select((log) => new { data = log.DownloadCount != null ? log.DownloadCount.Value : 0 }).ToList().Sum(x => x.data);
             }
             catch (Exception)
             {
-                return chat;
+                return chart;
             }
-            return chat;
+            return chart;
         }
 
         public async Task<ResponseModel> GetOtpByPhoneNumber(string phoneNumber)

@@ -674,7 +674,7 @@ namespace CynoTix.Models.APIModels
             /// </summary>
             public List<MessageChatModelList> UserChat { get; set; } = new List<MessageChatModelList>();
         }
-        public class ChatDetailsModel
+        public class ChartDetailsModel
         {
             public int RegisterUser { get; set; }
             public int UnRegistered { get; set; }

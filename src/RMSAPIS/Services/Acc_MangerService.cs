@@ -91,7 +91,7 @@ namespace CynoTix.RMSAPIS.Services
                     UserId = userId
                 };
 
-                var result = await _selfSerivce.NewAccountModel(req);
+                var result = await _selfSerivce.AddNewAccount(req);
 
                 if (result.Code == 200)
                 {
